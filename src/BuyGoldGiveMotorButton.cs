@@ -1,0 +1,21 @@
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+public class BuyGoldGiveMotorButton : MonoBehaviour
+{
+	public BuyGoldGiveMotorButton()
+	{
+	}
+
+	private void OnClick()
+	{
+		if (GameData.ServerConfigs[2] == 1)
+		{
+			MotorPromo.instance.ShowPromoWithoutStore(MotorShowController.instance.SelectedMotor().motorIndex);
+		}
+		else
+		{
+			DialogRootController.instance.ShowDialog(DialogType.DiamondPromoComingSoon);
+		}
+	}
+}

@@ -1,0 +1,30 @@
+using System.Runtime.CompilerServices;
+using UI;
+using UnityEngine;
+
+public class BuyMotorPromoButton : MonoBehaviour
+{
+	public MotorData motorData;
+
+	public UILabel priceLabel;
+
+	public UILabel handselLabel;
+
+	public UISprite sprGradeIcon;
+
+	public BuyMotorPromoButton()
+	{
+	}
+
+	private void Start()
+	{
+		handselLabel.text = string.Concat("x", motorData.handselCost.value);
+		priceLabel.text = motorData.promoCost.value.ToString("0.00");
+		UIInfo.SetMotorGradeIcon(sprGradeIcon, motorData.motorGrade);
+	}
+
+	private void OnClick()
+	{
+		MotorPromo.instance.ShowPromoWithoutStore(motorData.motorIndex);
+	}
+}

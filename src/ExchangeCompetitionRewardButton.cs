@@ -1,0 +1,28 @@
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+public class ExchangeCompetitionRewardButton : MonoBehaviour
+{
+	public ExchangeCompetitionRewardButton()
+	{
+	}
+
+	private void OnClick()
+	{
+		if (!Interface.isNetworkConnected())
+		{
+			DialogRootController.instance.ShowDialog(DialogType.NoConnection);
+			return;
+		}
+		Interface.GetTelAndAddress(true, (bool getTelAndAddress) => {
+			if (getTelAndAddress)
+			{
+				DialogRootController.instance.ShowDialog(DialogType.ExchangeCompetitionReward);
+			}
+			else
+			{
+				DialogRootController.instance.ShowDialog(DialogType.Timeout);
+			}
+		});
+	}
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+namespace UI
+{
+	public class BackButton : MonoBehaviour
+	{
+		public BackButton()
+		{
+		}
+
+		private void Update()
+		{
+			if (!GameData.isShowDialog && Input.GetKeyDown(KeyCode.Escape))
+			{
+				OnClick();
+			}
+		}
+
+		public void OnClick()
+		{
+			if (MotorShowController.instance.IsMoving || GameData.isStartToPlay)
+			{
+				return;
+			}
+			MenuRootController.instance.BackMenu();
+		}
+	}
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+namespace UI
+{
+	public class RegistSuccessDialog : MonoBehaviour
+	{
+		/// <summary>
+		/// 登陆游戏
+		/// </summary>
+		public void Login()
+		{
+			AccountLoginController.instance.SetAllDisable();
+			Client.ClientLogin.instance.Login();
+		}
+	}
+}

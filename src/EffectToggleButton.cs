@@ -18,5 +18,6 @@ public class EffectToggleButton : MonoBehaviour
 	{
 		GameData.isEffectPaused = GameData.isEffectPaused ? false : true;
 		CommonUtil.SetDataBool("isEffectPaused", GameData.isEffectPaused);
+		IsEnableAudio.ResumeCheck();
 	}
 }

@@ -1,0 +1,6 @@
+/// <summary>
+/// The kind of a daily sign-in reward.
+/// </summary>
+public enum DailyRewardType
+{
+}

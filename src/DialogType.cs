@@ -1,0 +1,42 @@
+/// <summary>
+/// The dialogs DialogRootController shows.
+/// </summary>
+public enum DialogType
+{
+    NetworkWaiting,
+    Timeout,
+    NoConnection,
+    Confirm,
+    Exit,
+    BuyWait,
+    BuySuccess,
+    BuyFail,
+    GoldDeficiency,
+    DiamondDeficiency,
+    MissileDeficiency,
+    FirstSpree,
+    BigSpree,
+    ValueSpree,
+    MissileSpree,
+    GoldSpree,
+    WeaponSpree,
+    BlessSpree,
+    MotorASpree,
+    MotorSSpree,
+    SpreeSuccess,
+    DiamondPromoComingSoon,
+    WaitingMoreApps,
+    EditUserNickname,
+    ChangeNicknameConfirm,
+    EditUserPicture,
+    LogoutConfirmDialog,
+    RepeatLoginDialog,
+    GetReward,
+    ExchangeInput,
+    ExchangeReward,
+    ExchangeCompetitionReward,
+    NoneOfComp,
+    NoticeInfo,
+    LotteryAwardShowDialog,
+    LotteryGetMotorDialog
+}

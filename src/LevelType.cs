@@ -1,0 +1,10 @@
+public enum LevelType
+{
+    Classic,
+    Knockout,
+    Fence,
+    Guide,
+    Competition,
+    MultiplayerClassic,
+    MultiplayerKnockout
+}

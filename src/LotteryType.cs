@@ -1,0 +1,5 @@
+public enum LotteryType
+{
+    GoldLottery,
+    DiamondLottery
+}

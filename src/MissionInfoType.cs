@@ -1,0 +1,10 @@
+public enum MissionInfoType
+{
+    PassLevel,
+    BuyProp,
+    UpdateMotor,
+    GetCoin,
+    Roller,
+    Spiral,
+    Knocked
+}

@@ -1,0 +1,10 @@
+public enum MissionRewardType
+{
+    Coin,
+    Diamond,
+    Performance,
+    Reserve,
+    RevivalSprint,
+    Shield,
+    StartSprint
+}

@@ -1,0 +1,5 @@
+public enum MissionType
+{
+    Add_Up,
+    Daily
+}

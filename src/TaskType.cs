@@ -1,0 +1,14 @@
+/// <summary>
+/// A level's star tasks.
+/// </summary>
+public enum TaskType
+{
+    GetCoin,
+    Knocked,
+    LimitTime,
+    NoDamage,
+    Roller,
+    Spiral,
+    UseMotor,
+    UseWeapon
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// How a web request ended (see WebManager).
+/// </summary>
+public enum WebCallBackType
+{
+    AllSuccess,
+    Success,
+    NoConnect
+}

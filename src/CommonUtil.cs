@@ -61,4 +61,47 @@ public static class CommonUtil
         PlayerPrefs.SetString(key, value);
         if (isSave) PlayerPrefs.Save();
     }
+
+    /// <summary>
+    /// A race time in seconds as "mm:ss.ff".
+    /// </summary>
+    public static string GetFormatTime(float seconds)
+    {
+        int hundredths = Mathf.FloorToInt(seconds * 100);
+        return string.Format("{0:00}:{1:00}.{2:00}", hundredths / 6000, hundredths / 100 % 60, hundredths % 100);
+    }
+
+    /// <summary>
+    /// An index drawn at random, each index as likely as its weight.
+    /// </summary>
+    public static int ChooseProbabilities(int[] probabilities)
+    {
+        int total = 0;
+        foreach (int p in probabilities)
+            total += p;
+        int draw = UnityEngine.Random.Range(0, total);
+        for (int i = 0; i < probabilities.Length; i++)
+        {
+            if (draw < probabilities[i])
+                return i;
+            draw -= probabilities[i];
+        }
+        return probabilities.Length - 1;
+    }
+
+    /// <summary>
+    /// A day number (1 to 99) in Chinese numerals.
+    /// </summary>
+    public static string GetChineseNum(int num)
+    {
+        string digits = "零一二三四五六七八九";
+        if (num < 10)
+            return digits[num].ToString();
+        return (num >= 20 ? digits[num / 10].ToString() : string.Empty) + "十" + (num % 10 > 0 ? digits[num % 10].ToString() : string.Empty);
+    }
+
+    public static bool IsIntArrayContain(int[] array, int value)
+    {
+        return Array.IndexOf(array, value) >= 0;
+    }
 }

@@ -15,6 +15,38 @@ public static class GameData
     public static float sensitivityValue;
     public static int clickModeButtonTimes;
 
+    // The player's progress (LogoController.StartGame puts it in from UserAllInfo)
+    public static int goldCount;
+    public static int diamondCount;
+    public static int allStarCount;
+    public static PropSaveData[] propDatas;
+    public static MotorSaveData[] motorDatas;
+    public static SeasonSaveData[] seasonDatas;
+    public static bool isNeedMenuGuide;
+    public static bool isNeedUpdateGuide;
+    public static bool hasGetGuideReward;
+    public static bool isUpdateTipSee;
+    public static bool isFirstIntoGame;
+    public static bool hasBuyFirstSpree;
+    public static bool hasBuyBlessSpree;
+    public static bool hasRechargeDiamond;
+
+    /// <summary>
+    /// The currency icons' sprite names, indexed by CostType.
+    /// </summary>
+    public static readonly string[] costIconNames = { "Icon_UI_Gold", "Icon_UI_Gem", "Icon_UI_Yuan", "Icon_UI_Lottery", "" };
+
+    /// <summary>
+    /// The motor ids on promotion.
+    /// </summary>
+    public static int[] allPromoMotorId = new int[0];
+
+    // Account and server
+    public static bool isAutoLogin;
+    public static bool IsNeedPost;
+    public static int[] ServerConfigs;
+    public static float[] LotteryServerConfigs;
+
     // Session state
     public static float timeOut = 5;
     public static bool isStartToPlay;
@@ -40,6 +72,20 @@ public static class GameData
         isButtonMode = CommonUtil.GetDataBool("isButtonMode", false);
         sensitivityValue = CommonUtil.GetDataFloat("sensitivityValue", 0.5f);
         clickModeButtonTimes = CommonUtil.GetDataInt("clickModeButtonTimes", 0);
+
+        goldCount = 0;
+        diamondCount = 0;
+        allStarCount = 0;
+        propDatas = null;
+        motorDatas = null;
+        seasonDatas = null;
+        isNeedMenuGuide = isNeedUpdateGuide = hasGetGuideReward = isUpdateTipSee = isFirstIntoGame = false;
+        hasBuyFirstSpree = hasBuyBlessSpree = hasRechargeDiamond = false;
+
+        isAutoLogin = CommonUtil.GetDataBool("UserAllDataAutoLogin", false);
+        IsNeedPost = false;
+        ServerConfigs = new int[5];
+        LotteryServerConfigs = new float[2];
 
         isStartToPlay = false;
         isInGuideScene = false;

@@ -178,12 +178,12 @@ namespace Client
 
             var jstr = CommonUtil.GetDataString("shortcut", string.Empty);
             // An empty stored snapshot means there is nothing to diff against. It counts as a
-            // successful sync: the retry timer is stopped and the caller is told Success without
+            // successful sync: the retry timer is stopped and the caller is told AllSuccess without
             // any request being sent.
             if (jstr.Equals(string.Empty))
             {
                 CancelInvokePostAllInfo();
-                if (next != null) next(WebCallBackType.Success);
+                if (next != null) next(WebCallBackType.AllSuccess);
                 return;
             }
 
@@ -205,6 +205,7 @@ namespace Client
                         if (callback.Success)
                         {
                             CancelInvokePostAllInfo();
+                            SaveShortcut(jsonObject);
                         }
                         else
                         {
@@ -226,8 +227,19 @@ namespace Client
             {
                 CancelInvokePostAllInfo();
 
-                if (next != null) next(WebCallBackType.Success);
+                if (next != null) next(WebCallBackType.AllSuccess);
             }
+        }
+
+        /// <summary>
+        /// Keeps the player's data as the server now has it (the long-name JSON of UserAllInfo)
+        /// as the "shortcut" snapshot that the next PostAllInfo diffs against.
+        /// </summary>
+        public static void SaveShortcut(JObject allInfoJson)
+        {
+            SCHelper snapshot = new SCHelper();
+            snapshot.Init(allInfoJson);
+            CommonUtil.SetDataString("shortcut", JsonConvert.SerializeObject(snapshot), true);
         }
 
         /// <summary>
@@ -295,6 +307,7 @@ namespace Client
                         UserAllInfo.allInfo.JObjToUser(allInfoObject["result"] as JObject);
 
                         SetLocalData();
+                        SaveShortcut(JObject.Parse(JsonConvert.SerializeObject(UserAllInfo.allInfo)));
 
                         GetServerInfo();
                     }

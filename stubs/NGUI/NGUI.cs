@@ -51,11 +51,6 @@ public class UISprite : UIWidget
     public float fillAmount = 1;
 }
 
-public class UITexture : UIWidget
-{
-    public Texture mainTexture;
-}
-
 public class UIPanel : UIRect
 {
     public int depth;

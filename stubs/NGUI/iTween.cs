@@ -48,7 +48,7 @@ public class iTween : MonoBehaviour
         var t = target.AddComponent<iTween>();
         t.kind = kind;
         t.args = args;
-        t.duration = args.ContainsKey("time") ? F(args["time"]) : args.ContainsKey("speed") ? 1 : 1;
+        t.duration = args.ContainsKey("time") ? F(args["time"]) : 1;
         t.delay = args.ContainsKey("delay") ? F(args["delay"]) : 0;
         t.unscaled = args.ContainsKey("ignoretimescale") && (bool)args["ignoretimescale"];
         t.tweenName = args["name"] as string;

@@ -47,7 +47,6 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) { return buttonsDown.Contains(button); }
         public static bool GetMouseButton(int button) { return buttonsHeld.Contains(button); }
         public static bool GetMouseButtonUp(int button) { return buttonsUp.Contains(button); }
-        public static float GetAxis(string axis) { return 0; }
 
         /// <summary>Host: the key goes down and up in the next frame.</summary>
         public static void PressKey(KeyCode key) { keysDown.Add(key); keysUp.Add(key); }
@@ -197,13 +196,10 @@ namespace UnityEngine
         public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
     }
     public class BoxCollider : Collider { }
-    public class SphereCollider : Collider { }
 
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public Vector3 angularVelocity;
-        public bool isKinematic;
     }
 
     public class Collision
@@ -245,7 +241,6 @@ namespace UnityEngine
     }
 
     public class Texture : Object { }
-    public class Texture2D : Texture { }
 
     public class Material : Object
     {
@@ -253,12 +248,6 @@ namespace UnityEngine
         public Vector2 mainTextureOffset;
         public Texture mainTexture;
         public void SetTexture(string property, Texture t) { mainTexture = t; }
-    }
-
-    public class Renderer : Component
-    {
-        public bool enabled = true;
-        public Material material = new Material();
     }
 
     public class Animation : Behaviour

@@ -29,8 +29,6 @@ namespace UnityEngine
                 else if (was && !now) Scene.Deactivate(go);
             }
         }
-        public void SetParent(Transform p) { parent = p; }
-        public void SetParent(Transform p, bool worldPositionStays) { parent = p; }
 
         public Transform root { get { return parentT == null ? this : parentT.root; } }
         public int childCount { get { return children.Count; } }
@@ -57,8 +55,6 @@ namespace UnityEngine
 
         public void Translate(Vector3 v) { localPosition += rotation * v; }
         public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-        public void Rotate(float x, float y, float z) { localRotation = localRotation * Quaternion.Euler(x, y, z); }
-        public void LookAt(Transform target) { }
 
         static Vector3 Inverse(Vector3 s)
         {

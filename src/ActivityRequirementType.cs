@@ -1,32 +1,34 @@
 /// <summary>
-/// An activity's requirements; their counters are saved by name.
+/// An activity's requirements; their counters are saved by name. The values are the goal ids "0".."26" of
+/// UIInfo.GetActivityRequirementById.
 /// </summary>
 public enum ActivityRequirementType
 {
-    NewPlayer,
-    FirstLogin,
     UnlockLevel,
     LevelStars,
     LevelPlayCount,
-    PassLevel,
     TotalPlayTime,
     TotalGetGolds,
+    CompetitionPlayCount,
     CompetitionRank,
+    PassLevel,
     FinishComptition,
     UseMotor,
-    UnlockMotor,
-    UnlockMotorCount,
     FinishMissionCount,
     TotalUseDiamonds,
     OnceUseDiamonds,
     TotalSpendMoney,
+    NewPlayer,
+    FirstLogin,
+    UnlockMotor,
+    UnlockMotorCount,
     BuyMissileCount,
     BuyStartSprintCount,
     BuyReserveDoubleCount,
     BuyShieldCount,
     BuyRevivalSprintCount,
     BuyPerformanceCount,
-    BuyWeaponBatCount,
+    BuyWeaponCactusCount,
     BuyWeaponChainCount,
-    BuyWeaponCactusCount
+    BuyWeaponBatCount
 }

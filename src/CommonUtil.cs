@@ -104,4 +104,59 @@ public static class CommonUtil
     {
         return Array.IndexOf(array, value) >= 0;
     }
+
+    // Reward type ids (shared with exchange codes, competitions and UIInfo.GetAwardTypeById): 0 gold, 1 diamond,
+    // 2-7 the props below, 8-10 the weapons below, 11-20 a rental of the motors below.
+    static readonly int[] rewardPropIndex = { 6, 1, 2, 3, 4, 5 };
+    static readonly int[] rewardWeaponIndex = { 3, 2, 1 };
+    static readonly int[] rewardMotorIndex = { 1, 2, 3, 4, 5, 6, 7, 8, 10, 11 };
+
+    public static string getRewardByType(int type, int count)
+    {
+        return UI.UIInfo.GetAwardTypeById(type.ToString()) + " x" + count;
+    }
+
+    public static string getRewardSpriteName(int type, int count)
+    {
+        return UI.UIInfo.GetAwardIconById(type.ToString());
+    }
+
+    /// <summary>
+    /// Gives the player count of a reward type, saved and posted as each kind is.
+    /// </summary>
+    public static void setLocalRewardByType(int type, int count)
+    {
+        if (type == 0)
+            Interface.GoldChange(GameData.goldCount + count);
+        else if (type == 1)
+            Interface.DiamondChange(GameData.diamondCount + count);
+        else if (type <= 7)
+        {
+            int prop = rewardPropIndex[type - 2];
+            Interface.PropCountChange(prop, GameData.propDatas[prop].propCount + count);
+        }
+        else if (type <= 10)
+        {
+            int weapon = rewardWeaponIndex[type - 8];
+            Interface.WeaponCountChange(weapon, GameData.weaponDatas[weapon].weaponCount + count);
+        }
+        else if (type <= 20)
+        {
+            int motor = rewardMotorIndex[type - 11];
+            Interface.MotorHired(GameData.goldCount, motor, GameData.motorDatas[motor].hiredTimes + count);
+        }
+    }
+
+    /// <summary>
+    /// A competition's entry requirement: the player level it asks for, 0 for none.
+    /// </summary>
+    public static string getAccessPermissionBypermissionCode(int limits)
+    {
+        return limits <= 0 ? "无" : "Lv." + limits + "及以上";
+    }
+
+    public static string GetMotorNameByMotorId(int motorId)
+    {
+        return MotorShowController.instance.GetMotorDataFromBack(motorId).motorName;
+    }
 }

@@ -39,4 +39,37 @@ public class CompetitionController : MonoBehaviour
         foreach (CompetitionDatas comp in competitions)
             comp.isNew = CommonUtil.GetDataBool("Comp" + comp.actId + "New", true);
     }
+
+    public int GetCompCount()
+    {
+        return competitions == null ? 0 : competitions.Length;
+    }
+
+    public int GetNewCompCount()
+    {
+        int count = 0;
+        for (int i = 0; i < GetCompCount(); i++)
+            if (competitions[i].isNew)
+                count++;
+        return count;
+    }
+
+    /// <summary>
+    /// The race of a competition: a time trial of one lap on the competition's map.
+    /// </summary>
+    public LevelData SelectCompLevelData(CompetitionDatas comp)
+    {
+        LevelData level = GetComponent<LevelData>() ?? gameObject.AddComponent<LevelData>();
+        level.levelType = LevelType.Competition;
+        level.levelName = comp.actName;
+        level.levelMap = UI.UIInfo.GetLevelMapSpriteByMapId(comp.actMap);
+        string place = level.levelMap.Substring("Icon_Map_".Length);
+        level.levelScene = "Level_" + place.Substring(0, place.LastIndexOf('_'));
+        level.lapCount = 1;
+        level.spawnIndex = 0;
+        level.isReverse = false;
+        level.aiInfos = new LevelAIInfo[0];
+        level.recordTime = comp.recordTime;
+        return level;
+    }
 }

@@ -3,4 +3,6 @@
 /// </summary>
 public enum DailyRewardType
 {
+    Gold,
+    Diamond
 }

@@ -22,6 +22,9 @@ public static class GameData
     public static PropSaveData[] propDatas;
     public static MotorSaveData[] motorDatas;
     public static SeasonSaveData[] seasonDatas;
+    public static WeaponSaveData[] weaponDatas;
+    public static MissionSaveData[] missionDatas;
+    public static DailyMissionSaveData[] dailyMissionDatas;
     public static bool isNeedMenuGuide;
     public static bool isNeedUpdateGuide;
     public static bool hasGetGuideReward;
@@ -34,6 +37,8 @@ public static class GameData
     /// <summary>
     /// The currency icons' sprite names, indexed by CostType.
     /// </summary>
+    public static readonly Color starGrayColor = new Color(0.55f, 0.55f, 0.55f, 1f);
+
     public static readonly string[] costIconNames = { "Icon_UI_Gold", "Icon_UI_Gem", "Icon_UI_Yuan", "Icon_UI_Lottery", "" };
 
     /// <summary>
@@ -50,6 +55,21 @@ public static class GameData
     // Session state
     public static float timeOut = 5;
     public static bool isStartToPlay;
+    public static LevelData selectedLevel;
+    public static CompetitionDatas selectedComp;
+    public static MotorData selectedMotor;
+    public static PropSelectedInfo selectedProp;
+    public static PropInfo randomProp;
+    public static int randomPropIndex;
+    public static int nowCompetitionRewardArrayPos;
+    public static bool isShowMenuGuide;
+    public static bool isPlayAnimation;
+    public static bool isFromMotorView;
+    public static bool isTryToBuyMotor;
+    public static bool useMissileEnable;
+    public static int weaponShowIndex;
+    public static WeaponData selectedWeapon;
+    public static MuityplayerInfo[] MuityplayerInfos;
     public static bool isInGuideScene;
     public static bool isShowDialog;
     public static bool isTurnLeft;
@@ -79,6 +99,9 @@ public static class GameData
         propDatas = null;
         motorDatas = null;
         seasonDatas = null;
+        weaponDatas = null;
+        missionDatas = null;
+        dailyMissionDatas = null;
         isNeedMenuGuide = isNeedUpdateGuide = hasGetGuideReward = isUpdateTipSee = isFirstIntoGame = false;
         hasBuyFirstSpree = hasBuyBlessSpree = hasRechargeDiamond = false;
 
@@ -88,6 +111,17 @@ public static class GameData
         LotteryServerConfigs = new float[2];
 
         isStartToPlay = false;
+        selectedLevel = null;
+        selectedComp = null;
+        selectedMotor = null;
+        selectedProp = null;
+        randomProp = null;
+        randomPropIndex = -1;
+        nowCompetitionRewardArrayPos = 0;
+        isShowMenuGuide = isPlayAnimation = isFromMotorView = isTryToBuyMotor = useMissileEnable = false;
+        weaponShowIndex = 0;
+        selectedWeapon = null;
+        MuityplayerInfos = null;
         isInGuideScene = false;
         isShowDialog = false;
         isTurnLeft = false;

@@ -14,7 +14,7 @@ public class GetCompetitionRewardButton : MonoBehaviour
 
 	public int rewardIndex = -1;
 
-	public FinishedCompetition _data;
+	public CompetitionFinishReward _data;
 
 	private bool isGetReward;
 

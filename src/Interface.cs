@@ -3120,9 +3120,9 @@ public class Interface : MonoBehaviour
                                    {
                                        JObject jsongettime = JObject.Parse(callback.content);
                        
-                                           UI.ActivityAllInfo.instance.ActivityDatas = JsonConvert.DeserializeObject<UI.ActivityData[]>(jsongettime["result"].ToString());
+                                           UI.ActivityCenterController.instance.ActivityDatas = JsonConvert.DeserializeObject<UI.ActivityData[]>(jsongettime["result"].ToString());
 
-                                           UI.ActivityAllInfo.instance.UpdateData();
+                                           UI.ActivityCenterController.instance.UpdateData();
                                    }
                        
                                    if (isNeedWait)
@@ -3157,9 +3157,9 @@ public class Interface : MonoBehaviour
                            {
                                JObject jsongettime = JObject.Parse(callback.content);
                
-                                   UI.ActivityAllInfo.instance.ActivityDatas = JsonConvert.DeserializeObject<UI.ActivityData[]>(jsongettime["result"].ToString());
+                                   UI.ActivityCenterController.instance.ActivityDatas = JsonConvert.DeserializeObject<UI.ActivityData[]>(jsongettime["result"].ToString());
 
-                                   UI.ActivityAllInfo.instance.UpdateData();
+                                   UI.ActivityCenterController.instance.UpdateData();
                            }
                
                            if (isNeedWait)

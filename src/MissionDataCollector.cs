@@ -156,7 +156,7 @@ public class MissionDataCollector {
         CommonUtil.SetDataInt("DailyKnockedCount", dailyKnockedCount, true);
     }
 
-    public static void CollectBuyProp(int count) {
+    public static void CollectBuyProp(int count = 1) {
 
         buyPropCount += count;
         UserAllInfo.allInfo.missionCount.buyPropCount = buyPropCount;

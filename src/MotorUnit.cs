@@ -7,4 +7,9 @@ public class MotorUnit
     public MotorUnitType type;
 
     public int unitGrade;
+
+    /// <summary>
+    /// Per grade: the unit's value and the price to reach that grade.
+    /// </summary>
+    public MotorInfo.motorunitinfo[] unitGradeInfos;
 }

@@ -14,6 +14,7 @@ namespace UI
         public bool hasNewNotice;
         public string newNotice = string.Empty;
         public string tempNotice = string.Empty;
+        public int selectedID;
 
         void Awake()
         {
@@ -29,6 +30,32 @@ namespace UI
                 return;
             foreach (NoticeData notice in noticeDatas)
                 notice.isNew = CommonUtil.GetDataBool("Notice" + notice.id + "New", true);
+        }
+
+        public int GetNoticeCount()
+        {
+            return noticeDatas == null ? 0 : noticeDatas.Length;
+        }
+
+        public int GetNewNoticeCount()
+        {
+            int count = 0;
+            for (int i = 0; i < GetNoticeCount(); i++)
+                if (noticeDatas[i].isNew)
+                    count++;
+            return count;
+        }
+
+        /// <summary>
+        /// Fetches the notices and shows them.
+        /// </summary>
+        public void GetNotice(bool isNeedWait)
+        {
+            Interface.GetNoticeInfo(isNeedWait, delegate(bool success)
+            {
+                if (GetNoticeCount() > 0)
+                    DialogRootController.instance.ShowDialog(DialogType.NoticeInfo);
+            });
         }
     }
 }

@@ -140,6 +140,10 @@ namespace UnityEngine
             foreach (Component c in components.ToArray()) Scene.Call(c, method, value);
         }
         public void SendMessage(string method, SendMessageOptions options) { SendMessage(method, null, options); }
+        public void SendMessageUpwards(string method, SendMessageOptions options)
+        {
+            for (Transform t = transform; t != null; t = t.parent) t.gameObject.SendMessage(method, null, options);
+        }
         public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             Scene.Walk(this, g => { if (g.activeInHierarchy) g.SendMessage(method, value); });
@@ -176,6 +180,7 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
         public void SendMessage(string method, object value = null) { go.SendMessage(method, value); }
         public void BroadcastMessage(string method, object value = null) { go.BroadcastMessage(method, value); }
+        public void SendMessageUpwards(string method, SendMessageOptions options) { go.SendMessageUpwards(method, options); }
         public bool CompareTag(string t) { return go.tag == t; }
 
         public AudioSource audio { get { return go.GetComponent<AudioSource>(); } }

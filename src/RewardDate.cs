@@ -1,0 +1,86 @@
+using System;
+using System.Globalization;
+
+/// <summary>
+/// The weekly sign-in calendar: one reward a day, counted within the current week (ISO weeks, as the server's GetTime).
+/// The last claimed day is kept in UserAllInfo (getrwdyear, getrwdweek, getrwdday) with the week's count (loginCount).
+/// </summary>
+public class RewardDate
+{
+    static RewardDate instance;
+
+    public static bool hasGetReward;
+
+    int rewardCount;
+    DailyRewardType rewardType;
+
+    public static RewardDate sharedInstance()
+    {
+        if (instance == null)
+        {
+            instance = new RewardDate();
+        }
+        return instance;
+    }
+
+    public int getCurrentWeek()
+    {
+        return ISOWeek.GetWeekOfYear(DateTime.Now);
+    }
+
+    static int Today()
+    {
+        return DateTime.Now.DayOfWeek == DayOfWeek.Sunday ? 7 : (int)DateTime.Now.DayOfWeek;
+    }
+
+    bool IsThisWeek()
+    {
+        return UserAllInfo.allInfo.getrwdyear == ISOWeek.GetYear(DateTime.Now) && UserAllInfo.allInfo.getrwdweek == getCurrentWeek();
+    }
+
+    /// <summary>
+    /// Days claimed this week.
+    /// </summary>
+    public int getLoginCount()
+    {
+        return IsThisWeek() ? UserAllInfo.allInfo.loginCount : 0;
+    }
+
+    /// <summary>
+    /// True while today's reward is not yet claimed.
+    /// </summary>
+    public bool isTodayReward()
+    {
+        return !IsThisWeek() || UserAllInfo.allInfo.getrwdday != Today();
+    }
+
+    /// <summary>
+    /// Remembers the reward of the day that can be claimed now.
+    /// </summary>
+    public void SetRewardCount(int count, DailyRewardType type)
+    {
+        rewardCount = count;
+        rewardType = type;
+    }
+
+    /// <summary>
+    /// Grants today's reward, counts the day and closes the sign-in dialog.
+    /// </summary>
+    public void receivedTodayReward()
+    {
+        if (!isTodayReward())
+        {
+            return;
+        }
+        if (rewardType == DailyRewardType.Gold)
+        {
+            Interface.GoldChange(GameData.goldCount + rewardCount);
+        }
+        else
+        {
+            Interface.DiamondChange(GameData.diamondCount + rewardCount);
+        }
+        Interface.LoginCountChange(getLoginCount() + 1, ISOWeek.GetYear(DateTime.Now), getCurrentWeek(), Today());
+        DialogRootController.instance.CloseDialog();
+    }
+}

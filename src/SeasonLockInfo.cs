@@ -1,0 +1,5 @@
+/// <summary>
+/// The lock over a season on the season screen.
+/// </summary>
+public class SeasonLockInfo : MotorLockTag {
+}

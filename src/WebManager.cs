@@ -54,6 +54,7 @@ public class WebManager : MonoBehaviour
             if (items.Count == 0)
                 return;
             current = items.Dequeue();
+            Debug.Log("request " + current.M + "/" + current.A + " " + (current.P == null ? "[]" : current.P.ToString(Newtonsoft.Json.Formatting.None)));
             if (!Interface.isNetworkConnected())
             {
                 Finish(null);
@@ -62,7 +63,11 @@ public class WebManager : MonoBehaviour
             reply = Post(current);
         }
         if (reply.IsCompleted)
+        {
+            if (reply.Exception != null)
+                Debug.Log("request failed: " + reply.Exception.InnerException.Message);
             Finish(reply.Status == TaskStatus.RanToCompletion ? reply.Result : null);
+        }
     }
 
     private static async Task<string> Post(WebItem item)
@@ -97,9 +102,12 @@ public class WebManager : MonoBehaviour
             text = null;
         }
         item.content = text ?? string.Empty;
+        Debug.Log("reply " + item.M + "/" + item.A + " " + (text ?? "(none)"));
         item.Success = text != null && code != RepeatLoginCode;
         item.CallBackType = !item.Success ? WebCallBackType.NoConnect : code == 10000 ? WebCallBackType.AllSuccess : WebCallBackType.Success;
-        if (code == RepeatLoginCode && AccountLoginController.instance != null)
+        // The login scene's controller is gone once the menu scene is loaded, but its RepeatLogin only
+        // shows the menu scene's dialog, so it is called on the instance the login scene left.
+        if (code == RepeatLoginCode && (object)AccountLoginController.instance != null)
             AccountLoginController.instance.RepeatLogin();
         if (item.Callback != null)
             item.Callback(item);

@@ -1,0 +1,80 @@
+using System;
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using UI;
+using UnityEngine;
+
+/// <summary>
+/// A fresh install of the game against a fresh game server stand-in on this machine, with the example's scenes.
+/// </summary>
+public abstract class ServerTest : GameTest
+{
+    protected readonly string statePath = Path.Combine(Path.GetTempPath(), "server-" + Guid.NewGuid() + ".json");
+    protected readonly GameServer.Server server;
+
+    protected ServerTest()
+    {
+        AndroidJavaClass.NetworkConnected = true;
+        SystemInfo.deviceUniqueIdentifier = "device-1";
+        server = new GameServer.Server(statePath, Path.Combine(AppContext.BaseDirectory, "data.json"));
+        Scenes.Register("http://127.0.0.1:" + server.Start(0) + "/");
+    }
+
+    /// <summary>Starts the game: the first scene is loaded.</summary>
+    protected static void Boot()
+    {
+        Scenes.Register(Scenes.ServerUrl);
+        Host.LoadLevel(0);
+    }
+
+    /// <summary>Another device: its own PlayerPrefs and device id.</summary>
+    protected void NewInstall(string device)
+    {
+        Host.Reset();
+        SystemInfo.deviceUniqueIdentifier = device;
+        PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
+        GameData.Clear();
+    }
+
+    protected static AccountLoginController Account { get { return AccountLoginController.instance; } }
+
+    protected static bool Until(Func<bool> done) { return Host.RunUntil(done, 10); }
+
+    protected static bool InMenu() { return Application.loadedLevelName == LogoController.MenuLevel; }
+
+    protected static bool DialogShown(DialogType type)
+    {
+        return DialogRootController.instance.dialogs[(int)type].activeSelf;
+    }
+
+    /// <summary>A request made straight to the server, as another device would.</summary>
+    protected JObject Request(string m, string a, JArray p, string username = "", string loginTime = "")
+    {
+        return JObject.Parse(server.Handle(new JObject { { "M", m }, { "A", a }, { "P", p }, { "username", username }, { "loginTime", loginTime } }.ToString()));
+    }
+
+    /// <summary>An e-mail account on the server; returns its [username, loginTime].</summary>
+    protected JArray Registered(string email, string password)
+    {
+        return (JArray)Request("Login", "Register", new JArray(email, StringEncryption.GetMd5_16(password)))["result"];
+    }
+
+    /// <summary>The e-mail login as the player fills it in.</summary>
+    protected static LoginDialogController TypeLogin(string email, string password)
+    {
+        LoginDialogController dialog = Account.LoginDialog.GetComponent<LoginDialogController>();
+        dialog.Account.value = email;
+        dialog.Password.value = password;
+        dialog.Login();
+        return dialog;
+    }
+
+    public override void Dispose()
+    {
+        server.Stop();
+        base.Dispose();
+        File.Delete(statePath);
+        AndroidJavaClass.NetworkConnected = true;
+    }
+}

@@ -12,17 +12,20 @@ public static class Program
     public static void Main(string[] args)
     {
         string url = args.Length > 1 && args[0] == "--url" ? args[1] : null;
+        // Every run is a fresh install: the device's PlayerPrefs (and the server's state) in a new folder.
+        string folder = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
         GameServer.Server server = null;
         if (url == null)
         {
-            string state = Path.Combine(Directory.GetCurrentDirectory(), "server-state.json");
+            string state = Path.Combine(folder, "server-state.json");
             server = new GameServer.Server(state, Path.Combine(AppContext.BaseDirectory, "data.json"));
             url = "http://127.0.0.1:" + server.Start(0) + "/";
         }
-        PlayerPrefs.FilePath = Path.Combine(Directory.GetCurrentDirectory(), "prefs.json");
+        PlayerPrefs.FilePath = Path.Combine(folder, "prefs.json");
         Host.Log = line => Console.WriteLine("  " + line);
         Scenes.Register(url);
-        Console.WriteLine("game server: " + url);
+        Console.WriteLine("game server: " + url + ", device data: " + folder);
 
         Host.LoadLevel(0);
         Dictionary<GameObject, bool> shown = new Dictionary<GameObject, bool>();

@@ -25,13 +25,19 @@ public static class Scenes
         GameObject go = new GameObject(name);
         go.SetActive(false);
         go.transform.parent = parent.transform;
-        Watched.Add(go);
         return go.AddComponent<T>();
     }
 
+    /// <summary>A panel, dialog or menu (hidden until the game shows it), watched by the host.</summary>
     static GameObject Panel(GameObject parent, string name)
     {
-        return Child<Transform>(parent, name).gameObject;
+        return Watch(Child<Transform>(parent, name)).gameObject;
+    }
+
+    static T Watch<T>(T panel) where T : Component
+    {
+        Watched.Add(panel.gameObject);
+        return panel;
     }
 
     static void Logo()
@@ -57,12 +63,12 @@ public static class Scenes
         account.BindingAccountTip = Panel(root, "BindingAccountTip");
         account.BindingCancelDialog = Panel(root, "BindingCancelDialog");
         account.BlockTip = Panel(root, "BlockTip");
-        account.LoginDialog = Child<LoginDialogController>(root, "LoginDialog").gameObject;
-        account.RegistDialog = Child<RegistDialogController>(root, "RegistDialog").gameObject;
-        account.RegistSuccessDialog = Child<RegistSuccessDialog>(root, "RegistSuccessDialog").gameObject;
-        account.BindingDialog = Child<BindingDialogController>(root, "BindingDialog").gameObject;
-        account.BindingSuccessDialog = Child<BindingSuccessDialog>(root, "BindingSuccessDialog").gameObject;
-        account.ForgetPasswordDialog = Child<ForgetPasswordDialogController>(root, "ForgetPasswordDialog").gameObject;
+        account.LoginDialog = Watch(Child<LoginDialogController>(root, "LoginDialog")).gameObject;
+        account.RegistDialog = Watch(Child<RegistDialogController>(root, "RegistDialog")).gameObject;
+        account.RegistSuccessDialog = Watch(Child<RegistSuccessDialog>(root, "RegistSuccessDialog")).gameObject;
+        account.BindingDialog = Watch(Child<BindingDialogController>(root, "BindingDialog")).gameObject;
+        account.BindingSuccessDialog = Watch(Child<BindingSuccessDialog>(root, "BindingSuccessDialog")).gameObject;
+        account.ForgetPasswordDialog = Watch(Child<ForgetPasswordDialogController>(root, "ForgetPasswordDialog")).gameObject;
     }
 
     static void Menu()
@@ -77,7 +83,97 @@ public static class Scenes
         menus.unClickLayer = Panel(menuRoot, "UnClickLayer");
         new GameObject("SoundManager").AddComponent<SoundManager>();
         new GameObject("BillingManager").AddComponent<BillingManager>();
-        new GameObject("MenuUIManager").AddComponent<MenuUIManager>();
+        Garage();
+
+        GameObject boot = new GameObject("MenuUIManager");
+        boot.SetActive(false);
+        MenuUIManager manager = boot.AddComponent<MenuUIManager>();
+        manager.diamondBuyQueue = new GameObject("DiamondBuyQueue").AddComponent<DiamondBuyQueue>();
+        manager.storeBoard = new GameObject("StoreBoard").AddComponent<StoreBoardController>();
+        manager.startBoard = new GameObject("StartBoard").AddComponent<StartBoard>();
+        manager.propSelectedInfo = PropSelectedInfo;
+        manager.randomProp = new GameObject("RandomProp").AddComponent<RandomProp>();
+        manager.allMissions = new GameObject("AllMissions").AddComponent<AllMissionsController>();
+        boot.SetActive(true);
+    }
+
+    static PropSelectedInfo PropSelectedInfo;
+
+    static CostInfo Cost(CostType type, int value, string payCode = "")
+    {
+        return new CostInfo { type = type, value = value, payCode = payCode };
+    }
+
+    /// <summary>
+    /// The garage as the scene holds it: the 14 motors (their grade and the prices the motor table doesn't hold;
+    /// the rest comes from the table), the weapons and the props with their prices.
+    /// </summary>
+    static void Garage()
+    {
+        int[] grades = { 0, 0, 1, 1, 1, 2, 2, 3, 3, 3, 4, 4, 4, 5 };
+        GameObject garage = new GameObject("MotorShow");
+        garage.SetActive(false);
+        MotorShowController show = garage.AddComponent<MotorShowController>();
+        show.BackupMotors = new GameObject[grades.Length];
+        for (int i = 0; i < grades.Length; i++)
+        {
+            MotorData motor = Child<MotorData>(garage, "Motor" + i);
+            motor.gameObject.SetActive(true);
+            motor.motorIndex = i;
+            motor.motorGrade = grades[i];
+            motor.hiredCost = Cost(CostType.Gold, 300 * (grades[i] + 1));
+            motor.allUpdateCost = Cost(CostType.Diamond, 20 * (grades[i] + 1));
+            motor.handselCost = Cost(CostType.Diamond, 10 * (grades[i] + 1));
+            motor.promoCost = Cost(CostType.Yuan, 6 * (grades[i] + 1), "1" + i.ToString("D2"));
+            show.BackupMotors[i] = motor.gameObject;
+        }
+        garage.SetActive(true);
+        MotorIndexPoints points = new GameObject("MotorIndexPoints").AddComponent<MotorIndexPoints>();
+        points.points = new UISprite[grades.Length];
+        for (int i = 0; i < grades.Length; i++)
+        {
+            points.points[i] = Child<UISprite>(points.gameObject, "Point" + i);
+        }
+        new GameObject("MotorCamera").AddComponent<MotorCameraController>();
+        MotorPromo promo = new GameObject("MotorPromo").AddComponent<MotorPromo>();
+        promo.promoDialog = Watch(Child<MotorPromoDialog>(promo.gameObject, "MotorPromoDialog")).gameObject;
+
+        GameObject weaponRoot = new GameObject("WeaponSelect");
+        weaponRoot.SetActive(false);
+        WeaponSelectController weapons = weaponRoot.AddComponent<WeaponSelectController>();
+        string[] weaponNames = { "靴子", "棒球棍", "链条", "仙人掌" };
+        CostInfo[] weaponCosts = { Cost(CostType.Gold, 0), Cost(CostType.Gold, 800), Cost(CostType.Gold, 1500), Cost(CostType.Diamond, 20) };
+        weapons.weapons = new WeaponData[weaponNames.Length];
+        for (int i = 0; i < weaponNames.Length; i++)
+        {
+            WeaponData weapon = Child<WeaponData>(weaponRoot, "Weapon" + i);
+            weapon.weaponIndex = i;
+            weapon.weaponName = weaponNames[i];
+            weapon.type = (WeaponType)i;
+            weapon.buyCost = weaponCosts[i];
+            weapon.damageValue = 10 * (i + 1);
+            weapons.weapons[i] = weapon;
+        }
+        weaponRoot.SetActive(true);
+
+        GameObject propRoot = new GameObject("PropSelected");
+        propRoot.SetActive(false);
+        PropSelectedInfo = propRoot.AddComponent<PropSelectedInfo>();
+        PropSelectedInfo.weaponController = weapons;
+        PropType[] types = { PropType.None, PropType.StartSprint, PropType.Reserve, PropType.Shield, PropType.RevivalSprint, PropType.Performance, PropType.Missile };
+        float[] values = { 0, 3, 2, 0, 3, 10, 0 };
+        CostInfo[] propCosts = { Cost(CostType.Gold, 350), Cost(CostType.Gold, 500), Cost(CostType.Gold, 600), Cost(CostType.Diamond, 5),
+            Cost(CostType.Gold, 400), Cost(CostType.Diamond, 8), Cost(CostType.Diamond, 5) };
+        PropSelectedInfo.propDatas = new PropData[types.Length];
+        for (int i = 0; i < types.Length; i++)
+        {
+            PropData prop = Child<PropData>(propRoot, "Prop" + i);
+            prop.propIndex = i;
+            prop.propInfo = new PropInfo { type = types[i], value = values[i] };
+            prop.buyCost = propCosts[i];
+            PropSelectedInfo.propDatas[i] = prop;
+        }
+        propRoot.SetActive(true);
     }
 
     /// <summary>One hidden panel per member of the enum, at the member's index.</summary>

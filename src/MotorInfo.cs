@@ -21,8 +21,37 @@ public class MotorInfo : UData
     {
     }
     static string filename = "TestDb.db";
+    /// <summary>
+    /// Loads the cost, motor and unit rows into datamanager, in that order (a motor's unlockCost and a unit's buyCost
+    /// are positions in costList). The database is made on the first start from the schema and rows shipped in
+    /// Resources (TestDb, TestDbRows).
+    /// </summary>
     public void Init()
     {
+        filePath = System.IO.Path.Combine(Application.persistentDataPath, filename);
+        bool isNew = !System.IO.File.Exists(filePath);
+        access.OpenDB(filePath);
+        if (isNew)
+        {
+            access.CreateTables(Resources.Load<TextAsset>("TestDb").text, Resources.Load<TextAsset>("TestDbRows").text);
+        }
+        datamanager data = datamanager.Ins();
+        data.costList.Clear();
+        data.motorList.Clear();
+        data.unitList.Clear();
+        using (SqliteDataReader reader = access.ExecuteQuery("SELECT * FROM cost ORDER BY costId"))
+        {
+            while (reader.Read()) data.costList.Add(new costinfo().Init(reader));
+        }
+        using (SqliteDataReader reader = access.ExecuteQuery("SELECT * FROM motor ORDER BY motorId"))
+        {
+            while (reader.Read()) data.motorList.Add(new motorinfo().Init(reader));
+        }
+        using (SqliteDataReader reader = access.ExecuteQuery("SELECT * FROM motorunit ORDER BY motorUnitId, UnitType, unitGrade"))
+        {
+            while (reader.Read()) data.unitList.Add(new motorunitinfo().Init(reader));
+        }
+        access.CloseSqlConnection();
     }
     /// <summary>
     /// Holder for rows loaded from SQLite. Ins creates the single instance with empty lists on its
@@ -65,6 +94,11 @@ public class MotorInfo : UData
 
 
         public costinfo(){ }
+
+        public CostInfo ToCostInfo()
+        {
+            return new CostInfo { type = type, value = value, payCode = payCode };
+        }
         /// <summary>
         /// These casts unbox, so each column value must come back as exactly int or string. A boxed
         /// long would throw InvalidCastException.
@@ -113,7 +147,7 @@ public class MotorInfo : UData
 
         public bool isHandsel;
         private int costId;
-        private int unitId;
+        public int unitId;
         
         public motorinfo(){ }
         /// <summary>
@@ -154,6 +188,7 @@ public class MotorInfo : UData
             // The float cast only unboxes a float. A double value would throw.
             unitValue = (float)reader.GetValue("unitValue");
             costId = (int)reader.GetValue("buyCost");
+            buyCost = datamanager.Ins().costList[costId].ToCostInfo();
             type = (MotorUnitType)(int)reader.GetValue("UnitType");
 
 

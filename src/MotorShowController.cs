@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The garage's motor carousel: BackupMotors holds every motor (a MotorData each, in motor id order), Motors the ones
-/// shown; one of them is selected (UserAllInfo.motorShowIndex).
+/// shown; one of them is selected (UserAllInfo.motorShowIndex, GameData.selectedMotor). The motors take their name,
+/// type, unlock price and units from the motor table (MotorInfo).
 /// </summary>
 public class MotorShowController : MonoBehaviour
 {
@@ -19,7 +20,31 @@ public class MotorShowController : MonoBehaviour
     void Awake()
     {
         instance = this;
+        MotorInfo info = new MotorInfo();
+        info.Init();
+        foreach (GameObject motor in BackupMotors)
+        {
+            Fill(motor.GetComponent<MotorData>(), MotorInfo.datamanager.Ins());
+        }
         updateShowMotors();
+        GameData.selectedMotor = SelectedMotor();
+    }
+
+    /// <summary>
+    /// A motor's figures from its table row; its units are the player's own (GameData.motorDatas), each given its
+    /// per-grade rows (a unit set holds 6 grades of each of the 4 unit types, in type order).
+    /// </summary>
+    static void Fill(MotorData motor, MotorInfo.datamanager data)
+    {
+        MotorInfo.motorinfo row = data.motorList[motor.motorIndex];
+        motor.motorType = row.motorType;
+        motor.motorName = row.motorName;
+        motor.unLockCost = row.unLockCost.ToCostInfo();
+        motor.motorUnits = GameData.motorDatas[motor.motorIndex].motorUnits;
+        foreach (MotorUnit unit in motor.motorUnits)
+        {
+            unit.unitGradeInfos = data.unitList.GetRange((row.unitId * 4 + (int)unit.type) * 6, 6).ToArray();
+        }
     }
 
     public MotorData SelectedMotor()
@@ -96,6 +121,7 @@ public class MotorShowController : MonoBehaviour
         UserAllInfo.allInfo.motorShowIndex = index;
         CommonUtil.SetDataInt("MotorShowIndex", index);
         resetMotors();
+        GameData.selectedMotor = SelectedMotor();
     }
 
     public void ShowMotorFront()

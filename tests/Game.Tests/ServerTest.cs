@@ -72,9 +72,12 @@ public abstract class ServerTest : GameTest
 
     public override void Dispose()
     {
+        Exception error = Host.Errors.FirstOrDefault();
         server.Stop();
         base.Dispose();
         File.Delete(statePath);
         AndroidJavaClass.NetworkConnected = true;
+        if (error != null)
+            throw new Exception("a script failed", error);
     }
 }

@@ -33,6 +33,8 @@ public class LogoController : MonoBehaviour
         foreach (var weapon in info.weaponDatas)
             GameData.weaponDatas[weapon.Key] = new WeaponSaveData { weaponCount = weapon.Value.weaponCount, isForever = weapon.Value.isForever };
 
+        GameData.weaponShowIndex = info.weaponShowIndex;
+
         GameData.motorDatas = new MotorSaveData[info.motorDatas.Count];
         foreach (var motor in info.motorDatas)
         {

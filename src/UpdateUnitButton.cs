@@ -102,9 +102,10 @@ public class UpdateUnitButton : MonoBehaviour {
 	}
 	
 	public void CostSuccess(){
+        // The grade has already been raised: the price paid is the current grade's.
         GameAnalytics.BuyPropAnaytics(motorData.motorType.ToString() + "_" + motorUnit.type.ToString(),
-                motorUnit.unitGradeInfos[motorUnit.unitGrade + 1].buyCost.type,
-                motorUnit.unitGradeInfos[motorUnit.unitGrade + 1].buyCost.value);
+                motorUnit.unitGradeInfos[motorUnit.unitGrade].buyCost.type,
+                motorUnit.unitGradeInfos[motorUnit.unitGrade].buyCost.value);
 		MissionDataCollector.CollectUpdateMotor(1);
         SoundManager.instance.PlayUpGrade();
         MotorShowController.instance.ShowUpdateGlow();

@@ -10,7 +10,15 @@ using Xunit;
 /// </summary>
 public abstract class GameTest : IDisposable
 {
-    protected readonly string prefsPath = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
+    /// <summary>The device's data folder (PlayerPrefs, the motor table's database).</summary>
+    protected static string NewDeviceFolder()
+    {
+        string folder = Path.Combine(Path.GetTempPath(), "device-" + Guid.NewGuid());
+        Directory.CreateDirectory(folder);
+        return folder;
+    }
+
+    protected readonly string prefsPath = Path.Combine(NewDeviceFolder(), "prefs.json");
 
     protected GameTest()
     {
@@ -40,6 +48,6 @@ public abstract class GameTest : IDisposable
     public virtual void Dispose()
     {
         Host.Reset();
-        File.Delete(prefsPath);
+        Directory.Delete(Path.GetDirectoryName(prefsPath), true);
     }
 }

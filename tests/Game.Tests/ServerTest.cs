@@ -33,8 +33,22 @@ public abstract class ServerTest : GameTest
     {
         Host.Reset();
         SystemInfo.deviceUniqueIdentifier = device;
-        PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
+        PlayerPrefs.FilePath = Path.Combine(NewDeviceFolder(), "prefs.json");
         GameData.Clear();
+    }
+
+    /// <summary>Starts the game and plays as this device's guest until the menu scene is up.</summary>
+    protected static void EnterMenu()
+    {
+        Boot();
+        Host.RunUntil(() => Account.LoginDialog.activeSelf, 10);
+        Account.LoginDialog.GetComponent<LoginDialogController>().QuicklyLogin();
+        Host.RunUntil(() => InMenu() && MenuUIManager.isLoadUIFinished, 10);
+    }
+
+    protected static bool MenuShown(MenuType type)
+    {
+        return MenuRootController.instance.menus[(int)type].activeSelf;
     }
 
     protected static AccountLoginController Account { get { return AccountLoginController.instance; } }
@@ -52,6 +66,12 @@ public abstract class ServerTest : GameTest
     protected JObject Request(string m, string a, JArray p, string username = "", string loginTime = "")
     {
         return JObject.Parse(server.Handle(new JObject { { "M", m }, { "A", a }, { "P", p }, { "username", username }, { "loginTime", loginTime } }.ToString()));
+    }
+
+    /// <summary>The player's data as the server holds it (short keys).</summary>
+    protected JObject ServerCopy()
+    {
+        return (JObject)Request("User", "GetAllInfo", new JArray(), UserAllInfo.allInfo.username, UserAllInfo.allInfo.loginTime)["result"];
     }
 
     /// <summary>An e-mail account on the server; returns its [username, loginTime].</summary>

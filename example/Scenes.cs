@@ -20,10 +20,18 @@ public static class Scenes
         Host.RegisterLevel(1, LogoController.MenuLevel, Menu);
     }
 
+    /// <summary>A hidden child object.</summary>
     static T Child<T>(GameObject parent, string name) where T : Component
     {
+        T child = Part<T>(parent, name);
+        child.gameObject.SetActive(false);
+        return child;
+    }
+
+    /// <summary>A part of a hidden panel, shown with it.</summary>
+    static T Part<T>(GameObject parent, string name) where T : Component
+    {
         GameObject go = new GameObject(name);
-        go.SetActive(false);
         go.transform.parent = parent.transform;
         return go.AddComponent<T>();
     }
@@ -84,6 +92,7 @@ public static class Scenes
         new GameObject("SoundManager").AddComponent<SoundManager>();
         new GameObject("BillingManager").AddComponent<BillingManager>();
         Garage();
+        UserCentre(dialogs.dialogs, menus.menus);
 
         GameObject boot = new GameObject("MenuUIManager");
         boot.SetActive(false);
@@ -98,6 +107,29 @@ public static class Scenes
     }
 
     static PropSelectedInfo PropSelectedInfo;
+
+    /// <summary>
+    /// The user centre's screen and dialogs: the figures, the player header on the main menu, the avatars, the
+    /// nickname (a rename costs 10 diamonds), about and feedback on the options menu.
+    /// </summary>
+    static void UserCentre(GameObject[] dialogs, GameObject[] menus)
+    {
+        menus[(int)MenuType.USER_CENTER].AddComponent<UserCenterController>();
+        menus[(int)MenuType.MAIN].AddComponent<UserInfo>();
+        GameObject pictures = dialogs[(int)DialogType.EditUserPicture];
+        for (int i = 0; i < 8; i++)
+        {
+            Part<EditUserPicture>(pictures, "Icon" + i).iconId = i;
+        }
+        Part<EditUserPictureOKButton>(pictures, "OK");
+        GameObject nickname = dialogs[(int)DialogType.EditUserNickname];
+        NickNameOKButton ok = Part<NickNameOKButton>(nickname, "OK");
+        ok.costInfo = Cost(CostType.Diamond, 10);
+        Part<RandomNicknameButton>(nickname, "Random").inputText = ok.nickName;
+        dialogs[(int)DialogType.ChangeNicknameConfirm].AddComponent<ChangeNicknameConfirmDialog>();
+        Part<AboutInfo>(menus[(int)MenuType.OPTION], "About");
+        Part<FeedBackButton>(menus[(int)MenuType.OPTION], "FeedBack");
+    }
 
     static CostInfo Cost(CostType type, int value, string payCode = "")
     {
@@ -117,8 +149,7 @@ public static class Scenes
         show.BackupMotors = new GameObject[grades.Length];
         for (int i = 0; i < grades.Length; i++)
         {
-            MotorData motor = Child<MotorData>(garage, "Motor" + i);
-            motor.gameObject.SetActive(true);
+            MotorData motor = Part<MotorData>(garage, "Motor" + i);
             motor.motorIndex = i;
             motor.motorGrade = grades[i];
             motor.hiredCost = Cost(CostType.Gold, 300 * (grades[i] + 1));
@@ -132,7 +163,7 @@ public static class Scenes
         points.points = new UISprite[grades.Length];
         for (int i = 0; i < grades.Length; i++)
         {
-            points.points[i] = Child<UISprite>(points.gameObject, "Point" + i);
+            points.points[i] = Part<UISprite>(points.gameObject, "Point" + i);
         }
         new GameObject("MotorCamera").AddComponent<MotorCameraController>();
         MotorPromo promo = new GameObject("MotorPromo").AddComponent<MotorPromo>();
@@ -146,7 +177,7 @@ public static class Scenes
         weapons.weapons = new WeaponData[weaponNames.Length];
         for (int i = 0; i < weaponNames.Length; i++)
         {
-            WeaponData weapon = Child<WeaponData>(weaponRoot, "Weapon" + i);
+            WeaponData weapon = Part<WeaponData>(weaponRoot, "Weapon" + i);
             weapon.weaponIndex = i;
             weapon.weaponName = weaponNames[i];
             weapon.type = (WeaponType)i;
@@ -167,7 +198,7 @@ public static class Scenes
         PropSelectedInfo.propDatas = new PropData[types.Length];
         for (int i = 0; i < types.Length; i++)
         {
-            PropData prop = Child<PropData>(propRoot, "Prop" + i);
+            PropData prop = Part<PropData>(propRoot, "Prop" + i);
             prop.propIndex = i;
             prop.propInfo = new PropInfo { type = types[i], value = values[i] };
             prop.buyCost = propCosts[i];

@@ -1,5 +1,5 @@
 // Stand-ins for the outside SDKs the game calls: Umeng (analytics and feedback), UMCOM (community) and
-// ChartboostSDK (more-apps ads). They record nothing and show nothing. Not the SDKs' code.
+// ChartboostSDK (more-apps ads). They show nothing; opening feedback writes a line to the log. Not the SDKs' code.
 namespace Umeng
 {
     public static class GA
@@ -18,7 +18,8 @@ namespace Umeng
 
     public static class Analytics
     {
-        public static void FeedBackStart() { }
+        /// <summary>Opens the SDK's feedback page: here a line in the log.</summary>
+        public static void FeedBackStart() { UnityEngine.Debug.Log("Umeng: feedback opened"); }
     }
 }
 

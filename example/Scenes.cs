@@ -93,12 +93,13 @@ public static class Scenes
         new GameObject("BillingManager").AddComponent<BillingManager>();
         Garage();
         UserCentre(dialogs.dialogs, menus.menus);
+        Store(dialogs.dialogs, menus.menus);
 
         GameObject boot = new GameObject("MenuUIManager");
         boot.SetActive(false);
         MenuUIManager manager = boot.AddComponent<MenuUIManager>();
         manager.diamondBuyQueue = new GameObject("DiamondBuyQueue").AddComponent<DiamondBuyQueue>();
-        manager.storeBoard = new GameObject("StoreBoard").AddComponent<StoreBoardController>();
+        manager.storeBoard = StoreBoard;
         manager.startBoard = new GameObject("StartBoard").AddComponent<StartBoard>();
         manager.propSelectedInfo = PropSelectedInfo;
         manager.randomProp = new GameObject("RandomProp").AddComponent<RandomProp>();
@@ -107,6 +108,104 @@ public static class Scenes
     }
 
     static PropSelectedInfo PropSelectedInfo;
+    static StoreBoardController StoreBoard;
+
+    static SpreeItem Item(SpreeType type, int count) { return new SpreeItem { type = type, count = count }; }
+
+    /// <summary>Room for a pack's items on a dialog: icon, count and gift tag each.</summary>
+    static SpreeContainer[] Containers(GameObject dialog, int count)
+    {
+        SpreeContainer[] containers = new SpreeContainer[count];
+        for (int i = 0; i < count; i++)
+        {
+            containers[i] = new SpreeContainer { iconSprite = Part<UISprite>(dialog, "Icon" + i), countLabel = Part<UILabel>(dialog, "Count" + i),
+                handselTag = Part<Transform>(dialog, "Gift" + i).gameObject };
+        }
+        return containers;
+    }
+
+    /// <summary>
+    /// The store: its tabs, the diamond packs (real money), the gold packs (diamonds), the gift packs with the
+    /// contents Interface grants for each, the shortage dialogs, the promotions, the balance header, and the
+    /// Confirm dialog that finishes a purchase waiting for diamonds (DiamondBuyQueue).
+    /// </summary>
+    static void Store(GameObject[] dialogs, GameObject[] menus)
+    {
+        GameObject store = menus[(int)MenuType.STORE];
+        StoreBoard = store.AddComponent<StoreBoardController>();
+        StoreBoard.toggles = new UIToggle[4];
+        for (int i = 0; i < 4; i++) StoreBoard.toggles[i] = Part<UIToggle>(store, "Tab" + i);
+        int[] yuan = { 6, 12, 30, 68 }, diamondGifts = { 0, 20, 80, 240 };
+        BuyDiamondButton[] diamondPacks = new BuyDiamondButton[yuan.Length];
+        for (int i = 0; i < yuan.Length; i++)
+        {
+            diamondPacks[i] = Part<BuyDiamondButton>(store, "DiamondPack" + i);
+            diamondPacks[i].payCost = Cost(CostType.Yuan, yuan[i], "3" + i.ToString("D2"));
+            diamondPacks[i].handselCost = Cost(i == 0 ? CostType.None : CostType.Diamond, diamondGifts[i]);
+        }
+        int[] diamonds = { 10, 30, 60, 120 }, goldGifts = { 0, 200, 600, 1500 };
+        BuyGoldButton[] goldPacks = new BuyGoldButton[diamonds.Length];
+        for (int i = 0; i < diamonds.Length; i++)
+        {
+            goldPacks[i] = Part<BuyGoldButton>(store, "GoldPack" + i);
+            goldPacks[i].payCost = Cost(CostType.Diamond, diamonds[i]);
+            goldPacks[i].handselCost = Cost(i == 0 ? CostType.None : CostType.Gold, goldGifts[i]);
+        }
+        dialogs[(int)DialogType.GoldDeficiency].AddComponent<GoldDeficiencyDialog>().BuyGoldInfos = goldPacks;
+        dialogs[(int)DialogType.DiamondDeficiency].AddComponent<DiamondDeficiencyDialog>().BuyDiamondInfos = diamondPacks;
+        MissileDeficiencyDialog missiles = dialogs[(int)DialogType.MissileDeficiency].AddComponent<MissileDeficiencyDialog>();
+        missiles.costInfo = Cost(CostType.Diamond, 10);
+        missiles.missileCount = 5;
+
+        object[][] packs =
+        {
+            new object[] { DialogType.FirstSpree, 0, 0, new[] { Item(SpreeType.Diamond, 288), Item(SpreeType.Gold, 9999), Item(SpreeType.Prop_StartSprint, 20), Item(SpreeType.Prop_Missile, 20) } },
+            new object[] { DialogType.BigSpree, 30, 100, new[] { Item(SpreeType.Diamond, 399), Item(SpreeType.Gold, 15999), Item(SpreeType.Prop_Missile, 150), Item(SpreeType.Weapon_Cactus, 150) } },
+            new object[] { DialogType.ValueSpree, 10, 40, new[] { Item(SpreeType.Weapon_Cactus, 40), Item(SpreeType.Prop_StartSprint, 40), Item(SpreeType.Prop_Performance, 40), Item(SpreeType.Prop_Missile, 40) } },
+            new object[] { DialogType.BlessSpree, 0, 2, new[] { Item(SpreeType.Diamond, 10), Item(SpreeType.Gold, 99), Item(SpreeType.Weapon_Cactus, 1), Item(SpreeType.Prop_Missile, 1) } },
+            new object[] { DialogType.GoldSpree, 20, 60, new[] { Item(SpreeType.Gold, 29999), Item(SpreeType.Prop_Reserve, 15), Item(SpreeType.Prop_StartSprint, 10), Item(SpreeType.Prop_Shield, 10) } },
+            new object[] { DialogType.MissileSpree, 10, 30, new[] { Item(SpreeType.Prop_Missile, 65), Item(SpreeType.Prop_Shield, 25), Item(SpreeType.Prop_RevivalSprint, 25) } },
+            new object[] { DialogType.WeaponSpree, 15, 45, new[] { Item(SpreeType.Gold, 5999), Item(SpreeType.Weapon_Cactus, 30), Item(SpreeType.Weapon_Bat, 30), Item(SpreeType.Weapon_Chain, 30) } },
+            new object[] { DialogType.MotorASpree, 20, 60, new[] { Item(SpreeType.Motor, 7), Item(SpreeType.Prop_Missile, 10), Item(SpreeType.Prop_StartSprint, 10), Item(SpreeType.Prop_Shield, 10) } },
+            new object[] { DialogType.MotorSSpree, 30, 90, new[] { Item(SpreeType.Motor, 9), Item(SpreeType.Prop_Missile, 15), Item(SpreeType.Prop_Reserve, 15), Item(SpreeType.Prop_Performance, 15) } },
+        };
+        foreach (object[] pack in packs)
+        {
+            DialogType type = (DialogType)pack[0];
+            GameObject dialog = dialogs[(int)type];
+            SpreeData spree = dialog.AddComponent<SpreeData>();
+            spree.buyCost = Cost(CostType.Yuan, (int)pack[1], "2" + ((int)type).ToString("D2"));
+            spree.originCost = (int)pack[2];
+            spree.items = (SpreeItem[])pack[3];
+            spree.containers = Containers(dialog, spree.items.Length);
+            BuySpreeButton button = Part<BuySpreeButton>(store, type + "Button");
+            button.spreeType = type;
+            button.spreeData = spree;
+        }
+        Part<FirstSpreeReceiveButton>(dialogs[(int)DialogType.FirstSpree], "Receive").spreeData = dialogs[(int)DialogType.FirstSpree].GetComponent<SpreeData>();
+        Part<FirstSpreeButton>(store, "FirstSpreeButton");
+        Part<BigSpreeButton>(menus[(int)MenuType.MAIN], "BigSpreeButton");
+        Part<ValueSpreeButton>(menus[(int)MenuType.MAIN], "ValueSpreeButton");
+        GameObject success = dialogs[(int)DialogType.SpreeSuccess];
+        success.AddComponent<SpreeSuccessDialog>().containers = Containers(success, 4);
+
+        Part<DiamondPromoController>(store, "DiamondPromo");
+        Part<BuyGoldGiveMotorButton>(menus[(int)MenuType.GARAGE], "GoldGiveMotor");
+        GameObject promo = MotorPromo.instance.promoDialog;
+        BuyMotorButton promoBuy = Part<BuyMotorButton>(promo, "Buy");
+        promoBuy.motorLockTag = Part<MotorLockTag>(promoBuy.gameObject, "Lock");
+
+        GameObject top = new GameObject("TopBoard");
+        top.SetActive(false);
+        top.AddComponent<TopBoardController>();
+        Part<OpenDiamondButton>(top, "OpenDiamond").gameObject.AddComponent<UIButton>();
+        Part<OpenGoldButton>(top, "OpenGold").gameObject.AddComponent<UIButton>();
+        Part<StoreButton>(top, "Store");
+        top.SetActive(true);
+
+        UIButton ok = Part<UIButton>(dialogs[(int)DialogType.Confirm], "OK");
+        ok.onClick.Add(new EventDelegate(() => DiamondBuyQueue.instance.DoDiamondBuy()));
+    }
 
     /// <summary>
     /// The user centre's screen and dialogs: the figures, the player header on the main menu, the avatars, the

@@ -61,6 +61,8 @@ public class BuyDiamondButton : MonoBehaviour
 		Interface.DiamondChange(GameData.diamondCount + payCost.value * CostInfo.YuanToDiamond + handselCost.value, (bool ondone) => {
 			SoundManager.instance.PlayBuySuccess();
 			payCost.ShowSuccess();
+			// A purchase that lacked diamonds is offered again now that they have arrived.
+			DiamondBuyQueue.instance.ExecuteNext();
 		});
 		Interface.HasRechargeDiamond(null);
 	}

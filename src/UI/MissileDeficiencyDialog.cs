@@ -31,7 +31,7 @@ namespace UI
 			costInfo.Cost(gameObject,(bool isSuccess)=>{
 				// The new count is an absolute value: current count plus missileCount. The success
 				// flag of the cost callback is not checked.
-				Interface.PropCountChange((int)PropType.Missile,GameData.propDatas[(int)PropType.Missile].propCount + missileCount,delegate(bool ondone) {
+				Interface.DiamondBuyProp((int)PropType.Missile,GameData.propDatas[(int)PropType.Missile].propCount + missileCount,GameData.diamondCount - costInfo.value,delegate(bool ondone) {
 					CostSuccess();
 			});
 			});

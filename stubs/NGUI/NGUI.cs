@@ -1,6 +1,7 @@
 // Stand-in for the NGUI widget library: widgets hold the values the scripts set and read; nothing is drawn.
 // A click is the "OnClick" message and a press "OnPress(bool)", sent by name to the widget's object as NGUI's
 // UICamera does (UICamera.Click / Press below). Not NGUI's code.
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
@@ -68,10 +69,28 @@ public class UIInput : MonoBehaviour
     }
 }
 
+/// <summary>A call wired to a widget in the editor (a button's On Click list).</summary>
+public class EventDelegate
+{
+    public delegate void Callback();
+
+    readonly Callback callback;
+
+    public EventDelegate(Callback call) { callback = call; }
+
+    public static void Execute(List<EventDelegate> list)
+    {
+        foreach (EventDelegate d in list.ToArray()) d.callback();
+    }
+}
+
 public class UIButton : MonoBehaviour
 {
     public string normalSprite = "";
     public bool isEnabled = true;
+    public List<EventDelegate> onClick = new List<EventDelegate>();
+
+    void OnClick() { if (isEnabled) EventDelegate.Execute(onClick); }
 }
 
 public class UIToggle : MonoBehaviour

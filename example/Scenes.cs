@@ -94,13 +94,16 @@ public static class Scenes
         Garage();
         UserCentre(dialogs.dialogs, menus.menus);
         Store(dialogs.dialogs, menus.menus);
+        Levels(menus);
 
         GameObject boot = new GameObject("MenuUIManager");
         boot.SetActive(false);
         MenuUIManager manager = boot.AddComponent<MenuUIManager>();
         manager.diamondBuyQueue = new GameObject("DiamondBuyQueue").AddComponent<DiamondBuyQueue>();
+        manager.diamondBuyQueue.seasonController = Seasons;
         manager.storeBoard = StoreBoard;
         manager.startBoard = new GameObject("StartBoard").AddComponent<StartBoard>();
+        manager.startBoard.goStartButton.AddComponent<StartButton>();
         manager.propSelectedInfo = PropSelectedInfo;
         manager.randomProp = new GameObject("RandomProp").AddComponent<RandomProp>();
         manager.allMissions = new GameObject("AllMissions").AddComponent<AllMissionsController>();
@@ -108,6 +111,49 @@ public static class Scenes
     }
 
     static PropSelectedInfo PropSelectedInfo;
+    static SeasonShowController Seasons;
+
+    /// <summary>
+    /// The main menu, the options and back buttons, and the level screens: the seasons and levels (loaded from the
+    /// Levels data file by SeasonShowController), a select button per level and an unlock button per season on the
+    /// level menu, the selected level's card with its unlock button on the level info menu, the start buttons.
+    /// </summary>
+    static void Levels(MenuRootController menus)
+    {
+        GameObject main = menus.menus[(int)MenuType.MAIN];
+        main.AddComponent<MainBoard>();
+        Part<OptionButton>(main, "Option").rootController = menus;
+        Part<BackButton>(GameObject.Find("TopBoard").GetComponent<TopBoardController>().goBackButton, "Back");
+
+        new GameObject("ActivityCenter").AddComponent<ActivityCenterController>();
+        Seasons = new GameObject("Seasons").AddComponent<SeasonShowController>();
+        GameObject levelMenu = menus.menus[(int)MenuType.LEVEL];
+        foreach (SeasonData season in Seasons.seasons)
+        {
+            foreach (LevelData level in season.GetComponentsInChildren<LevelData>())
+            {
+                LevelSelectButton select = Part<LevelSelectButton>(levelMenu, "Level" + season.seasonIndex + "_" + level.levelIndex);
+                select.gameObject.AddComponent<UISprite>();
+                select.uiButton = select.gameObject.AddComponent<UIButton>();
+                select.seasonData = season;
+                select.leveData = level;
+            }
+            if (season.isLock)
+            {
+                UnLockSeasonButton unlock = Part<UnLockSeasonButton>(levelMenu, "UnlockSeason" + season.seasonIndex);
+                unlock.seasonData = season;
+                unlock.uiButton = unlock.gameObject.AddComponent<UIButton>();
+                unlock.seasonLockInfo = Part<SeasonLockInfo>(unlock.gameObject, "Lock");
+            }
+        }
+        GameObject levelInfo = menus.menus[(int)MenuType.LEVEL_INFO];
+        LevelInfo card = levelInfo.AddComponent<LevelInfo>();
+        UnLockLevelButton unlockLevel = Part<UnLockLevelButton>(levelInfo, "UnlockLevel");
+        unlockLevel.levelInfo = card;
+        card.lockTag = Part<MotorLockTag>(unlockLevel.gameObject, "Lock");
+        Part<StartButton>(levelInfo, "Start");
+        Part<StartButton>(menus.menus[(int)MenuType.PROP], "Start");
+    }
     static StoreBoardController StoreBoard;
 
     static SpreeItem Item(SpreeType type, int count) { return new SpreeItem { type = type, count = count }; }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The menu scene's start-up: gives the screens that are only reached through their static instance that instance
-/// (their Init), then marks the menus as loaded (isLoadUIFinished).
+/// (their Init), opens the main menu and marks the menus as loaded (isLoadUIFinished).
 /// </summary>
 public class MenuUIManager : MonoBehaviour
 {
@@ -27,6 +27,7 @@ public class MenuUIManager : MonoBehaviour
 
     void Start()
     {
+        MenuRootController.instance.ShowMenu(MenuType.MAIN);
         isLoadUIFinished = true;
     }
 

@@ -128,8 +128,12 @@ public class UIBetterGrid : UIGrid
 
 public class UICamera : MonoBehaviour
 {
-    /// <summary>A tap on the widget's object: NGUI sends "OnClick" by name.</summary>
-    public static void Click(GameObject go) { go.SendMessage("OnClick"); }
+    /// <summary>A tap on the widget's object: NGUI sends "OnClick" by name; a hidden object or a disabled button gets none.</summary>
+    public static void Click(GameObject go)
+    {
+        UIButton button = go.GetComponent<UIButton>();
+        if (go.activeInHierarchy && (button == null || button.isEnabled)) go.SendMessage("OnClick");
+    }
     /// <summary>A press or release on the widget's object: NGUI sends "OnPress(bool)" by name.</summary>
     public static void Press(GameObject go, bool pressed) { go.SendMessage("OnPress", pressed); }
 }

@@ -46,6 +46,13 @@ public abstract class ServerTest : GameTest
         Host.RunUntil(() => InMenu() && MenuUIManager.isLoadUIFinished, 10);
     }
 
+    protected static GameObject Dialog(DialogType type) { return DialogRootController.instance.dialogs[(int)type]; }
+
+    protected static GameObject Menu(MenuType type) { return MenuRootController.instance.menus[(int)type]; }
+
+    /// <summary>The first component of this kind on a panel or below it, shown or not.</summary>
+    protected static T In<T>(GameObject panel) where T : Component { return panel.GetComponentsInChildren<T>(true).First(); }
+
     protected static bool MenuShown(MenuType type)
     {
         return MenuRootController.instance.menus[(int)type].activeSelf;

@@ -10,12 +10,6 @@ using Xunit;
 /// </summary>
 public class StoreTests : ServerTest
 {
-    static GameObject Dialog(DialogType type) { return DialogRootController.instance.dialogs[(int)type]; }
-
-    static GameObject Menu(MenuType type) { return MenuRootController.instance.menus[(int)type]; }
-
-    static T In<T>(GameObject panel) where T : Component { return panel.GetComponentsInChildren<T>(true).First(); }
-
     static T Top<T>() where T : Component { return GameObject.Find("TopBoard").GetComponentsInChildren<T>(true).First(); }
 
     /// <summary>The billing answer comes back a frame later, as the Java side's message would.</summary>
@@ -29,9 +23,11 @@ public class StoreTests : ServerTest
         Assert.True(MenuShown(MenuType.STORE));
         Assert.Equal(new[] { true, false, false, false }, StoreBoardController.instance.toggles.Select(t => t.value));
         Host.Frame();
-        Assert.False(Top<OpenDiamondButton>().GetComponent<UIButton>().isEnabled);
+        Assert.False(Top<OpenGoldButton>().GetComponent<UIButton>().isEnabled);
+        MenuRootController.instance.BackMenu();
+        Host.Frame();
         Click(Top<OpenGoldButton>());
-        Assert.True(StoreBoardController.instance.toggles[1].value);
+        Assert.Equal(new[] { false, true, false, false }, StoreBoardController.instance.toggles.Select(t => t.value));
         Click(Top<StoreButton>());
         Assert.True(StoreBoardController.instance.toggles[2].value);
     }
@@ -150,6 +146,7 @@ public class StoreTests : ServerTest
         Host.Frame();
         Assert.False(bless.gameObject.activeSelf);
 
+        MenuRootController.instance.ShowMenu(MenuType.MAIN);
         Click(In<ValueSpreeButton>(Menu(MenuType.MAIN)));
         Assert.True(DialogShown(DialogType.ValueSpree));
     }

@@ -9,10 +9,6 @@ using Xunit;
 /// </summary>
 public class UserCentreTests : ServerTest
 {
-    static T In<T>(GameObject panel) where T : Component { return panel.GetComponentsInChildren<T>(true).First(); }
-
-    static GameObject Dialog(DialogType type) { return DialogRootController.instance.dialogs[(int)type]; }
-
     [Fact]
     public void UserCentreShowsTheFiguresOfThePlayersData()
     {

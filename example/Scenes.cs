@@ -2,6 +2,9 @@
 // scene ("Menu"). Each later part of the game adds the objects its screens look up.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using UI;
 using UnityEngine;
 
@@ -95,6 +98,7 @@ public static class Scenes
         UserCentre(dialogs.dialogs, menus.menus);
         Store(dialogs.dialogs, menus.menus);
         Levels(menus);
+        Lottery(dialogs.dialogs, menus);
 
         GameObject boot = new GameObject("MenuUIManager");
         boot.SetActive(false);
@@ -111,6 +115,50 @@ public static class Scenes
     }
 
     static PropSelectedInfo PropSelectedInfo;
+
+    /// <summary>
+    /// The lottery: its draw buttons with their prices and weighted prize tables (the Lottery data file), the free
+    /// draws, the prize reveal and its prize prefab, the motor-won dialog, the tabs, the prize table and the card
+    /// flip; the lottery button with its free-draw dot on the main menu.
+    /// </summary>
+    static void Lottery(GameObject[] dialogs, MenuRootController menus)
+    {
+        Part<LotteryButton>(menus.menus[(int)MenuType.MAIN], "Lottery");
+        GameObject board = menus.menus[(int)MenuType.LOTTERY];
+        LotteryController lottery = board.AddComponent<LotteryController>();
+        JObject data = JObject.Parse(File.ReadAllText(Path.Combine(Host.ResourcesPath, "Lottery.json")));
+        Dictionary<string, LotteryStartButton> buttons = new Dictionary<string, LotteryStartButton>();
+        foreach (JObject figures in data["buttons"])
+        {
+            LotteryStartButton button = Part<LotteryStartButton>(board, (string)figures["name"]);
+            JsonConvert.PopulateObject(figures.ToString(), button);
+            button.lotteryDatas = data["tables"][(string)figures["table"]].ToObject<LotteryData[]>();
+            button.lotteryController = lottery;
+            buttons[button.name] = button;
+        }
+        lottery.GoldLotteryFree = buttons["GoldFree"].gameObject;
+        lottery.GoldLottryOne = buttons["GoldOne"].gameObject;
+        lottery.DiamondLotteryFree = buttons["DiamondFree"].gameObject;
+        lottery.DiamondLotteryOne = buttons["DiamondOne"].gameObject;
+        LotteryBoardController tabs = board.AddComponent<LotteryBoardController>();
+        tabs.rootController = menus;
+        tabs.toggles = new[] { Part<UIToggle>(board, "DiamondTab"), Part<UIToggle>(board, "GoldTab") };
+        foreach (LotteryData prize in buttons["GoldOne"].lotteryDatas)
+        {
+            Part<LotteryShowController>(board, "Prize" + prize.lotteryIndex).lotteryData = prize;
+        }
+        Part<ItemLotteryAnimation>(board, "Card");
+
+        LotteryAwardShowController reveal = dialogs[(int)DialogType.LotteryAwardShowDialog].AddComponent<LotteryAwardShowController>();
+        reveal.goldLotteryStartButton = buttons["GoldTen"];
+        reveal.diamondLotteryStartButton = buttons["DiamondTen"];
+        dialogs[(int)DialogType.LotteryGetMotorDialog].AddComponent<LotteryGetMotorDialog>();
+        Host.RegisterPrefab("LotteryAwardData", prefab =>
+        {
+            LotteryAwardDataController prize = prefab.AddComponent<LotteryAwardDataController>();
+            prefab.AddComponent<LotteryItemAnimation>().dataController = prize;
+        });
+    }
     static SeasonShowController Seasons;
 
     /// <summary>

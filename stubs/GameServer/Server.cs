@@ -142,7 +142,7 @@ namespace GameServer
             "Activity/GetAward", "Activity/GetActivityIdNew", "Notice/GetNoticeInfo", "Notice/GetNoticeIDNew",
             "Notice/GetNewNoticeID", "Exchange/PostExchangeCode", "Address/PostTelAndAddress",
             "Address/GetTelAndAddress", "Multi/GetMultiRewardInfo", "Multi/MultiRaceEnd", "Multi/GetMultiAi",
-            "Events/GetEvents", "Indiana/GetIndianaAward", "Indiana/GetIndianaTime",
+            "Events/GetEvents",
         };
 
         public readonly List<string> Log = new List<string>();
@@ -181,6 +181,8 @@ namespace GameServer
             handlers["User/PostAllInfo"] = PostAllInfo;
             handlers["User/ChangeNickname"] = ChangeNickname;
             handlers["Activity/GetNickName"] = GetNickName;
+            handlers["Indiana/GetIndianaTime"] = GetIndianaTime;
+            handlers["Indiana/GetIndianaAward"] = GetIndianaAward;
             foreach (KeyValuePair<string, string[]> step in Steps)
             {
                 string[] lines = step.Value;
@@ -513,6 +515,68 @@ namespace GameServer
             return Reply(Ok, time);
         }
 
+        // ---- Lottery (M "Indiana") ----
+
+        /// <summary>
+        /// [last free gold draw, last free diamond draw, now], in Unix seconds; "" for a draw never made.
+        /// </summary>
+        private JObject GetIndianaTime(Request r)
+        {
+            JObject player = Player(r.Username, false);
+            string now = DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString(CultureInfo.InvariantCulture);
+            return Reply(Ok, new JArray((string)player["t1"] ?? "", (string)player["t2"] ?? "", now));
+        }
+
+        /// <summary>
+        /// P: [the prizes as new totals by sign (g, d, p1..p6, w1..w3; m the motor won), 1 gold or 2 diamond draw,
+        /// free draw]. Stores the totals; a free draw is recorded and its time answered.
+        /// </summary>
+        private JObject GetIndianaAward(Request r)
+        {
+            JObject player = Player(r.Username, true);
+            string[] weaponSlots = { null, "3", "2", "1" };
+            foreach (JProperty prize in ((JObject)r.P[0]).Properties())
+            {
+                string sign = prize.Name;
+                if (sign == "g" || sign == "d")
+                {
+                    player[sign == "g" ? "a0" : "a1"] = prize.Value.DeepClone();
+                }
+                else if (sign == "m")
+                {
+                    Child(Child(player, "a13"), (string)prize.Value)["a14"] = false;
+                    Child(Child(player, "a13"), (string)prize.Value)["a15"] = false;
+                }
+                else if (sign.StartsWith("p"))
+                {
+                    Child(Child(player, "a7"), sign.Substring(1))["a8"] = prize.Value.DeepClone();
+                }
+                else if (sign.StartsWith("w"))
+                {
+                    Child(Child(player, "a10"), weaponSlots[int.Parse(sign.Substring(1))])["a11"] = prize.Value.DeepClone();
+                }
+            }
+            string time = "";
+            if ((bool)r.P[2])
+            {
+                time = DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString(CultureInfo.InvariantCulture);
+                player[(int)r.P[1] == 1 ? "t1" : "t2"] = time;
+            }
+            changed = true;
+            return Reply(Ok, time);
+        }
+
+        private static JObject Child(JObject parent, string name)
+        {
+            JObject child = parent[name] as JObject;
+            if (child == null)
+            {
+                child = new JObject();
+                parent[name] = child;
+            }
+            return child;
+        }
+
         private JObject GetNickName(Request r)
         {
             string nickname = (string)Player(r.Username, false)["nickname"];
@@ -576,13 +640,7 @@ namespace GameServer
                     }
                     else
                     {
-                        JObject child = node[name] as JObject;
-                        if (child == null)
-                        {
-                            child = new JObject();
-                            node[name] = child;
-                        }
-                        node = child;
+                        node = Child(node, name);
                     }
                 }
             }

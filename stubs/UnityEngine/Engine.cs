@@ -116,8 +116,9 @@ namespace UnityEngine
         public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
     }
 
-    /// <summary>Assets from the main code's Resources folder: a text file is a TextAsset; a prefab name that is
-    /// a component class of the game gives a new prefab object carrying that component.</summary>
+    /// <summary>Assets from the main code's Resources folder: a text file is a TextAsset; a prefab the host registered
+    /// is made as registered; a prefab name that is a component class of the game gives a new prefab object carrying
+    /// that component.</summary>
     public static class Resources
     {
         public static Object Load(string path)
@@ -126,6 +127,13 @@ namespace UnityEngine
             {
                 string file = Path.Combine(Host.ResourcesPath, path + ext);
                 if (File.Exists(file)) return new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file) };
+            }
+            Action<GameObject> build;
+            if (Host.prefabs.TryGetValue(path, out build))
+            {
+                var asset = new GameObject(Path.GetFileName(path), true);
+                build(asset);
+                return asset;
             }
             string typeName = Path.GetFileName(path);
             Type type = AppDomain.CurrentDomain.GetAssemblies()

@@ -45,6 +45,11 @@ namespace UnityEngine
         }
         internal static int LevelIndex(string name) { return levelNames.IndexOf(name); }
 
+        internal static readonly Dictionary<string, Action<GameObject>> prefabs = new Dictionary<string, Action<GameObject>>();
+
+        /// <summary>Registers how the prefab at this Resources path is made (the components an asset would hold).</summary>
+        public static void RegisterPrefab(string path, Action<GameObject> build) { prefabs[path] = build; }
+
         /// <summary>Runs one frame of <paramref name="deltaTime"/> game seconds.</summary>
         public static void Frame(float deltaTime = 1f / 30f) { Scene.Frame(deltaTime); }
 
@@ -78,6 +83,7 @@ namespace UnityEngine
             Scene.ClearPosted();
             setups.Clear();
             levelNames.Clear();
+            prefabs.Clear();
             Errors.Clear();
             QuitRequested = false;
             Time.Reset();

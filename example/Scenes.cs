@@ -99,6 +99,7 @@ public static class Scenes
         Store(dialogs.dialogs, menus.menus);
         Levels(menus);
         Lottery(dialogs.dialogs, menus);
+        Missions(dialogs.dialogs, menus.menus);
 
         GameObject boot = new GameObject("MenuUIManager");
         boot.SetActive(false);
@@ -110,11 +111,80 @@ public static class Scenes
         manager.startBoard.goStartButton.AddComponent<StartButton>();
         manager.propSelectedInfo = PropSelectedInfo;
         manager.randomProp = new GameObject("RandomProp").AddComponent<RandomProp>();
-        manager.allMissions = new GameObject("AllMissions").AddComponent<AllMissionsController>();
+        manager.allMissions = AllMissions;
         boot.SetActive(true);
+        AllMissions.gameObject.SetActive(true);
     }
 
     static PropSelectedInfo PropSelectedInfo;
+    static AllMissionsController AllMissions;
+
+    /// <summary>
+    /// Missions (their figures and the weekly sign-in's from the Missions data file), the sign-in board and the
+    /// mission and notice buttons on the main menu, the exchange-code and prize-address dialogs, the event centre
+    /// with its detail panel, the notice dialog, and the prefabs their lists are made of.
+    /// </summary>
+    static void Missions(GameObject[] dialogs, GameObject[] menus)
+    {
+        JObject data = JObject.Parse(File.ReadAllText(Path.Combine(Host.ResourcesPath, "Missions.json")));
+        GameObject root = new GameObject("AllMissions");
+        root.SetActive(false);
+        AllMissions = root.AddComponent<AllMissionsController>();
+        AllMissions.addUpMissions = Figures<MissionData>(root, data["addUpMissions"]);
+        AllMissions.dailyMissions = Part<DailyMissions>(root, "Daily");
+        AllMissions.dailyMissions.dailyMissionDatas = Figures<MissionData>(AllMissions.dailyMissions.gameObject, data["dailyMissions"]);
+        GameObject missionMenu = menus[(int)MenuType.MISSION];
+        for (int i = 0; i < AllMissions.addUpMissions.Length + 3; i++)
+        {
+            MissionShowController row = Part<MissionShowController>(missionMenu, "Mission" + i);
+            row.missionData = i < AllMissions.addUpMissions.Length ? AllMissions.addUpMissions[i] : null;
+            row.missionIndex = i - AllMissions.addUpMissions.Length;
+            row.dailyMissions = AllMissions.dailyMissions;
+            row.propSelectedInfo = PropSelectedInfo;
+        }
+        GameObject main = menus[(int)MenuType.MAIN];
+        Part<MissionButton>(main, "Missions").missionController = AllMissions;
+        GameObject signIn = Part<RewardDialog>(main, "SignIn").gameObject;
+        Figures<RewardReceiveButon>(signIn, data["signIn"]);
+        Part<ShowNoticeInfoButton>(main, "Notices");
+        Part<ExchangeButton>(main, "Exchange");
+
+        Part<ExchangeInputOKButton>(dialogs[(int)DialogType.ExchangeInput], "OK");
+        ExchangeRewardDialog rewards = dialogs[(int)DialogType.ExchangeReward].AddComponent<ExchangeRewardDialog>();
+        rewards.grid = Part<UIBetterGrid>(rewards.gameObject, "Grid").gameObject;
+        Part<ExchangeRewardInputOKButton>(dialogs[(int)DialogType.ExchangeCompetitionReward], "OK");
+
+        new GameObject("ActivityCenter").AddComponent<ActivityCenterController>();
+        ChildActivityController detail = new GameObject("ActivityDetail").AddComponent<ChildActivityController>();
+        detail.tag = "ChildActivityController";
+        detail.ChildActivityGrid = Part<UITable>(detail.gameObject, "Grid").gameObject;
+        Part<UIScrollBar>(detail.gameObject, "Scroll");
+        Host.RegisterPrefab("ActivityController", prefab =>
+        {
+            ActivityController row = prefab.AddComponent<ActivityController>();
+            row.ButtonMessage = new ButtonShowMessage { BG = Part<Transform>(prefab, "BG").gameObject,
+                SelectedBG = Part<Transform>(prefab, "SelectedBG").gameObject, New = Part<Transform>(prefab, "New").gameObject };
+        });
+        Host.RegisterPrefab("ChildActivityShowMessages", prefab => prefab.AddComponent<ChildActivityShowMessages>());
+        Host.RegisterPrefab("ChildActivityReward", prefab => prefab.AddComponent<ChildActivityReward>());
+
+        dialogs[(int)DialogType.NoticeInfo].AddComponent<NoticeInfoDialogController>();
+        Part<CloseNoticeInfoButton>(dialogs[(int)DialogType.NoticeInfo], "Close");
+        Host.RegisterPrefab("NoticeInfoTitleButton", prefab => prefab.AddComponent<NoticeInfoTitleButton>());
+    }
+
+    /// <summary>One child component per entry of a data file's list, its fields filled from the entry.</summary>
+    static T[] Figures<T>(GameObject parent, JToken list) where T : Component
+    {
+        List<T> parts = new List<T>();
+        foreach (JToken figures in list)
+        {
+            T part = Part<T>(parent, typeof(T).Name + parts.Count);
+            JsonConvert.PopulateObject(figures.ToString(), part);
+            parts.Add(part);
+        }
+        return parts.ToArray();
+    }
 
     /// <summary>
     /// The lottery: its draw buttons with their prices and weighted prize tables (the Lottery data file), the free
@@ -173,7 +243,6 @@ public static class Scenes
         Part<OptionButton>(main, "Option").rootController = menus;
         Part<BackButton>(GameObject.Find("TopBoard").GetComponent<TopBoardController>().goBackButton, "Back");
 
-        new GameObject("ActivityCenter").AddComponent<ActivityCenterController>();
         Seasons = new GameObject("Seasons").AddComponent<SeasonShowController>();
         GameObject levelMenu = menus.menus[(int)MenuType.LEVEL];
         foreach (SeasonData season in Seasons.seasons)

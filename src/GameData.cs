@@ -127,4 +127,38 @@ public static class GameData
         isTurnLeft = false;
         isTurnRight = false;
     }
+
+    /// <summary>
+    /// The three daily missions (slots into the daily mission pool): picked anew, distinct and not started, on the
+    /// first start of each day; otherwise as saved.
+    /// </summary>
+    public static void LoadDailyMissions(int poolSize)
+    {
+        string today = System.DateTime.Now.ToString("yyyy-MM-dd");
+        bool isNewDay = CommonUtil.GetDataString("DailyMissionDay", string.Empty) != today;
+        System.Collections.Generic.List<int> pool = new System.Collections.Generic.List<int>();
+        for (int i = 0; i < poolSize; i++)
+            pool.Add(i);
+        dailyMissionDatas = new DailyMissionSaveData[3];
+        for (int i = 0; i < dailyMissionDatas.Length; i++)
+        {
+            DailyMissionSaveData slot = new DailyMissionSaveData { missionData = new MissionSaveData() };
+            if (isNewDay)
+            {
+                slot.missionIndex = pool[Random.Range(0, pool.Count)];
+                pool.Remove(slot.missionIndex);
+                CommonUtil.SetDataInt("DailyMission" + i + "Index", slot.missionIndex);
+                CommonUtil.SetDataInt("DailyMission" + i + "Count", 0);
+                CommonUtil.SetDataInt("DailyMission" + i + "State", (int)MissionState.Undone);
+            }
+            else
+            {
+                slot.missionIndex = CommonUtil.GetDataInt("DailyMission" + i + "Index", i);
+                slot.missionData.exeCount = CommonUtil.GetDataInt("DailyMission" + i + "Count", 0);
+                slot.missionData.state = (MissionState)CommonUtil.GetDataInt("DailyMission" + i + "State", 0);
+            }
+            dailyMissionDatas[i] = slot;
+        }
+        CommonUtil.SetDataString("DailyMissionDay", today);
+    }
 }

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The first scene's last step: puts the loaded player data (UserAllInfo) into GameData and loads
-/// the menu scene.
+/// The first scene's last step: puts the loaded player data (UserAllInfo) into GameData and the mission
+/// counters, and loads the menu scene.
 /// </summary>
 public class LogoController : MonoBehaviour
 {
@@ -61,6 +61,8 @@ public class LogoController : MonoBehaviour
         GameData.missionDatas = new MissionSaveData[info.missionDatas.Count];
         foreach (var mission in info.missionDatas)
             GameData.missionDatas[mission.Key] = new MissionSaveData { missionLevel = mission.Value.missionLevel, exeCount = mission.Value.exeCount, state = mission.Value.state };
+
+        MissionDataCollector.LoadCollectorData();
 
         Application.LoadLevel(MenuLevel);
     }

@@ -64,7 +64,7 @@ public class RewardDate
     }
 
     /// <summary>
-    /// Grants today's reward, counts the day and closes the sign-in dialog.
+    /// Grants today's reward and counts the day.
     /// </summary>
     public void receivedTodayReward()
     {
@@ -81,6 +81,5 @@ public class RewardDate
             Interface.DiamondChange(GameData.diamondCount + rewardCount);
         }
         Interface.LoginCountChange(getLoginCount() + 1, ISOWeek.GetYear(DateTime.Now), getCurrentWeek(), Today());
-        DialogRootController.instance.CloseDialog();
     }
 }

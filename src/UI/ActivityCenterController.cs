@@ -4,8 +4,8 @@ using UnityEngine;
 namespace UI
 {
     /// <summary>
-    /// The event centre: holds the events the server sent (Interface.GetEvents), makes a row for each, and hands
-    /// the player's progress on to every row.
+    /// The event centre: on showing, fetches the events (Interface.GetEvents), makes a row for each (the
+    /// ActivityController prefab), and hands the player's progress on to every row.
     /// </summary>
     public class ActivityCenterController : MonoBehaviour
     {
@@ -17,13 +17,16 @@ namespace UI
 
         public UIGrid grid;
 
-        public GameObject activityPrefab;
-
         private List<ActivityController> rows = new List<ActivityController>();
 
         void Awake()
         {
             instance = this;
+        }
+
+        void OnEnable()
+        {
+            Interface.GetEvents(true);
         }
 
         /// <summary>
@@ -42,7 +45,7 @@ namespace UI
             }
             foreach (ActivityData data in ActivityDatas)
             {
-                ActivityController row = NGUITools.AddChild(grid.gameObject, activityPrefab).GetComponent<ActivityController>();
+                ActivityController row = NGUITools.AddChild(grid.gameObject, Resources.Load("ActivityController") as GameObject).GetComponent<ActivityController>();
                 row.ActivityData = data;
                 row.ActivityId = data.id;
                 row.ReachConditionActivities = new bool[data.child.Length];

@@ -36,6 +36,7 @@ namespace GameServer
     {
         public Dictionary<string, Account> Accounts = new Dictionary<string, Account>();
         public Dictionary<string, JObject> Players = new Dictionary<string, JObject>();
+        public HashSet<string> UsedCodes = new HashSet<string>();
     }
 
     /// <summary>
@@ -64,6 +65,8 @@ namespace GameServer
         public const int BadEmail = 10015;
         public const int CodeInvalid = 10016;
         public const int NotRegistered = 10017;
+        public const int UnknownCode = 10012;
+        public const int CodeUsed = 10018;
         public const int AccountBlocked = 10019;
         public const int LoggedInElsewhere = 10020;
 
@@ -139,10 +142,8 @@ namespace GameServer
         {
             "Activity/GetCompetitionInfoNew", "Activity/PostCompetitionInfo", "Activity/GetCompetitionRankNew",
             "Activity/GetPlayerRanking", "Activity/GetCompetitionReward", "Activity/CompetitionEnd",
-            "Activity/GetAward", "Activity/GetActivityIdNew", "Notice/GetNoticeInfo", "Notice/GetNoticeIDNew",
-            "Notice/GetNewNoticeID", "Exchange/PostExchangeCode", "Address/PostTelAndAddress",
-            "Address/GetTelAndAddress", "Multi/GetMultiRewardInfo", "Multi/MultiRaceEnd", "Multi/GetMultiAi",
-            "Events/GetEvents",
+            "Activity/GetAward", "Activity/GetActivityIdNew", "Multi/GetMultiRewardInfo", "Multi/MultiRaceEnd",
+            "Multi/GetMultiAi",
         };
 
         public readonly List<string> Log = new List<string>();
@@ -182,6 +183,12 @@ namespace GameServer
             handlers["User/ChangeNickname"] = ChangeNickname;
             handlers["Activity/GetNickName"] = GetNickName;
             handlers["Indiana/GetIndianaTime"] = GetIndianaTime;
+            handlers["Notice/GetNoticeInfo"] = r => Reply(Ok, data["notices"] ?? new JArray());
+            handlers["Notice/GetNoticeIDNew"] = handlers["Notice/GetNewNoticeID"] = r => Reply(Ok, LatestId(data["notices"] as JArray ?? new JArray(), "id"));
+            handlers["Events/GetEvents"] = r => Reply(Ok, data["events"] ?? new JArray());
+            handlers["Exchange/PostExchangeCode"] = PostExchangeCode;
+            handlers["Address/PostTelAndAddress"] = PostTelAndAddress;
+            handlers["Address/GetTelAndAddress"] = GetTelAndAddress;
             handlers["Indiana/GetIndianaAward"] = GetIndianaAward;
             foreach (KeyValuePair<string, string[]> step in Steps)
             {
@@ -513,6 +520,43 @@ namespace GameServer
             time["week"] = ISOWeek.GetWeekOfYear(now);
             time["day"] = now.DayOfWeek == DayOfWeek.Sunday ? 7 : (int)now.DayOfWeek;
             return Reply(Ok, time);
+        }
+
+        // ---- Exchange codes and the prize address ----
+
+        /// <summary>
+        /// A code from data.json, each usable once: its rewards, counts by reward type; 10018 when used, 10012 when
+        /// unknown.
+        /// </summary>
+        private JObject PostExchangeCode(Request r)
+        {
+            string code = (string)r.P[0];
+            JArray rewards = data["exchangeCodes"]?[code] as JArray;
+            if (rewards == null)
+            {
+                return Reply(UnknownCode, "");
+            }
+            if (!state.UsedCodes.Add(code))
+            {
+                return Reply(CodeUsed, "");
+            }
+            changed = true;
+            return Reply(Ok, rewards.DeepClone());
+        }
+
+        private JObject PostTelAndAddress(Request r)
+        {
+            JObject player = Player(r.Username, true);
+            player["phone"] = r.P[0].DeepClone();
+            player["address"] = r.P[1].DeepClone();
+            changed = true;
+            return Reply(Ok, "");
+        }
+
+        private JObject GetTelAndAddress(Request r)
+        {
+            JObject player = Player(r.Username, false);
+            return Reply(Ok, new JObject { { "nickname", player["nickname"] ?? "" }, { "phone", player["phone"] ?? "" }, { "address", player["address"] ?? "" } });
         }
 
         // ---- Lottery (M "Indiana") ----

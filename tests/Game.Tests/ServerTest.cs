@@ -37,13 +37,13 @@ public abstract class ServerTest : GameTest
         GameData.Clear();
     }
 
-    /// <summary>Starts the game and plays as this device's guest until the menu scene is up.</summary>
+    /// <summary>Starts the game and plays as this device's guest until the menu scene is up and its first requests answered.</summary>
     protected static void EnterMenu()
     {
         Boot();
         Host.RunUntil(() => Account.LoginDialog.activeSelf, 10);
         Account.LoginDialog.GetComponent<LoginDialogController>().QuicklyLogin();
-        Host.RunUntil(() => InMenu() && MenuUIManager.isLoadUIFinished, 10);
+        Host.RunUntil(() => InMenu() && MenuUIManager.isLoadUIFinished && !GameData.isShowDialog, 10);
     }
 
     protected static GameObject Dialog(DialogType type) { return DialogRootController.instance.dialogs[(int)type]; }

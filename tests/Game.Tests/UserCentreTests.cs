@@ -15,6 +15,8 @@ public class UserCentreTests : ServerTest
         for (int j = 0; j < 6; j++) CommonUtil.SetDataBool("Season0Level" + j + "New", false);
         CommonUtil.SetDataInt("Season0Level0Rank", 1);
         CommonUtil.SetDataInt("Mission0Level", 2);
+        CommonUtil.SetDataInt("PassLevelCount", 30);
+        CommonUtil.SetDataBool("isFirstIntoGame", false);
         CommonUtil.SetDataInt("Mission0State", (int)MissionState.Done);
         CommonUtil.SetDataBool("Motor1Lock", false);
         EnterMenu();

@@ -21,14 +21,20 @@ public static class Scenes
         ServerUrl = url;
         Host.RegisterLevel(0, "Logo", Logo);
         Host.RegisterLevel(1, LogoController.MenuLevel, Menu);
+        string[] tracks = { "Bridge", "City", "Snow", "Dust", "Mountain", "Space" };
+        for (int i = 0; i < tracks.Length; i++)
+        {
+            Host.RegisterLevel(2 + i, "Level_" + tracks[i], Race);
+        }
     }
 
     /// <summary>A hidden child object.</summary>
     static T Child<T>(GameObject parent, string name) where T : Component
     {
-        T child = Part<T>(parent, name);
-        child.gameObject.SetActive(false);
-        return child;
+        GameObject go = new GameObject(name);
+        go.SetActive(false);
+        go.transform.parent = parent.transform;
+        return go.AddComponent<T>();
     }
 
     /// <summary>A part of a hidden panel, shown with it.</summary>
@@ -82,18 +88,27 @@ public static class Scenes
         account.ForgetPasswordDialog = Watch(Child<ForgetPasswordDialogController>(root, "ForgetPasswordDialog")).gameObject;
     }
 
-    static void Menu()
+    /// <summary>The UI root every scene holds: the dialogs and menus (one hidden panel each), sound and billing.</summary>
+    static void Interface(out DialogRootController dialogs, out MenuRootController menus)
     {
         Watched.Clear();
         GameObject dialogRoot = new GameObject("Dialogs");
-        DialogRootController dialogs = dialogRoot.AddComponent<DialogRootController>();
+        dialogs = dialogRoot.AddComponent<DialogRootController>();
         dialogs.dialogs = Panels(dialogRoot, typeof(DialogType));
         GameObject menuRoot = new GameObject("Menus");
-        MenuRootController menus = menuRoot.AddComponent<MenuRootController>();
+        menus = menuRoot.AddComponent<MenuRootController>();
         menus.menus = Panels(menuRoot, typeof(MenuType));
         menus.unClickLayer = Panel(menuRoot, "UnClickLayer");
         new GameObject("SoundManager").AddComponent<SoundManager>();
         new GameObject("BillingManager").AddComponent<BillingManager>();
+    }
+
+    static void Menu()
+    {
+        DialogRootController dialogs;
+        MenuRootController menus;
+        Interface(out dialogs, out menus);
+        Part<StartLoadController>(menus.menus[(int)MenuType.START_LOAD], "Loader");
         Garage();
         UserCentre(dialogs.dialogs, menus.menus);
         Store(dialogs.dialogs, menus.menus);
@@ -111,12 +126,131 @@ public static class Scenes
         manager.startBoard.goStartButton.AddComponent<StartButton>();
         manager.propSelectedInfo = PropSelectedInfo;
         manager.randomProp = new GameObject("RandomProp").AddComponent<RandomProp>();
+        manager.randomProp.randomPropInfos = new[] { new PropInfo { type = PropType.Coin, value = 50 }, new PropInfo { type = PropType.StartSprint, value = 3 },
+            new PropInfo { type = PropType.Nitrogen, value = 50 }, new PropInfo { type = PropType.Performance, value = 10 },
+            new PropInfo { type = PropType.RevivalSprint, value = 3 }, new PropInfo { type = PropType.Weapon, value = 3 } };
         manager.allMissions = AllMissions;
         boot.SetActive(true);
         AllMissions.gameObject.SetActive(true);
     }
 
     static PropSelectedInfo PropSelectedInfo;
+
+    /// <summary>
+    /// A race scene (every track's scene holds the same objects here): the race's UI (controls, options, the end
+    /// board, the result screen), the race machinery (RacePrepare with a forward and a reverse start, each with its
+    /// race manager; MyRaceManager and its audio; the bikes of every motor type for the player and the AI; the pause
+    /// controller; the camera and its countdown places), the seasons' data for the next level, and the track's
+    /// pickups, zones and scenery.
+    /// </summary>
+    static void Race()
+    {
+        DialogRootController dialogs;
+        MenuRootController menus;
+        Interface(out dialogs, out menus);
+        GameObject play = menus.menus[(int)MenuType.PLAY];
+        foreach (GameObject controls in new[] { play, menus.menus[(int)MenuType.BUTTON_PLAY] })
+        {
+            Part<TurnLeftButton>(controls, "Left");
+            Part<TurnRightButton>(controls, "Right");
+            Part<BrakeButton>(controls, "Brake");
+            Part<NitrogenButton>(controls, "Nitro");
+            Part<UseMissileButton>(controls, "Missile");
+            Part<UseWeaponButton>(controls, "Weapon");
+            Part<CameraButton>(controls, "Camera");
+            Part<PauseButton>(controls, "Pause");
+            Part<ResetButton>(controls, "Reset");
+        }
+        Part<GravityModeButton>(play, "Mode");
+        Part<ButtonModeButton>(menus.menus[(int)MenuType.BUTTON_PLAY], "Mode");
+        GameObject options = menus.menus[(int)MenuType.GAME_OPTION];
+        Part<ResumeButton>(options, "Resume");
+        Part<RestartButton>(options, "Restart");
+        Part<BackMainButton>(options, "Back");
+        GameObject over = menus.menus[(int)MenuType.OVER];
+        over.AddComponent<EndLevelInfo>();
+        Part<RestartButton>(over, "Restart");
+        Part<NextLevelButton>(over, "Next");
+        Part<BackMainButton>(over, "Back");
+
+        GameObject hub = new GameObject("PlayExeMessage");
+        hub.SetActive(false);
+        hub.AddComponent<PlayExeMessage>().endBoard = Watch(Child<EndBoard>(hub, "EndBoard")).gameObject;
+        new GameObject("Pause").AddComponent<GameDestoryInstance>().gameDestoryController = new GameObject("PauseController").AddComponent<WelnoVan.PauseController>();
+        new GameObject("Seasons").AddComponent<SeasonShowController>();
+        GameObject camera = new GameObject("Camera");
+        camera.AddComponent<Camera>();
+        camera.AddComponent<MotorCameraController>();
+        camera.AddComponent<LayerCull>();
+        CameraStartPos start = Child<CameraStartPos>(camera, "CountDown");
+        start.positions = new[] { Part<Transform>(start.gameObject, "1"), Part<Transform>(start.gameObject, "2"), Part<Transform>(start.gameObject, "3") };
+        start.gameObject.SetActive(true);
+        MyRaceManager race = new GameObject("MyRaceManager").AddComponent<MyRaceManager>();
+        MyRaceAudio audio = race.gameObject.AddComponent<MyRaceAudio>();
+        audio.backgroundMusic = new[] { audio.start };
+
+        MotorInfoContainner bikes = new GameObject("Bikes").AddComponent<MotorInfoContainner>();
+        string[] types = Enum.GetNames(typeof(MotorType));
+        bikes.playerMotors = new GameObject[types.Length];
+        bikes.AiMotors = new GameObject[types.Length];
+        Host.RegisterPrefab("Missile", prefab => prefab.AddComponent<MissleParent>());
+        Host.RegisterPrefab("Rider", prefab =>
+        {
+            prefab.AddComponent<Animation>();
+            prefab.AddComponent<MotorPlayerSkin>().root = Part<Rigidbody>(prefab, "Body").transform;
+        });
+        GameObject missile = (GameObject)Resources.Load("Missile");
+        GameObject rider = (GameObject)Resources.Load("Rider");
+        for (int i = 0; i < types.Length; i++)
+        {
+            bikes.playerMotors[i] = Bike(bikes.gameObject, types[i], rider, missile);
+            bikes.AiMotors[i] = Bike(bikes.gameObject, types[i], rider, null);
+        }
+
+        GameObject prepareObject = new GameObject("RacePrepare");
+        prepareObject.SetActive(false);
+        RacePrepare prepare = prepareObject.AddComponent<RacePrepare>();
+        prepare.raceObjs = new[] { Child<RaceObjects>(prepareObject, "Forward"), Child<RaceObjects>(prepareObject, "Reverse") };
+        prepareObject.SetActive(true);
+        hub.SetActive(true);
+
+        GameObject track = new GameObject("Track");
+        Part<Coin>(track, "Coin").effect = Part<FollowTrans>(track, "CoinEffect");
+        NitroCan nitroCan = Part<NitroCan>(track, "NitroCan");
+        nitroCan.particle = Part<FollowTrans>(track, "NitroEffect");
+        nitroCan.gameObject.AddComponent<Collider>();
+        Part<AIrRollTrigger>(track, "RollZone");
+        Part<AccelerateTrigger>(track, "BoostZone");
+        Part<OutSideCheck>(track, "Wall");
+        Part<HelpTrigger>(track, "GuideZone");
+        Part<MoveObstacle>(track, "Obstacle");
+        Part<ArrowOnWallManager>(track, "Arrows");
+        Part<BannerBlink>(track, "Banner");
+    }
+
+    /// <summary>A bike of one motor type, as a prefab (hidden): the player's (with its missile) or an AI's.</summary>
+    static GameObject Bike(GameObject parent, string type, GameObject rider, GameObject missile)
+    {
+        GameObject bike = Child<Rigidbody>(parent, (missile != null ? "Player" : "AI") + type).gameObject;
+        bike.AddComponent<Collider>();
+        bike.AddComponent<AudioSource>();
+        bike.AddComponent<DerbyAPISpace.RacerRecord>();
+        bike.AddComponent<MotorControl>();
+        if (missile != null)
+        {
+            bike.tag = "Player";
+            MotorInputPlayer input = bike.AddComponent<MotorInputPlayer>();
+            input.missile = missile;
+            input.missileStartPoint = new[] { Part<Transform>(bike, "MissileStart") };
+            input.steerCurve = new AnimationCurve(new Keyframe(-1, -1), new Keyframe(1, 1));
+        }
+        else
+        {
+            bike.AddComponent<MotorInput>();
+        }
+        Part<MotorPlayerSkinController>(bike, "Seat").playerPrefab = rider;
+        return bike;
+    }
     static AllMissionsController AllMissions;
 
     /// <summary>

@@ -17,6 +17,7 @@ public class LevelData : MonoBehaviour {
     public LevelAIInfo[] aiInfos;
     public int lockNeedStarNum;
     public CostInfo unLockCost;
+    public LevelTask[] tasks;
 
     public bool isLock;
     public bool isNew;
@@ -33,6 +34,18 @@ public class LevelData : MonoBehaviour {
     public int SpiralCount;
     public int KnockedCount;
     public int DamageCount;
+
+    // The race being run, as the HUD shows it (MyRaceManager).
+    public int CountDownTime;
+    public float CurrentCountDownTime;
+    public float CurrentTime;
+    public int CurrentLap;
+    public int CurrentPlayerCount;
+    public int CurrentRank;
+    public int CurrentSpeed;
+    public float CurrentNitrogenCount;
+    public bool isWrongWay;
+    public bool isPrewarm = true;
 
     /// <summary>
     /// The player and the AI rivals.

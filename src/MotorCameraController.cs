@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The camera that shows the 3D motor inside the promo dialog.
+/// The game's camera: in the menus it shows the 3D motor inside the promo dialog; in a race it follows the
+/// player's bike (GameStaticData.motorCamera), from the countdown places at the start, and can change its view.
 /// </summary>
 public class MotorCameraController : MonoBehaviour
 {
@@ -9,9 +10,23 @@ public class MotorCameraController : MonoBehaviour
 
     public GameObject promoCamera;
 
+    /// <summary>The race view: 0 behind the bike, 1 further back.</summary>
+    public int view;
+
     void Awake()
     {
         instance = this;
+        GameStaticData.motorCamera = this;
+    }
+
+    public void SetCountDownCameraPos(Transform pos)
+    {
+        transform.position = pos.position;
+    }
+
+    public void ChangeCamera()
+    {
+        view = (view + 1) % 2;
     }
 
     public void ShowMotorPromo()

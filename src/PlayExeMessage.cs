@@ -1,15 +1,37 @@
 using UnityEngine;
 
 /// <summary>
-/// The race scene's command hub: the in-race buttons and the result boards call it.
+/// The race scene's command hub: on start it shows the race's controls (PLAY, or BUTTON_PLAY in button mode) and
+/// starts the race (RacePrepare.StartRace); the in-race buttons and the result boards call it.
 /// </summary>
 public class PlayExeMessage : MonoBehaviour
 {
     public static PlayExeMessage instance;
 
+    /// <summary>The board shown when the race is over (EndBoard).</summary>
+    public GameObject endBoard;
+
+    bool raceStarted;
+    float pausedAt;
+
     void Awake()
     {
         instance = this;
+    }
+
+    void Start()
+    {
+        MenuRootController.instance.ShowMenu(GameData.isButtonMode ? MenuType.BUTTON_PLAY : MenuType.PLAY);
+    }
+
+    void Update()
+    {
+        // The race starts once the player's bike is on the grid.
+        if (!raceStarted && GameStaticData.racePrepare && GameStaticData.player)
+        {
+            raceStarted = true;
+            GameStaticData.racePrepare.StartRace();
+        }
     }
 
     public void StartTurnLeft() { GameData.isTurnLeft = true; }
@@ -17,42 +39,77 @@ public class PlayExeMessage : MonoBehaviour
     public void StartTurnRight() { GameData.isTurnRight = true; }
     public void EndTurnRight() { GameData.isTurnRight = false; }
 
-    // The bike's own commands; the race issue joins them to the player's bike.
-    public void StartBrakeMotor() { }
-    public void EndBrakeMotor() { }
-    public void UseSpeedMotor() { }
-    public void EndSpeedMotor() { }
-    public void UseMissile() { }
-    public void UseWeapon() { }
-    public void ResetGame() { }
-    public void ChangeCamera() { }
-    public void ErrorWay() { }
+    public void StartBrakeMotor() { GameStaticData.inputPlayer.Brake = true; }
+    public void EndBrakeMotor() { if (GameStaticData.inputPlayer) GameStaticData.inputPlayer.Brake = false; }
+    public void UseSpeedMotor() { GameStaticData.inputPlayer.useSpeedMotor = true; }
+    public void EndSpeedMotor() { if (GameStaticData.inputPlayer) GameStaticData.inputPlayer.useSpeedMotor = false; }
+    public void UseMissile() { GameStaticData.inputPlayer.ShootMissile(); }
+    public void UseWeapon() { GameStaticData.inputPlayer.fsm.processEvent(MotorFSM.Event.ATTACK, null); }
+    public void ResetGame() { GameStaticData.inputPlayer.Reset(false); }
+    public void ChangeCamera() { GameStaticData.motorCamera.ChangeCamera(); }
+    public void ErrorWay() { GameStaticData.inputPlayer.isWrongWay = true; }
 
     public void CollectGetCoin()
     {
         GameData.selectedLevel.GetCoinCount++;
+        SoundManager.instance.PlayGetItem();
     }
 
+    /// <summary>
+    /// Stops the race clock and shows the in-race options; the time paused is left out of the race time.
+    /// </summary>
     public void PauseGame()
     {
         Time.timeScale = 0;
+        pausedAt = Time.unscaledTime;
+        GameStaticData.pauseController.activatePause = true;
         MenuRootController.instance.ShowMenu(MenuType.GAME_OPTION);
     }
 
     public void ResumeGame()
     {
         Time.timeScale = 1;
-        MenuRootController.instance.BackMenu();
+        GameStaticData.myRaceManager.pauseTime += Time.unscaledTime - pausedAt;
+        GameStaticData.pauseController.activatePause = false;
+        MenuRootController.instance.ShowMenu(GameData.isButtonMode ? MenuType.BUTTON_PLAY : MenuType.PLAY);
     }
 
     public void OverGame()
     {
-        GameData.isStartToPlay = false;
-        MenuRootController.instance.ShowMenu(MenuType.OVER);
+        endBoard.SetActive(true);
     }
 
-    public void RestartGame() { LeaveRace(); }
-    public void NextLevel() { LeaveRace(); }
+    /// <summary>
+    /// The same race again; after a multiplayer race, back to the garage's menu scene.
+    /// </summary>
+    public void RestartGame()
+    {
+        if (GameData.selectedLevel.levelType == LevelType.MultiplayerClassic || GameData.selectedLevel.levelType == LevelType.MultiplayerKnockout)
+        {
+            LeaveRace();
+            return;
+        }
+        StartLoadController.LoadRace();
+    }
+
+    /// <summary>
+    /// The next level of the season when it is open; otherwise (and after a multiplayer race) back to the menus.
+    /// </summary>
+    public void NextLevel()
+    {
+        LevelData level = GameData.selectedLevel;
+        SeasonShowController seasons = FindObjectOfType<SeasonShowController>();
+        LevelData[] levels = seasons == null ? new LevelData[0] : seasons.seasons[level.seasonIndex].GetComponentsInChildren<LevelData>();
+        if (level.levelType == LevelType.MultiplayerClassic || level.levelType == LevelType.MultiplayerKnockout
+            || level.levelIndex + 1 >= levels.Length || GameData.seasonDatas[level.seasonIndex].levelDatas[level.levelIndex + 1].isLock)
+        {
+            LeaveRace();
+            return;
+        }
+        GameData.selectedLevel = levels[level.levelIndex + 1];
+        StartLoadController.LoadRace();
+    }
+
     public void BackLevel() { LeaveRace(); }
     public void BackMain() { LeaveRace(); }
 

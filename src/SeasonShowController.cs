@@ -3,8 +3,8 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 
 /// <summary>
-/// The seasons and their levels: their figures (names, map, type, laps, rivals, stars needed, prices) from the
-/// Levels data file, their live state (locked, new, record, rank) from GameData.seasonDatas. Each season is a
+/// The seasons and their levels: their figures (names, map, type, laps, rivals, star tasks, stars needed, prices)
+/// from the Levels data file, their live state (locked, new, record, rank, tasks done) from GameData.seasonDatas. Each season is a
 /// child object holding a SeasonData and, below it, a LevelData per level; the shown season is
 /// UserAllInfo.seasonShowIndex.
 /// </summary>
@@ -32,6 +32,10 @@ public class SeasonShowController : MonoBehaviour
                 level.isNew = save.isNew;
                 level.recordTime = save.recordTime;
                 level.playerRank = save.playerRank;
+                for (int t = 0; t < level.tasks.Length; t++)
+                {
+                    level.tasks[t].isFinished = save.tasks[t].isFinished;
+                }
             }
         }
     }

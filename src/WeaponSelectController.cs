@@ -12,6 +12,7 @@ public class WeaponSelectController : MonoBehaviour
     void Awake()
     {
         instance = this;
+        GameData.selectedWeapon = weapons[GameData.weaponShowIndex];
     }
 
     /// <summary>

@@ -258,14 +258,17 @@ namespace UnityEngine
         public void SetTexture(string property, Texture t) { mainTexture = t; }
     }
 
+    /// <summary>Plays no animation: a clip counts as playing for clipLength seconds of game time.</summary>
     public class Animation : Behaviour
     {
-        public bool isPlaying { get; private set; }
+        public float clipLength = 0.5f;
+        float playedAt = float.NegativeInfinity;
+        public bool isPlaying { get { return Time.time - playedAt < clipLength; } }
         public string clipPlaying { get; private set; }
-        public bool Play() { isPlaying = true; return true; }
-        public bool Play(string name) { clipPlaying = name; isPlaying = true; return true; }
+        public bool Play() { playedAt = Time.time; return true; }
+        public bool Play(string name) { clipPlaying = name; return Play(); }
         public void CrossFade(string name) { Play(name); }
-        public void Stop() { isPlaying = false; }
+        public void Stop() { playedAt = float.NegativeInfinity; }
     }
 
     public class AnimationCurve

@@ -64,6 +64,28 @@ public class MenuTests : ServerTest
     {
         EnterMenu();
         StartButton start = StartBoard.instance.goStartButton.GetComponent<StartButton>();
+        OptionButton option = In<OptionButton>(Menu(MenuType.MAIN));
+        Click(option);
+        Assert.True(MenuShown(MenuType.OPTION));
+
+        GameData.selectedLevel = LevelButton(0, 0).leveData;
+        MenuRootController.instance.ShowMenu(MenuType.LEVEL_INFO);
+        Click(In<StartButton>(Menu(MenuType.LEVEL_INFO)));
+        Assert.True(MenuShown(MenuType.GARAGE));
+        Click(start);
+        Assert.True(MenuShown(MenuType.PROP));
+        LevelType type = GameData.selectedLevel.levelType;
+        GameData.selectedLevel.levelType = LevelType.MultiplayerClassic;
+        AndroidJavaClass.NetworkConnected = false;
+        Click(In<StartButton>(Menu(MenuType.PROP)));
+        Assert.True(DialogShown(DialogType.NoConnection));
+        AndroidJavaClass.NetworkConnected = true;
+        Click(In<StartButton>(Menu(MenuType.PROP)));
+        Assert.True(MenuShown(MenuType.MATCH_PALYER));
+        GameData.selectedLevel.levelType = type;
+
+        MenuRootController.instance.Clear();
+        GameData.selectedLevel = null;
         MenuRootController.instance.ShowMenu(MenuType.GARAGE);
         Click(start);
         Assert.True(MenuShown(MenuType.LEVEL));
@@ -73,28 +95,11 @@ public class MenuTests : ServerTest
         Assert.True(MenuShown(MenuType.PROP));
         Click(In<StartButton>(Menu(MenuType.PROP)));
         Assert.True(MenuShown(MenuType.START_LOAD));
-
-        MenuRootController.instance.Clear();
-        MenuRootController.instance.ShowMenu(MenuType.LEVEL_INFO);
-        Click(In<StartButton>(Menu(MenuType.LEVEL_INFO)));
-        Assert.True(MenuShown(MenuType.GARAGE));
-        Click(start);
-        Assert.True(MenuShown(MenuType.PROP));
-
-        GameData.selectedLevel.levelType = LevelType.MultiplayerClassic;
-        AndroidJavaClass.NetworkConnected = false;
-        Click(In<StartButton>(Menu(MenuType.PROP)));
-        Assert.True(DialogShown(DialogType.NoConnection));
-        AndroidJavaClass.NetworkConnected = true;
-        Click(In<StartButton>(Menu(MenuType.PROP)));
-        Assert.True(MenuShown(MenuType.MATCH_PALYER));
-
-        MenuRootController.instance.ShowMenu(MenuType.MAIN);
-        OptionButton option = In<OptionButton>(Menu(MenuType.MAIN));
-        Click(option);
-        Assert.True(MenuShown(MenuType.OPTION));
-        MenuRootController.instance.ShowMenu(MenuType.MAIN);
-        GameData.isStartToPlay = true;
+        Assert.True(GameData.isStartToPlay);
+        Assert.True(Until(() => Application.loadedLevelName == "Level_Bridge"));
+        Host.Frame();
+        option = new GameObject("Option").AddComponent<OptionButton>();
+        option.rootController = MenuRootController.instance;
         Click(option);
         Assert.True(MenuShown(MenuType.GAME_OPTION));
     }

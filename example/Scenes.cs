@@ -223,7 +223,8 @@ public static class Scenes
         Part<AccelerateTrigger>(track, "BoostZone");
         Part<OutSideCheck>(track, "Wall");
         Part<HelpTrigger>(track, "GuideZone");
-        Part<MoveObstacle>(track, "Obstacle");
+        Part<MoveObstacle>(track, "Obstacle").transform.position = new Vector3(20, 0, 100);
+        Part<Collider>(track, "Block").transform.position = new Vector3(20, 0, 110);
         Part<ArrowOnWallManager>(track, "Arrows");
         Part<BannerBlink>(track, "Banner");
     }
@@ -232,6 +233,7 @@ public static class Scenes
     static GameObject Bike(GameObject parent, string type, GameObject rider, GameObject missile)
     {
         GameObject bike = Child<Rigidbody>(parent, (missile != null ? "Player" : "AI") + type).gameObject;
+        bike.layer = 13;
         bike.AddComponent<Collider>();
         bike.AddComponent<AudioSource>();
         bike.AddComponent<DerbyAPISpace.RacerRecord>();

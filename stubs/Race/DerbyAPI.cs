@@ -33,7 +33,7 @@ namespace DerbyAPISpace
         public int RaceLaps;
         /// <summary>Metres a lap; the grid's lanes are this far apart on x.</summary>
         public float LapLength = 1000;
-        public float LaneWidth = 3;
+        public float LaneWidth = 4;
         public int CountdownFrom = 3;
 
         public int CurrentCount;

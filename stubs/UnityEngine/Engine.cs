@@ -181,12 +181,38 @@ namespace UnityEngine
         public static void DrawLine(Vector3 a, Vector3 b) { }
     }
 
+    /// <summary>A plain physics world: every enabled collider of an active object is a ball of its radius at its
+    /// object's position; rays and spheres find them. No forces, no contacts.</summary>
     public static class Physics
     {
-        public static bool Raycast(Ray ray, out RaycastHit hit) { hit = default(RaycastHit); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { hit = default(RaycastHit); return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance) { hit = default(RaycastHit); return false; }
-        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = -1) { return new Collider[0]; }
+        static IEnumerable<Collider> Colliders(int layerMask)
+        {
+            return Scene.objects.Where(g => g && g.activeInHierarchy && (layerMask & (1 << g.layer)) != 0)
+                .SelectMany(g => g.GetComponents<Collider>()).Where(c => c.enabled);
+        }
+
+        public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray.origin, ray.direction, out hit, float.PositiveInfinity); }
+        public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { return Raycast(ray.origin, ray.direction, out hit, distance); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance)
+        {
+            hit = default(RaycastHit);
+            Vector3 dir = direction.normalized;
+            bool found = false;
+            foreach (Collider c in Colliders(-1))
+            {
+                Vector3 to = c.transform.position - origin;
+                float along = Vector3.Dot(to, dir);
+                if (to.magnitude <= c.radius || along <= 0 || along > distance || (to - dir * along).magnitude > c.radius) continue;
+                if (found && along >= hit.distance) continue;
+                hit = new RaycastHit { collider = c, distance = along, point = origin + dir * along };
+                found = true;
+            }
+            return found;
+        }
+        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = -1)
+        {
+            return Colliders(layerMask).Where(c => Vector3.Distance(c.transform.position, position) <= radius + c.radius).ToArray();
+        }
     }
 
     public static class Gizmos
@@ -201,6 +227,7 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public bool isTrigger;
+        public float radius = 0.5f;
         public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
     }
     public class BoxCollider : Collider { }

@@ -169,12 +169,22 @@ public class RaceTests : ServerTest
         Assert.True(DialogShown(DialogType.MissileDeficiency));
         DialogRootController.instance.CloseDialog();
 
+        GameData.isAutoAttack = false;
         MotorInput rival = Rival(1);
         rival.transform.position = Player.transform.position + new Vector3(1, 0, 0);
+        Host.Frame();
+        Assert.Equal(MotorFSM.State.Run, Player.fsm.currentState());
         Click(Hud<UseWeaponButton>());
         Assert.Equal(MotorFSM.State.Attack, Player.fsm.currentState());
         Assert.Equal(MotorFSM.State.Hurt, rival.fsm.currentState());
         Assert.Equal(1, GameData.selectedLevel.KnockedCount);
+
+        Host.Run(1);
+        GameData.isAutoAttack = true;
+        rival.transform.position = Player.transform.position + new Vector3(1, 0, 0);
+        Host.Frame();
+        Assert.Equal(MotorFSM.State.Attack, Player.fsm.currentState());
+        Assert.Equal(2, GameData.selectedLevel.KnockedCount);
 
         Click(Hud<CameraButton>());
         Assert.Equal(1, GameStaticData.motorCamera.view);
@@ -236,6 +246,11 @@ public class RaceTests : ServerTest
         Assert.True(Player.control.roll);
         Host.Run(1.2f);
         Assert.Equal(1, GameData.selectedLevel.RollerCount);
+
+        MoveObstacle obstacle = Object.FindObjectOfType<MoveObstacle>();
+        float z = obstacle.transform.position.z;
+        Host.Run(1);
+        Assert.True(obstacle.transform.position.z > z);
 
         AccelerateTrigger boost = Object.FindObjectOfType<AccelerateTrigger>();
         boost.SendMessage("OnTriggerEnter", bike);
@@ -319,5 +334,28 @@ public class RaceTests : ServerTest
         Color before = banner.mat.color;
         Host.Run(0.3f);
         Assert.NotEqual(before, banner.mat.color);
+    }
+
+    [Fact]
+    public void ARandomBonusIsDrawnShownAndTakenIntoTheRace()
+    {
+        EnterMenu();
+        GameObject shop = new GameObject("RandomShop");
+        shop.SetActive(false);
+        shop.AddComponent<PropShowController>().propData = PropSelectedInfo.instance.propDatas[0];
+        shop.SetActive(true);
+        shop.GetComponent<PropShowController>().BuyProp();
+        Assert.NotNull(GameData.randomProp);
+        Assert.Equal(GameData.randomPropIndex, CommonUtil.GetDataInt("RandomPropIndex", -1));
+        Host.Frame();
+        Assert.NotEqual("", RandomProp.instance.infoLabel.text);
+        Assert.True(RandomProp.instance.BackGround.activeSelf);
+
+        GameData.randomProp = new PropInfo { type = PropType.Coin, value = 50 };
+        GameData.selectedLevel = FindLevel(0, 0);
+        MenuRootController.instance.ShowMenu(MenuType.START_LOAD);
+        Assert.True(PropSelectedInfo.instance.isCoin);
+        Assert.Equal(50f, PropSelectedInfo.instance.coinValue);
+        Assert.Equal(-1, GameData.randomPropIndex);
     }
 }

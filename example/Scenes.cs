@@ -115,6 +115,7 @@ public static class Scenes
         Levels(menus);
         Lottery(dialogs.dialogs, menus);
         Missions(dialogs.dialogs, menus.menus);
+        Competitions(menus);
 
         GameObject boot = new GameObject("MenuUIManager");
         boot.SetActive(false);
@@ -135,6 +136,57 @@ public static class Scenes
     }
 
     static PropSelectedInfo PropSelectedInfo;
+
+    /// <summary>A panel part that lays out other parts in a grid.</summary>
+    static GameObject Grid(GameObject parent, string name)
+    {
+        GameObject grid = Part<UIBetterGrid>(parent, name).gameObject;
+        grid.AddComponent<UIWidget>();
+        return grid;
+    }
+
+    /// <summary>
+    /// The competitions: the button on the main menu, the summary with its cards and reward rows, the details
+    /// (reward tiers, my rank, the entry and start buttons), the leaderboard, and the prefabs their lists are made of.
+    /// </summary>
+    static void Competitions(MenuRootController menus)
+    {
+        Part<CompetitionButton>(menus.menus[(int)MenuType.MAIN], "Competitions");
+        GameObject summary = menus.menus[(int)MenuType.COMPETITIONSUMMARY];
+        CompetitionSummaryController cards = summary.AddComponent<CompetitionSummaryController>();
+        cards.grid = Part<UIGrid>(summary, "Cards");
+        cards.rewardGrid = Part<UIGrid>(summary, "Rewards");
+        Part<GetRewardButton>(summary, "GetRewards");
+        Part<ExchangeCompetitionRewardButton>(summary, "Prizes");
+
+        GameObject details = menus.menus[(int)MenuType.COMPETITIONDETAILS];
+        details.AddComponent<CompetitionDitailsController>();
+        CompetitionDetailLeftPartController left = Part<CompetitionDetailLeftPartController>(details, "Left");
+        left.top = Grid(left.gameObject, "Top");
+        left.center = Grid(left.gameObject, "Center");
+        left.bottom = Grid(left.gameObject, "Bottom");
+        left.competitionReward = Grid(left.gameObject, "Finish");
+        left.rankReward = Grid(left.gameObject, "Rank");
+        CompetitionRewardScrollViewController tiers = Part<CompetitionRewardScrollViewController>(details, "Tiers");
+        tiers.finishGrid = Grid(tiers.gameObject, "Finish");
+        tiers.fatherGrid = Grid(tiers.gameObject, "Tops");
+        Part<ShowCompetitionListButton>(details, "Leaderboard");
+        Part<SelectCompButton>(details, "Select").rootController = menus;
+        Part<StartCompetitionButton>(menus.menus[(int)MenuType.LEVEL_INFO], "StartCompetition").rootController = menus;
+
+        GameObject list = menus.menus[(int)MenuType.COMPETITIONLIST];
+        CompetitionListController board = list.AddComponent<CompetitionListController>();
+        board.grid = Grid(list, "Grid");
+        board.grid.tag = "CompetitionListContent";
+
+        Host.RegisterPrefab("ShowCompetitionDetailButton", prefab => prefab.AddComponent<ShowCompetitionDetailButton>());
+        Host.RegisterPrefab("GetCompetitionRewardButton", prefab => prefab.AddComponent<GetCompetitionRewardButton>());
+        Host.RegisterPrefab("CompetitionListItem", prefab => { prefab.AddComponent<UIWidget>(); prefab.AddComponent<CompetitionListItem>(); });
+        Host.RegisterPrefab("RewardItemPrefab", prefab => prefab.AddComponent<RewardItemPrefab>().background = new[] { Part<UISprite>(prefab, "Background0"), Part<UISprite>(prefab, "Background1") });
+        Host.RegisterPrefab("ChildContent", prefab => prefab.AddComponent<ChildContent>().childGrid = Grid(prefab, "Grid"));
+        Host.RegisterPrefab("TopRewardItem", prefab => prefab.AddComponent<UILabel>());
+        Host.RegisterPrefab("CompetitionFinishGiftItem", prefab => prefab.AddComponent<UILabel>());
+    }
 
     /// <summary>
     /// A race scene (every track's scene holds the same objects here): the race's UI (controls, options, the end
@@ -167,6 +219,8 @@ public static class Scenes
         Part<ResumeButton>(options, "Resume");
         Part<RestartButton>(options, "Restart");
         Part<BackMainButton>(options, "Back");
+        EndCompInfo competition = menus.menus[(int)MenuType.END_COMP].AddComponent<EndCompInfo>();
+        competition.lights = new[] { Part<Transform>(competition.gameObject, "Light0").gameObject, Part<Transform>(competition.gameObject, "Light1").gameObject };
         GameObject over = menus.menus[(int)MenuType.OVER];
         over.AddComponent<EndLevelInfo>();
         Part<RestartButton>(over, "Restart");

@@ -19,6 +19,12 @@ public class CompetitionRewardScrollViewController : MonoBehaviour {
         if (GameData.selectedComp == null) {
 			return ;
 		}
+        // Each award row's rewards, as the texts shown.
+        awardList = new ArrayList[GameData.selectedComp.award.Length];
+        for (int i = 0; i < awardList.Length; i++)
+        {
+            awardList[i] = new ArrayList { CommonUtil.getRewardByType(GameData.selectedComp.award[i].awardtype, GameData.selectedComp.award[i].awardcount) };
+        }
 
         // Indexes award by the same i, so award needs at least as many entries as awardList.
         for (int i = 0; i < awardList.Length; i++)

@@ -37,6 +37,10 @@ namespace GameServer
         public Dictionary<string, Account> Accounts = new Dictionary<string, Account>();
         public Dictionary<string, JObject> Players = new Dictionary<string, JObject>();
         public HashSet<string> UsedCodes = new HashSet<string>();
+        /// <summary>Competition times by competition id, then username: [time, motor, first place (1/0)].</summary>
+        public Dictionary<string, Dictionary<string, JArray>> Results = new Dictionary<string, Dictionary<string, JArray>>();
+        /// <summary>"competition id/username" of the rewards already claimed.</summary>
+        public HashSet<string> Claimed = new HashSet<string>();
     }
 
     /// <summary>
@@ -110,6 +114,8 @@ namespace GameServer
             { "Mission/MissionCountChange", new[] { "a43.a44=P0", "a43.a45=P1", "a43.a46=P2", "a43.a47=P3",
                 "a43.a48=P4", "a43.a49=P5", "a43.a50=P6", "a43.a51=P7", "a43.a52=P8", "a43.a53=P9", "a43.a54=P10",
                 "a43.a55=P11", "a43.a56=P12" } },
+            { "Activity/CompetitionEnd", new[] { "a0=P0", "a7.1.a8=P1", "a7.2.a8=P2", "a7.3.a8=P3", "a7.4.a8=P4",
+                "a7.5.a8=P5", "a13.{6}.a17=P7", "a10.{8}.a11=P9", "a13.{6}.a14=P10", "a1=P11", "a7.6.a8=P12" } },
             { "Season/UnlockSeason", new[] { "a20.{0}.a14=P1", "a20.{0}.a22.0.a14=false", "a20.{0}.a22.0.a25=true",
                 "a1=P2" } },
             { "Season/UnlockCheckpoint", new[] { "a20.{0}.a22.{1}.a14=P2", "a20.{0}.a22.{1}.a25=true", "a1=P3" } },
@@ -140,10 +146,7 @@ namespace GameServer
         /// </summary>
         private static readonly HashSet<string> Later = new HashSet<string>
         {
-            "Activity/GetCompetitionInfoNew", "Activity/PostCompetitionInfo", "Activity/GetCompetitionRankNew",
-            "Activity/GetPlayerRanking", "Activity/GetCompetitionReward", "Activity/CompetitionEnd",
-            "Activity/GetAward", "Activity/GetActivityIdNew", "Multi/GetMultiRewardInfo", "Multi/MultiRaceEnd",
-            "Multi/GetMultiAi",
+            "Multi/GetMultiRewardInfo", "Multi/MultiRaceEnd", "Multi/GetMultiAi",
         };
 
         public readonly List<string> Log = new List<string>();
@@ -187,6 +190,13 @@ namespace GameServer
             handlers["Notice/GetNoticeIDNew"] = handlers["Notice/GetNewNoticeID"] = r => Reply(Ok, LatestId(data["notices"] as JArray ?? new JArray(), "id"));
             handlers["Events/GetEvents"] = r => Reply(Ok, data["events"] ?? new JArray());
             handlers["Exchange/PostExchangeCode"] = PostExchangeCode;
+            handlers["Activity/GetActivityIdNew"] = r => Competitions().Count > 0 ? Reply(Ok, LatestId(Competitions(), "actId")) : Reply(NotHandled, "");
+            handlers["Activity/GetCompetitionInfoNew"] = r => Reply(Ok, Competitions());
+            handlers["Activity/PostCompetitionInfo"] = PostCompetitionInfo;
+            handlers["Activity/GetCompetitionRankNew"] = GetCompetitionRank;
+            handlers["Activity/GetPlayerRanking"] = GetPlayerRanking;
+            handlers["Activity/GetCompetitionReward"] = GetCompetitionReward;
+            handlers["Activity/GetAward"] = r => { state.Claimed.Add((string)r.P[0] + "/" + r.Username); changed = true; return Reply(Ok, ""); };
             handlers["Address/PostTelAndAddress"] = PostTelAndAddress;
             handlers["Address/GetTelAndAddress"] = GetTelAndAddress;
             handlers["Indiana/GetIndianaAward"] = GetIndianaAward;
@@ -557,6 +567,112 @@ namespace GameServer
         {
             JObject player = Player(r.Username, false);
             return Reply(Ok, new JObject { { "nickname", player["nickname"] ?? "" }, { "phone", player["phone"] ?? "" }, { "address", player["address"] ?? "" } });
+        }
+
+        // ---- Competitions (M "Activity"); the competitions come from data.json ----
+
+        private JArray Competitions()
+        {
+            return data["competitions"] as JArray ?? new JArray();
+        }
+
+        /// <summary>
+        /// The player's best time in a competition is kept (P: id, time, motor, first place 1/0).
+        /// </summary>
+        private JObject PostCompetitionInfo(Request r)
+        {
+            string id = (string)r.P[0];
+            Dictionary<string, JArray> results;
+            if (!state.Results.TryGetValue(id, out results))
+            {
+                state.Results[id] = results = new Dictionary<string, JArray>();
+            }
+            JArray best;
+            float time = (float)r.P[1];
+            if (!results.TryGetValue(r.Username, out best) || time < (float)best[0])
+            {
+                results[r.Username] = new JArray(time, r.P[2], r.P[3]);
+            }
+            else if ((int)r.P[3] == 1)
+            {
+                best[2] = 1;
+            }
+            changed = true;
+            return Reply(Ok, "");
+        }
+
+        /// <summary>The players of a competition by best time: username and result, fastest first.</summary>
+        private List<KeyValuePair<string, JArray>> Ranking(string id)
+        {
+            Dictionary<string, JArray> results;
+            if (!state.Results.TryGetValue(id, out results))
+            {
+                return new List<KeyValuePair<string, JArray>>();
+            }
+            List<KeyValuePair<string, JArray>> ranking = new List<KeyValuePair<string, JArray>>(results);
+            ranking.Sort((a, b) => ((float)a.Value[0]).CompareTo((float)b.Value[0]));
+            return ranking;
+        }
+
+        private JObject GetCompetitionRank(Request r)
+        {
+            List<KeyValuePair<string, JArray>> ranking = Ranking((string)r.P[0]);
+            JArray rows = new JArray();
+            for (int i = 0; i < ranking.Count; i++)
+            {
+                rows.Add(new JObject { { "ranking", i + 1 }, { "nickName", Player(ranking[i].Key, false)["nickname"] ?? "" },
+                    { "motorId", ranking[i].Value[1] }, { "recordTime", ranking[i].Value[0] } });
+            }
+            return rows.Count > 0 ? Reply(Ok, rows) : Reply(NotHandled, "");
+        }
+
+        /// <summary>[rank (0 for none), best time, finished first (1/0)].</summary>
+        private JObject GetPlayerRanking(Request r)
+        {
+            List<KeyValuePair<string, JArray>> ranking = Ranking((string)r.P[0]);
+            int index = ranking.FindIndex(p => p.Key == r.Username);
+            return Reply(Ok, index < 0 ? new JArray(0, 0f, 0) : new JArray(index + 1, ranking[index].Value[0], ranking[index].Value[2]));
+        }
+
+        /// <summary>
+        /// The rewards of each ended competition the player raced and has not claimed: every award row whose rank
+        /// (0 for everyone who finished) and condition (0 finish, 1 first place, 2 within timebefore seconds) the
+        /// player's result meets, as counts by reward type after the competition id.
+        /// </summary>
+        private JObject GetCompetitionReward(Request r)
+        {
+            JArray rewards = new JArray();
+            foreach (JObject comp in Competitions())
+            {
+                string id = (string)comp["actId"];
+                List<KeyValuePair<string, JArray>> ranking = Ranking(id);
+                int rank = ranking.FindIndex(p => p.Key == r.Username) + 1;
+                if ((DateTime)comp["EndTime"] > DateTime.Now || rank == 0 || state.Claimed.Contains(id + "/" + r.Username))
+                {
+                    continue;
+                }
+                JArray result = ranking[rank - 1].Value;
+                List<int> info = new List<int> { int.Parse(id) };
+                foreach (JObject award in comp["award"] as JArray ?? new JArray())
+                {
+                    int ranked = (int)award["ranking"];
+                    int condition = (int)award["condition"];
+                    bool met = (ranked == 0 || rank <= ranked) && (condition == 0 || (condition == 1 && (int)result[2] == 1)
+                        || (condition == 2 && (float)result[0] <= float.Parse((string)award["timebefore"], CultureInfo.InvariantCulture)));
+                    int type = (int)award["awardtype"];
+                    while (info.Count <= type + 1)
+                    {
+                        info.Add(0);
+                    }
+                    if (met)
+                    {
+                        info[type + 1] += (int)award["awardcount"];
+                    }
+                }
+                rewards.Add(new JObject { { "actName", comp["actName"] }, { "actMap", comp["actMap"] },
+                    { "calculatedRewardInfo", new JObject { { "rewardInfo", new JArray(info) } } } });
+            }
+            return rewards.Count > 0 ? Reply(Ok, rewards) : Reply(NotHandled, "");
         }
 
         // ---- Lottery (M "Indiana") ----

@@ -182,7 +182,11 @@ public static class Scenes
         Host.RegisterPrefab("ShowCompetitionDetailButton", prefab => prefab.AddComponent<ShowCompetitionDetailButton>());
         Host.RegisterPrefab("GetCompetitionRewardButton", prefab => prefab.AddComponent<GetCompetitionRewardButton>());
         Host.RegisterPrefab("CompetitionListItem", prefab => { prefab.AddComponent<UIWidget>(); prefab.AddComponent<CompetitionListItem>(); });
-        Host.RegisterPrefab("RewardItemPrefab", prefab => prefab.AddComponent<RewardItemPrefab>().background = new[] { Part<UISprite>(prefab, "Background0"), Part<UISprite>(prefab, "Background1") });
+        Host.RegisterPrefab("RewardItemPrefab", prefab =>
+        {
+            prefab.AddComponent<UIWidget>();
+            prefab.AddComponent<RewardItemPrefab>().background = new[] { Part<UISprite>(prefab, "Background0"), Part<UISprite>(prefab, "Background1") };
+        });
         Host.RegisterPrefab("ChildContent", prefab => prefab.AddComponent<ChildContent>().childGrid = Grid(prefab, "Grid"));
         Host.RegisterPrefab("TopRewardItem", prefab => prefab.AddComponent<UILabel>());
         Host.RegisterPrefab("CompetitionFinishGiftItem", prefab => prefab.AddComponent<UILabel>());

@@ -55,7 +55,7 @@ public class CompetitionController : MonoBehaviour
     }
 
     /// <summary>
-    /// The race of a competition: a time trial of one lap on the competition's map.
+    /// The race of a competition: a time trial of one lap on the competition's map, open to all.
     /// </summary>
     public LevelData SelectCompLevelData(CompetitionDatas comp)
     {
@@ -69,6 +69,9 @@ public class CompetitionController : MonoBehaviour
         level.spawnIndex = 0;
         level.isReverse = false;
         level.aiInfos = new LevelAIInfo[0];
+        level.tasks = new LevelTask[0];
+        level.unLockCost = new CostInfo { type = CostType.None };
+        level.isLock = false;
         level.recordTime = comp.recordTime;
         return level;
     }

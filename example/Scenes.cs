@@ -116,6 +116,7 @@ public static class Scenes
         Lottery(dialogs.dialogs, menus);
         Missions(dialogs.dialogs, menus.menus);
         Competitions(menus);
+        Multiplayer(menus);
 
         GameObject boot = new GameObject("MenuUIManager");
         boot.SetActive(false);
@@ -136,6 +137,29 @@ public static class Scenes
     }
 
     static PropSelectedInfo PropSelectedInfo;
+
+    /// <summary>
+    /// Multiplayer: the button on the main menu, the reward tables' holder, the lobby with its modes, and the
+    /// matchmaking screen with its eight player slots.
+    /// </summary>
+    static void Multiplayer(MenuRootController menus)
+    {
+        Part<MuityplayerButton>(menus.menus[(int)MenuType.MAIN], "Multiplayer");
+        new GameObject("Multiplayer").AddComponent<MuiltyplayerController>();
+        GameObject lobby = menus.menus[(int)MenuType.MUILTY_PLAYER];
+        MuiltyplayerBoard board = lobby.AddComponent<MuiltyplayerBoard>();
+        board.levelData = Part<LevelData>(lobby, "Level");
+        Part<MultiplayerModeButton>(lobby, "Classic").type = LevelType.MultiplayerClassic;
+        Part<MultiplayerModeButton>(lobby, "Knockout").type = LevelType.MultiplayerKnockout;
+        Part<NormalModeButton>(lobby, "Campaign");
+        GameObject match = menus.menus[(int)MenuType.MATCH_PALYER];
+        MatchMuityplayerController matching = match.AddComponent<MatchMuityplayerController>();
+        matching.loadingUserInfo = new LoadingUserInfo[8];
+        for (int i = 0; i < 8; i++)
+        {
+            matching.loadingUserInfo[i] = Part<LoadingUserInfo>(match, "Slot" + i);
+        }
+    }
 
     /// <summary>A panel part that lays out other parts in a grid.</summary>
     static GameObject Grid(GameObject parent, string name)
@@ -225,6 +249,11 @@ public static class Scenes
         Part<BackMainButton>(options, "Back");
         EndCompInfo competition = menus.menus[(int)MenuType.END_COMP].AddComponent<EndCompInfo>();
         competition.lights = new[] { Part<Transform>(competition.gameObject, "Light0").gameObject, Part<Transform>(competition.gameObject, "Light1").gameObject };
+        GameObject rank = menus.menus[(int)MenuType.MUITYPLAY_RANK];
+        rank.AddComponent<MuityplayRankBoard>();
+        Part<EnterMuityplayRecordButton>(rank, "Results");
+        MuityplayRecordBoardController results = menus.menus[(int)MenuType.MUITYPLAY_RECORD].AddComponent<MuityplayRecordBoardController>();
+        results.Grid = Grid(results.gameObject, "Rewards");
         GameObject over = menus.menus[(int)MenuType.OVER];
         over.AddComponent<EndLevelInfo>();
         Part<RestartButton>(over, "Restart");

@@ -146,7 +146,7 @@ namespace GameServer
         /// </summary>
         private static readonly HashSet<string> Later = new HashSet<string>
         {
-            "Multi/GetMultiRewardInfo", "Multi/MultiRaceEnd", "Multi/GetMultiAi",
+
         };
 
         public readonly List<string> Log = new List<string>();
@@ -190,6 +190,10 @@ namespace GameServer
             handlers["Notice/GetNoticeIDNew"] = handlers["Notice/GetNewNoticeID"] = r => Reply(Ok, LatestId(data["notices"] as JArray ?? new JArray(), "id"));
             handlers["Events/GetEvents"] = r => Reply(Ok, data["events"] ?? new JArray());
             handlers["Exchange/PostExchangeCode"] = PostExchangeCode;
+            handlers["Multi/GetMultiRewardInfo"] = r => Reply(Ok, new JArray(data["multiplayer"]?["players"] ?? 0,
+                data["multiplayer"]?["classic"] ?? new JObject(), data["multiplayer"]?["knockout"] ?? new JObject()));
+            handlers["Multi/GetMultiAi"] = GetMultiAi;
+            handlers["Multi/MultiRaceEnd"] = r => { Prizes(Player(r.Username, true), (JObject)r.P[0]); changed = true; return Reply(Ok, ""); };
             handlers["Activity/GetActivityIdNew"] = r => Competitions().Count > 0 ? Reply(Ok, LatestId(Competitions(), "actId")) : Reply(NotHandled, "");
             handlers["Activity/GetCompetitionInfoNew"] = r => Reply(Ok, Competitions());
             handlers["Activity/PostCompetitionInfo"] = PostCompetitionInfo;
@@ -693,14 +697,30 @@ namespace GameServer
         /// </summary>
         private JObject GetIndianaAward(Request r)
         {
-            JObject player = Player(r.Username, true);
+            Prizes(Player(r.Username, true), (JObject)r.P[0]);
+            string time = "";
+            if ((bool)r.P[2])
+            {
+                time = DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString(CultureInfo.InvariantCulture);
+                Player(r.Username, true)[(int)r.P[1] == 1 ? "t1" : "t2"] = time;
+            }
+            changed = true;
+            return Reply(Ok, time);
+        }
+
+        /// <summary>
+        /// Stores prizes given as new totals by sign: g gold, d diamonds, e experience, p1..p6 props, w1..w3 weapons
+        /// (cactus, chain, bat), m the motor won.
+        /// </summary>
+        private static void Prizes(JObject player, JObject prizes)
+        {
             string[] weaponSlots = { null, "3", "2", "1" };
-            foreach (JProperty prize in ((JObject)r.P[0]).Properties())
+            foreach (JProperty prize in prizes.Properties())
             {
                 string sign = prize.Name;
-                if (sign == "g" || sign == "d")
+                if (sign == "g" || sign == "d" || sign == "e")
                 {
-                    player[sign == "g" ? "a0" : "a1"] = prize.Value.DeepClone();
+                    player[sign == "g" ? "a0" : sign == "d" ? "a1" : "a41"] = prize.Value.DeepClone();
                 }
                 else if (sign == "m")
                 {
@@ -716,14 +736,20 @@ namespace GameServer
                     Child(Child(player, "a10"), weaponSlots[int.Parse(sign.Substring(1))])["a11"] = prize.Value.DeepClone();
                 }
             }
-            string time = "";
-            if ((bool)r.P[2])
+        }
+
+        /// <summary>Seven rivals drawn from data.json's multiAi list.</summary>
+        private JObject GetMultiAi(Request r)
+        {
+            List<JToken> pool = new List<JToken>(data["multiAi"] as JArray ?? new JArray());
+            JArray rivals = new JArray();
+            while (rivals.Count < 7 && pool.Count > 0)
             {
-                time = DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString(CultureInfo.InvariantCulture);
-                player[(int)r.P[1] == 1 ? "t1" : "t2"] = time;
+                int pick = random.Next(pool.Count);
+                rivals.Add(pool[pick].DeepClone());
+                pool.RemoveAt(pick);
             }
-            changed = true;
-            return Reply(Ok, time);
+            return Reply(Ok, rivals);
         }
 
         private static JObject Child(JObject parent, string name)

@@ -74,7 +74,7 @@ public class MenuTests : ServerTest
         Assert.True(MenuShown(MenuType.GARAGE));
         Click(start);
         Assert.True(MenuShown(MenuType.PROP));
-        LevelType type = GameData.selectedLevel.levelType;
+        GameData.selectedLevel = In<LevelData>(Menu(MenuType.MUILTY_PLAYER));
         GameData.selectedLevel.levelType = LevelType.MultiplayerClassic;
         AndroidJavaClass.NetworkConnected = false;
         Click(In<StartButton>(Menu(MenuType.PROP)));
@@ -82,7 +82,6 @@ public class MenuTests : ServerTest
         AndroidJavaClass.NetworkConnected = true;
         Click(In<StartButton>(Menu(MenuType.PROP)));
         Assert.True(MenuShown(MenuType.MATCH_PALYER));
-        GameData.selectedLevel.levelType = type;
 
         MenuRootController.instance.Clear();
         GameData.selectedLevel = null;

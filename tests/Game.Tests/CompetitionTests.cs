@@ -51,16 +51,7 @@ public class CompetitionTests : ServerTest
     {
         EnterMenu();
         CompetitionButton button = In<CompetitionButton>(Menu(MenuType.MAIN));
-        AndroidJavaClass.NetworkConnected = false;
-        Click(button);
-        Assert.True(DialogShown(DialogType.NoConnection));
-        AndroidJavaClass.NetworkConnected = true;
-        DialogRootController.instance.CloseDialog();
-        Click(button);
-        Assert.True(Until(() => DialogShown(DialogType.EditUserNickname)));
-
-        Request("User", "ChangeNickname", new JArray("疾风骑士", 0), UserAllInfo.allInfo.username, UserAllInfo.allInfo.loginTime);
-        DialogRootController.instance.Clear();
+        NeedsNetworkAndNickname(button);
         Click(button);
         Assert.True(Until(() => MenuShown(MenuType.COMPETITIONSUMMARY)));
         Assert.Equal("疾风骑士", UserAllInfo.allInfo.nickname);

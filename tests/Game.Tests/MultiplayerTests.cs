@@ -33,17 +33,7 @@ public class MultiplayerTests : ServerTest
     public void LobbyOpensOnlineWithANicknameAndItsRewardTables()
     {
         EnterMenu();
-        MuityplayerButton button = In<MuityplayerButton>(Menu(MenuType.MAIN));
-        AndroidJavaClass.NetworkConnected = false;
-        Click(button);
-        Assert.True(DialogShown(DialogType.NoConnection));
-        AndroidJavaClass.NetworkConnected = true;
-        DialogRootController.instance.CloseDialog();
-        Click(button);
-        Assert.True(Until(() => DialogShown(DialogType.EditUserNickname)));
-
-        Request("User", "ChangeNickname", new JArray("疾风骑士", 0), UserAllInfo.allInfo.username, UserAllInfo.allInfo.loginTime);
-        DialogRootController.instance.Clear();
+        NeedsNetworkAndNickname(In<MuityplayerButton>(Menu(MenuType.MAIN)));
         OpenLobby();
         MultiRewardData[] first = MuiltyplayerController.instance.GetRewardList(LevelType.MultiplayerClassic, 1).ToArray();
         Assert.Equal(new[] { MultiRewardType.Gold, MultiRewardType.Diamond }, first.Select(r => r.type));

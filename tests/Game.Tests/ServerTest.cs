@@ -4,6 +4,7 @@ using System.Linq;
 using Newtonsoft.Json.Linq;
 using UI;
 using UnityEngine;
+using Xunit;
 
 /// <summary>
 /// A fresh install of the game against a fresh game server stand-in on this machine, with the example's scenes.
@@ -73,6 +74,23 @@ public abstract class ServerTest : GameTest
     protected JObject Request(string m, string a, JArray p, string username = "", string loginTime = "")
     {
         return JObject.Parse(server.Handle(new JObject { { "M", m }, { "A", a }, { "P", p }, { "username", username }, { "loginTime", loginTime } }.ToString()));
+    }
+
+    /// <summary>
+    /// A button that opens an online screen: offline it shows NoConnection; without a nickname, the nickname
+    /// dialog. Then the player has a nickname on the server.
+    /// </summary>
+    protected void NeedsNetworkAndNickname(Component button)
+    {
+        AndroidJavaClass.NetworkConnected = false;
+        Click(button);
+        Assert.True(DialogShown(DialogType.NoConnection));
+        AndroidJavaClass.NetworkConnected = true;
+        DialogRootController.instance.CloseDialog();
+        Click(button);
+        Assert.True(Until(() => DialogShown(DialogType.EditUserNickname)));
+        Request("User", "ChangeNickname", new JArray("疾风骑士", 0), UserAllInfo.allInfo.username, UserAllInfo.allInfo.loginTime);
+        DialogRootController.instance.Clear();
     }
 
     /// <summary>The player's data as the server holds it (short keys).</summary>

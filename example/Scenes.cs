@@ -1,5 +1,5 @@
-// The two scenes' objects as the engine would load them: level 0 ("Logo", login and download) and the menu
-// scene ("Menu"). Each later part of the game adds the objects its screens look up.
+// The scenes' objects as the engine would load them: level 0 ("Logo", login and download), the menu scene
+// ("Menu") and the race scenes ("Level_<track>").
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -268,7 +268,7 @@ public static class Scenes
         GameObject camera = new GameObject("Camera");
         camera.AddComponent<Camera>();
         camera.AddComponent<MotorCameraController>();
-        camera.AddComponent<LayerCull>();
+        camera.AddComponent<LayerCull>().layercull = new[] { new LayerCull.LayerCullData { name = "Scenery", layer = 8, distance = 300 } };
         CameraStartPos start = Child<CameraStartPos>(camera, "CountDown");
         start.positions = new[] { Part<Transform>(start.gameObject, "1"), Part<Transform>(start.gameObject, "2"), Part<Transform>(start.gameObject, "3") };
         start.gameObject.SetActive(true);
@@ -323,7 +323,6 @@ public static class Scenes
         bike.layer = 13;
         bike.AddComponent<Collider>();
         bike.AddComponent<AudioSource>();
-        bike.AddComponent<DerbyAPISpace.RacerRecord>();
         bike.AddComponent<MotorControl>();
         if (missile != null)
         {

@@ -59,7 +59,9 @@ public class CompetitionController : MonoBehaviour
     /// </summary>
     public LevelData SelectCompLevelData(CompetitionDatas comp)
     {
-        LevelData level = GetComponent<LevelData>() ?? gameObject.AddComponent<LevelData>();
+        LevelData level = GetComponent<LevelData>();
+        if (level == null)
+            level = gameObject.AddComponent<LevelData>();
         level.levelType = LevelType.Competition;
         level.levelName = comp.actName;
         level.levelMap = UI.UIInfo.GetLevelMapSpriteByMapId(comp.actMap);

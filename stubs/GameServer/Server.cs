@@ -141,14 +141,6 @@ namespace GameServer
                 "a7.5.a8=P3" } },
         };
 
-        /// <summary>
-        /// Actions the game sends that later work answers; until then they get NotHandled with Success true.
-        /// </summary>
-        private static readonly HashSet<string> Later = new HashSet<string>
-        {
-
-        };
-
         public readonly List<string> Log = new List<string>();
 
         private readonly object sync = new object();
@@ -346,9 +338,8 @@ namespace GameServer
             }
             else
             {
-                // Competitions, multiplayer, the lottery, exchange codes, notices, events and addresses are
-                // added by later work; anything else is unknown.
-                reply = Reply(NotHandled, "", Later.Contains(key));
+                // An action the server does not know.
+                reply = Reply(NotHandled, "", false);
             }
             Write(key + " from '" + r.Username + "': " + reply["Code"]);
             return reply;

@@ -58,8 +58,8 @@ namespace DerbyAPISpace
         void Spawn(GameObject prefab, int lane, bool human)
         {
             GameObject racer = (GameObject)Instantiate(prefab, transform.position + new Vector3(lane * LaneWidth, 0, 0), Quaternion.identity);
+            RacerRecord record = racer.AddComponent<RacerRecord>();
             racer.SetActive(true);
-            RacerRecord record = racer.GetComponent<RacerRecord>() ?? racer.AddComponent<RacerRecord>();
             record.IsHuman = human;
             record.startZ = racer.transform.position.z;
             Racers.Add(record);

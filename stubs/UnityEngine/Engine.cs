@@ -15,9 +15,7 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static float timeScale = 1;
-        public static float fixedDeltaTime = 0.02f;
         public static int frameCount { get; private set; }
 
         internal static void Advance(float dt)
@@ -104,8 +102,6 @@ namespace UnityEngine
             JsonElement v;
             return Values.TryGetValue(key, out v) && v.ValueKind == JsonValueKind.String ? v.GetString() : defaultValue;
         }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); }
         public static void DeleteAll() { Values.Clear(); }
         public static void Save() { File.WriteAllText(path, JsonSerializer.Serialize(Values)); }
     }
@@ -176,7 +172,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Host.Log?.Invoke(message?.ToString()); }
-        public static void LogWarning(object message) { Host.Log?.Invoke("Warning: " + message); }
         public static void LogError(object message) { Host.Log?.Invoke("Error: " + message); }
         public static void DrawLine(Vector3 a, Vector3 b) { }
     }
@@ -226,7 +221,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
         public float radius = 0.5f;
         public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
     }
@@ -247,7 +241,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float[] layerCullDistances = new float[32];
-        public float fieldOfView = 60;
         public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
         /// <summary>A ray straight into the screen from the point (no projection is rendered here).</summary>
         public Ray ScreenPointToRay(Vector3 position) { return new Ray(transform.position + position, Vector3.forward); }
@@ -262,7 +255,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1;
-        public float pitch = 1;
         public bool mute;
         public bool loop;
         public bool isPlaying { get; private set; }
@@ -294,7 +286,6 @@ namespace UnityEngine
         public string clipPlaying { get; private set; }
         public bool Play() { playedAt = Time.time; return true; }
         public bool Play(string name) { clipPlaying = name; return Play(); }
-        public void CrossFade(string name) { Play(name); }
         public void Stop() { playedAt = float.NegativeInfinity; }
     }
 

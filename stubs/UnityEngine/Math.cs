@@ -160,7 +160,6 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random rng = new System.Random();
-        public static void InitState(int seed) { rng = new System.Random(seed); }
         /// <summary>An int in [min, max): max itself never comes (min when they are equal).</summary>
         public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
         /// <summary>A float in [min, max].</summary>

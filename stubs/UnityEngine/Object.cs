@@ -181,14 +181,12 @@ namespace UnityEngine
         public void SendMessage(string method, object value = null) { go.SendMessage(method, value); }
         public void BroadcastMessage(string method, object value = null) { go.BroadcastMessage(method, value); }
         public void SendMessageUpwards(string method, SendMessageOptions options) { go.SendMessageUpwards(method, options); }
-        public bool CompareTag(string t) { return go.tag == t; }
 
         public AudioSource audio { get { return go.GetComponent<AudioSource>(); } }
         public Collider collider { get { return go.GetComponent<Collider>(); } }
         public Camera camera { get { return go.GetComponent<Camera>(); } }
         public Rigidbody rigidbody { get { return go.GetComponent<Rigidbody>(); } }
         public Animation animation { get { return go.GetComponent<Animation>(); } }
-        public ParticleSystem particleSystem { get { return go.GetComponent<ParticleSystem>(); } }
     }
 
     public class Behaviour : Component
@@ -250,7 +248,6 @@ namespace UnityEngine
             return StartCoroutine((IEnumerator)Scene.Find(GetType(), methodName, 0).Invoke(this, null));
         }
         public void StopAllCoroutines() { foreach (Coroutine c in coroutines) c.done = true; coroutines.Clear(); }
-        public void StopCoroutine(Coroutine co) { if (co != null) { co.done = true; coroutines.Remove(co); } }
 
         public static void print(object message) { Debug.Log(message); }
     }

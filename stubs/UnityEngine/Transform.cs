@@ -31,8 +31,6 @@ namespace UnityEngine
         }
 
         public Transform root { get { return parentT == null ? this : parentT.root; } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int i) { return children[i]; }
         public Transform Find(string n) { return children.Find(c => c.name == n); }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 

@@ -24,6 +24,15 @@ public class LotteryTests : ServerTest
         Assert.True(Until(() => !DialogShown(DialogType.NetworkWaiting)));
     }
 
+    /// <summary>A diamond draw whose motor prize (the table's first entry) is made far the most likely.</summary>
+    static void DrawWithTheMotorMostLikely(string name)
+    {
+        LotteryStartButton draw = Draw(name);
+        draw.lotteryDatas[0].probabilities = 100000;
+        draw.SendMessage("InitProbabilities");
+        draw.StartLottery();
+    }
+
     static long Now() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
 
     [Fact]
@@ -106,10 +115,7 @@ public class LotteryTests : ServerTest
         EnterMenu();
         OpenLottery();
         Interface.DiamondChange(300);
-        LotteryStartButton ten = Draw("DiamondTen");
-        ten.lotteryDatas[0].probabilities = 100000;
-        ten.SendMessage("InitProbabilities");
-        ten.StartLottery();
+        DrawWithTheMotorMostLikely("DiamondTen");
         Assert.True(Until(() => !DialogShown(DialogType.NetworkWaiting)));
         LotteryAwardData[] prizes = LotteryController.instance.lotteryAwardDatas.Cast<LotteryAwardData>().ToArray();
         Assert.Equal(10, prizes.Length);
@@ -152,10 +158,7 @@ public class LotteryTests : ServerTest
         EnterMenu();
         OpenLottery();
         Interface.DiamondChange(30);
-        LotteryStartButton one = Draw("DiamondOne");
-        one.lotteryDatas[0].probabilities = 100000;
-        one.SendMessage("InitProbabilities");
-        one.StartLottery();
+        DrawWithTheMotorMostLikely("DiamondOne");
         Assert.True(Until(() => DialogShown(DialogType.LotteryGetMotorDialog)));
         LotteryGetMotorDialog won = Dialog(DialogType.LotteryGetMotorDialog).GetComponent<LotteryGetMotorDialog>();
         Assert.Equal("超能", won.motorName.text);

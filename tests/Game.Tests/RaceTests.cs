@@ -328,7 +328,7 @@ public class RaceTests : ServerTest
         sound.gameObject.AddComponent<IsEnableAudio>();
         Assert.True(sound.mute);
 
-        Assert.True(Object.FindObjectOfType<Camera>().layerCullDistances.Length == 32);
+        Assert.Equal(300f, Object.FindObjectOfType<Camera>().layerCullDistances[8]);
         Assert.NotEqual(0f, Object.FindObjectOfType<ArrowOnWallManager>().mat.mainTextureOffset.y);
         BannerBlink banner = Object.FindObjectOfType<BannerBlink>();
         Color before = banner.mat.color;

@@ -12,8 +12,8 @@ public class AllMissionsController : MonoBehaviour
 
     public void Init()
     {
-        // The static instance exists only after Init is called (by the menu scene's MenuUIManager);
-        // before that, calls from other screens would see null.
+        // The static instance exists only after Init is called; before that, calls from other
+        // screens would see null.
         instance = this;
         GameData.LoadDailyMissions(dailyMissions.dailyMissionDatas.Length);
     }

@@ -26,7 +26,6 @@ public class CompetitionRewardScrollViewController : MonoBehaviour {
             awardList[i] = new ArrayList { CommonUtil.getRewardByType(GameData.selectedComp.award[i].awardtype, GameData.selectedComp.award[i].awardcount) };
         }
 
-        // Indexes award by the same i, so award needs at least as many entries as awardList.
         for (int i = 0; i < awardList.Length; i++)
         {
             if (GameData.selectedComp.award[i].ranking == 0)

@@ -15,7 +15,7 @@ public class CompetitionSummaryController : MonoBehaviour
     void OnEnable()
     {
         Clear(grid);
-        CompetitionDatas[] competitions = CompetitionController.instance.competitions ?? new CompetitionDatas[0];
+        CompetitionDatas[] competitions = CompetitionController.instance.competitions;
         foreach (CompetitionDatas competition in competitions)
         {
             ShowCompetitionDetailButton card = NGUITools.AddChild(grid.gameObject, Resources.Load("ShowCompetitionDetailButton") as GameObject).GetComponent<ShowCompetitionDetailButton>();

@@ -66,7 +66,6 @@ public class DialogRootController : MonoBehaviour
 
     private GameObject DialogObject(DialogType type)
     {
-        int index = (int)type;
-        return dialogs != null && index < dialogs.Length ? dialogs[index] : null;
+        return dialogs[(int)type];
     }
 }

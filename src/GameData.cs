@@ -34,11 +34,11 @@ public static class GameData
     public static bool hasBuyBlessSpree;
     public static bool hasRechargeDiamond;
 
+    public static readonly Color starGrayColor = new Color(0.55f, 0.55f, 0.55f, 1f);
+
     /// <summary>
     /// The currency icons' sprite names, indexed by CostType.
     /// </summary>
-    public static readonly Color starGrayColor = new Color(0.55f, 0.55f, 0.55f, 1f);
-
     public static readonly string[] costIconNames = { "Icon_UI_Gold", "Icon_UI_Gem", "Icon_UI_Yuan", "Icon_UI_Lottery", "" };
 
     /// <summary>

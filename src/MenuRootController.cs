@@ -96,8 +96,6 @@ public class MenuRootController : MonoBehaviour
 
     private void SetMenuActive(MenuType type, bool active)
     {
-        int index = (int)type;
-        if (menus != null && index < menus.Length && menus[index] != null)
-            menus[index].SetActive(active);
+        menus[(int)type].SetActive(active);
     }
 }

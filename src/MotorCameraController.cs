@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The game's camera: in the menus it shows the 3D motor inside the promo dialog; in a race it follows the
-/// player's bike (GameStaticData.motorCamera), from the countdown places at the start, and can change its view.
+/// The game's camera: in the menus it shows the 3D motor inside the promo dialog; in a race
+/// (GameStaticData.motorCamera) it stands at the countdown places at the start and can change its view.
 /// </summary>
 public class MotorCameraController : MonoBehaviour
 {

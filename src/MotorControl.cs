@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Moves a bike from its rider's input along the track (+z), in a plain way, no physics: speed (km/h) eases toward
+/// Moves a bike from its rider's input along the track (+z): speed (km/h) eases toward
 /// the engine's target speed, more with nitro (nitroTargetSpeed percent, burning NitroPower) or a boost, less when
 /// hurt or crashed; the brake takes speed off; steering moves it sideways. A roll in a roll zone lasts a second and
 /// counts as a stunt.

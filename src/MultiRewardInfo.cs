@@ -13,12 +13,12 @@ public class MultiRewardInfo
 
     public RankReward[] rewards = new RankReward[0];
 
+    // In reward-type id order (CommonUtil.getRewardByType): gold, diamond, the six props, the three weapons.
     static readonly string[] signs = { "g", "d", "p6", "p1", "p2", "p3", "p4", "p5", "w1", "w2", "w3" };
     static readonly MultiRewardType[] types = { MultiRewardType.Gold, MultiRewardType.Diamond, MultiRewardType.Prop_Missile,
         MultiRewardType.Prop_StartSprint, MultiRewardType.Prop_Reserve_Double, MultiRewardType.Prop_Shield, MultiRewardType.Prop_RevivalSprint,
         MultiRewardType.Prop_Performance, MultiRewardType.Weapon_Cactus, MultiRewardType.Weapon_Chain, MultiRewardType.Weapon_Bat };
 
-    // In reward-type id order (CommonUtil.getRewardByType): gold, diamond, the six props, the three weapons.
     /// <summary>
     /// info is keyed by rank ("1".."8"), each a map of reward sign (g, d, w1..w3, p1..p6) to count.
     /// </summary>

@@ -40,9 +40,9 @@ public class PlayExeMessage : MonoBehaviour
     public void EndTurnRight() { GameData.isTurnRight = false; }
 
     public void StartBrakeMotor() { GameStaticData.inputPlayer.Brake = true; }
-    public void EndBrakeMotor() { if (GameStaticData.inputPlayer) GameStaticData.inputPlayer.Brake = false; }
+    public void EndBrakeMotor() { GameStaticData.inputPlayer.Brake = false; }
     public void UseSpeedMotor() { GameStaticData.inputPlayer.useSpeedMotor = true; }
-    public void EndSpeedMotor() { if (GameStaticData.inputPlayer) GameStaticData.inputPlayer.useSpeedMotor = false; }
+    public void EndSpeedMotor() { GameStaticData.inputPlayer.useSpeedMotor = false; }
     public void UseMissile() { GameStaticData.inputPlayer.ShootMissile(); }
     public void UseWeapon() { GameStaticData.inputPlayer.fsm.processEvent(MotorFSM.Event.ATTACK, null); }
     public void ResetGame() { GameStaticData.inputPlayer.Reset(false); }

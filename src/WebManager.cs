@@ -105,8 +105,7 @@ public class WebManager : MonoBehaviour
         Debug.Log("reply " + item.M + "/" + item.A + " " + (text ?? "(none)"));
         item.Success = text != null && code != RepeatLoginCode;
         item.CallBackType = !item.Success ? WebCallBackType.NoConnect : code == 10000 ? WebCallBackType.AllSuccess : WebCallBackType.Success;
-        // The login scene's controller is gone once the menu scene is loaded, but its RepeatLogin only
-        // shows the menu scene's dialog, so it is called on the instance the login scene left.
+        // Logged in elsewhere: RepeatLogin shows the dialog that says so, in whichever scene is loaded.
         if (code == RepeatLoginCode && (object)AccountLoginController.instance != null)
             AccountLoginController.instance.RepeatLogin();
         if (item.Callback != null)

@@ -25,7 +25,7 @@ namespace UI
             {
                 Destroy(row.gameObject);
             }
-            NoticeData[] notices = NoticeController.instance.noticeDatas ?? new NoticeData[0];
+            NoticeData[] notices = NoticeController.instance.noticeDatas;
             for (int i = 0; i < notices.Length; i++)
             {
                 NoticeInfoTitleButton row = NGUITools.AddChild(grid.gameObject, Resources.Load("NoticeInfoTitleButton") as GameObject).GetComponent<NoticeInfoTitleButton>();

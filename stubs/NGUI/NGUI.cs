@@ -19,7 +19,6 @@ public class UIRect : MonoBehaviour
     public AnchorPoint rightAnchor = new AnchorPoint();
     public AnchorPoint bottomAnchor = new AnchorPoint();
     public AnchorPoint topAnchor = new AnchorPoint();
-    public float alpha = 1;
 
     public void SetAnchor(GameObject go, int left, int bottom, int right, int top)
     {
@@ -37,7 +36,6 @@ public class UIWidget : UIRect
 {
     public Color color = Color.white;
     public int width = 100;
-    public int depth;
 }
 
 public class UILabel : UIWidget
@@ -53,7 +51,6 @@ public class UISprite : UIWidget
 
 public class UIPanel : UIRect
 {
-    public int depth;
     public Vector2 GetViewSize() { return new Vector2(960, 640); }
 }
 
@@ -158,5 +155,4 @@ public static class NGUITools
         return source;
     }
 
-    public static void SetActive(GameObject go, bool state) { if (go != null) go.SetActive(state); }
 }

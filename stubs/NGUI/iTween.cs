@@ -33,12 +33,10 @@ public class iTween : MonoBehaviour
     public static void ScaleTo(GameObject target, Hashtable args) { Launch(target, args, Kind.Scale); }
     public static void ValueTo(GameObject target, Hashtable args) { Launch(target, args, Kind.Value); }
     public static void PunchScale(GameObject target, Hashtable args) { Launch(target, args, Kind.Punch); }
-    public static void PunchScale(GameObject target, Vector3 amount, float time) { Launch(target, Hash("amount", amount, "time", time), Kind.Punch); }
     public static void ShakeScale(GameObject target, Hashtable args) { Launch(target, args, Kind.Shake); }
 
     /// <summary>Stops every running tween.</summary>
     public static void Stop() { foreach (iTween t in running.ToArray()) t.Finish(false); }
-    public static void Stop(GameObject target) { foreach (iTween t in running.Where(t => t.gameObject == target).ToArray()) t.Finish(false); }
     public static void StopByName(string name) { foreach (iTween t in running.Where(t => t.tweenName == name).ToArray()) t.Finish(false); }
 
     static float F(object o) { return Convert.ToSingle(o); }

@@ -1,6 +1,7 @@
 // Stand-in for the rest of the Unity engine the scripts call: Time, Input, PlayerPrefs (kept in a JSON file),
 // Resources (one folder of the main code), Application, SystemInfo, Debug, and plain components for what
-// isn't rebuilt here: no physics world (Physics finds nothing), no rendering, no sound output. Not Unity's code.
+// isn't rebuilt here: a plain physics world (colliders as balls for rays and spheres, no forces), no rendering,
+// no sound output. Not Unity's code.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,7 +17,6 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float timeScale = 1;
-        public static int frameCount { get; private set; }
 
         internal static void Advance(float dt)
         {
@@ -24,9 +24,8 @@ namespace UnityEngine
             deltaTime = dt * timeScale;
             unscaledTime += dt;
             time += deltaTime;
-            frameCount++;
         }
-        internal static void Reset() { deltaTime = unscaledDeltaTime = time = unscaledTime = 0; timeScale = 1; frameCount = 0; }
+        internal static void Reset() { deltaTime = unscaledDeltaTime = time = unscaledTime = 0; timeScale = 1; }
     }
 
     public enum KeyCode { None = 0, Escape = 27, Space = 32, Menu = 319 }
@@ -109,7 +108,6 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         public string text { get; internal set; }
-        public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
     }
 
     /// <summary>Assets from the main code's Resources folder: a text file is a TextAsset; a prefab the host registered
@@ -142,14 +140,10 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object { return Load(path) as T; }
     }
 
-    public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor, LinuxPlayer }
-
     public static class Application
     {
         public static int loadedLevel { get; internal set; }
         public static string loadedLevelName { get; internal set; }
-        public static RuntimePlatform platform = RuntimePlatform.Android;
-        public static bool isPlaying { get { return true; } }
         public static string persistentDataPath { get { return Path.GetDirectoryName(Path.GetFullPath(PlayerPrefs.FilePath)); } }
 
         /// <summary>Loads the level at the start of the next frame, as Unity does.</summary>
@@ -158,7 +152,6 @@ namespace UnityEngine
         public static void Quit()
         {
             PlayerPrefs.Save();
-            Host.QuitRequested = true;
             Host.Log?.Invoke("Application.Quit");
         }
     }
@@ -173,7 +166,6 @@ namespace UnityEngine
     {
         public static void Log(object message) { Host.Log?.Invoke(message?.ToString()); }
         public static void LogError(object message) { Host.Log?.Invoke("Error: " + message); }
-        public static void DrawLine(Vector3 a, Vector3 b) { }
     }
 
     /// <summary>A plain physics world: every enabled collider of an active object is a ball of its radius at its
@@ -215,7 +207,6 @@ namespace UnityEngine
         public static Color color;
         public static void DrawLine(Vector3 from, Vector3 to) { }
         public static void DrawRay(Ray r) { }
-        public static void DrawRay(Vector3 from, Vector3 direction) { }
     }
 
     public class Collider : Component
@@ -264,7 +255,6 @@ namespace UnityEngine
         public void Stop() { isPlaying = false; }
         public void Pause() { isPlaying = false; }
         public void PlayOneShot(AudioClip c) { lastPlayed = c; }
-        public void PlayOneShot(AudioClip c, float volumeScale) { lastPlayed = c; }
     }
 
     public class Texture : Object { }
@@ -286,7 +276,6 @@ namespace UnityEngine
         public string clipPlaying { get; private set; }
         public bool Play() { playedAt = Time.time; return true; }
         public bool Play(string name) { clipPlaying = name; return Play(); }
-        public void Stop() { playedAt = float.NegativeInfinity; }
     }
 
     public class AnimationCurve
@@ -314,12 +303,7 @@ namespace UnityEngine
         public Keyframe(float time, float value) { this.time = time; this.value = value; }
     }
 
-    public class ParticleSystem : Component
-    {
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
-    }
+    public class ParticleSystem : Component { }
 }
 
 namespace UnityEngine.UI

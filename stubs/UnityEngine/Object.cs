@@ -230,10 +230,8 @@ namespace UnityEngine
         {
             invokes.Add(new Invocation { method = methodName, due = Time.time + time, repeat = repeatRate });
         }
-        public void CancelInvoke() { invokes.Clear(); }
         public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.method == methodName); }
         public bool IsInvoking(string methodName) { return invokes.Any(i => i.method == methodName); }
-        public bool IsInvoking() { return invokes.Count > 0; }
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -243,13 +241,8 @@ namespace UnityEngine
             Scene.Step(co);
             return co;
         }
-        public Coroutine StartCoroutine(string methodName)
-        {
-            return StartCoroutine((IEnumerator)Scene.Find(GetType(), methodName, 0).Invoke(this, null));
-        }
         public void StopAllCoroutines() { foreach (Coroutine c in coroutines) c.done = true; coroutines.Clear(); }
 
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class YieldInstruction { }
@@ -260,7 +253,6 @@ namespace UnityEngine
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Method)]
     public sealed class ContextMenu : Attribute { public ContextMenu(string name) { } }
 }

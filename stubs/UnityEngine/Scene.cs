@@ -22,7 +22,6 @@ namespace UnityEngine
         public static Action<string> Log;
         /// <summary>Exceptions thrown by scripts' messages; Unity logs them and goes on.</summary>
         public static readonly List<Exception> Errors = new List<Exception>();
-        public static bool QuitRequested;
 
         /// <summary>Registers the set-up that builds level <paramref name="index"/>'s objects.</summary>
         public static void RegisterLevel(int index, string name, Action setup)
@@ -85,7 +84,6 @@ namespace UnityEngine
             levelNames.Clear();
             prefabs.Clear();
             Errors.Clear();
-            QuitRequested = false;
             Time.Reset();
             Input.Reset();
         }

@@ -90,6 +90,8 @@ public class CostInfo {
         {
             case CostType.Gold:
 
+                // Only a purchase short of diamonds waits in DiamondBuyQueue for a top-up.
+                DiamondBuyQueue.instance.RemoveAll();
                 // Only the balance is checked here; the deduction is left to whoever handles
                 // success.
                 if (GameData.goldCount >= value)
@@ -108,6 +110,7 @@ public class CostInfo {
 
                 if (GameData.diamondCount >= value)
                 {
+                    DiamondBuyQueue.instance.RemoveAll();
                     CostSuccess();
                 }
                 else

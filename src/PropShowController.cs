@@ -104,9 +104,6 @@ public class PropShowController : MonoBehaviour {
             {
                 if (GameData.diamondCount >= propData.buyCost.value)
                 {
-                    // Queued before the server call, so it is recorded even if that call never
-                    // completes.
-                    DiamondBuyQueue.instance.AddBuyMissile(propData.buyCost.value, this);
                     Interface.DiamondBuyProp(propData.propIndex, propData.propCount + 1, GameData.diamondCount - propData.buyCost.value, (ondone) =>
                     {
                         CostSuccess();
@@ -114,6 +111,7 @@ public class PropShowController : MonoBehaviour {
                 }
                 else
                 {
+                    DiamondBuyQueue.instance.AddBuyMissile(propData.buyCost.value, this);
                     // Shows how much is missing, e.g. cost 30 with 12 diamonds gives 18.
                     UI.DiamondDeficiencyDialog.ShortDiamond = propData.buyCost.value - GameData.diamondCount;
                     DialogRootController.instance.ShowDialog(DialogType.DiamondDeficiency);

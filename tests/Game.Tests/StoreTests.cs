@@ -229,6 +229,30 @@ public class StoreTests : ServerTest
     }
 
     [Fact]
+    public void APurchasePaidAtOnceIsNotOfferedAgainAfterATopUp()
+    {
+        EnterMenu();
+        Interface.DiamondChange(50);
+        StoreBoardController.instance.ShowGold();
+        Menu(MenuType.STORE).GetComponentsInChildren<BuyGoldButton>()[1].BuyGold();
+        GameObject tile = new GameObject("Missile");
+        tile.SetActive(false);
+        PropShowController missile = tile.AddComponent<PropShowController>();
+        missile.propData = PropSelectedInfo.instance.propDatas[(int)PropType.Missile];
+        tile.SetActive(true);
+        missile.BuyProp();
+        missile.BuyProp();
+        Assert.Equal(15, GameData.diamondCount);
+
+        StoreBoardController.instance.ShowDiamond();
+        AndroidJavaClass.PayNextBillingForTest();
+        Click(Menu(MenuType.STORE).GetComponentsInChildren<BuyDiamondButton>()[0]);
+        Billing();
+        Assert.Equal(15 + 6 * 20, GameData.diamondCount);
+        Assert.False(DialogShown(DialogType.Confirm));
+    }
+
+    [Fact]
     public void BalanceHeaderShowsGoldAndDiamondsAsTheyChange()
     {
         EnterMenu();

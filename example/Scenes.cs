@@ -456,7 +456,8 @@ public static class Scenes
     /// <summary>
     /// The main menu, the options and back buttons, and the level screens: the seasons and levels (loaded from the
     /// Levels data file by SeasonShowController), a select button per level and an unlock button per season on the
-    /// level menu, the selected level's card with its unlock button on the level info menu, the start buttons.
+    /// level menu (it shows every season at once: the season whose unlock button is tapped is the shown one), the
+    /// selected level's card with its unlock button on the level info menu, the start buttons.
     /// </summary>
     static void Levels(MenuRootController menus)
     {
@@ -482,6 +483,7 @@ public static class Scenes
                 UnLockSeasonButton unlock = Part<UnLockSeasonButton>(levelMenu, "UnlockSeason" + season.seasonIndex);
                 unlock.seasonData = season;
                 unlock.uiButton = unlock.gameObject.AddComponent<UIButton>();
+                unlock.uiButton.onClick.Add(new EventDelegate(() => Seasons.Select(season.seasonIndex)));
                 unlock.seasonLockInfo = Part<SeasonLockInfo>(unlock.gameObject, "Lock");
             }
         }

@@ -55,4 +55,13 @@ public class SeasonShowController : MonoBehaviour
     {
         return seasons[UserAllInfo.allInfo.seasonShowIndex];
     }
+
+    /// <summary>
+    /// The season the player looks at becomes the shown one.
+    /// </summary>
+    public void Select(int index)
+    {
+        UserAllInfo.allInfo.seasonShowIndex = index;
+        CommonUtil.SetDataInt("SeasonShowIndex", index);
+    }
 }

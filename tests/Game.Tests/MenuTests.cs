@@ -165,4 +165,19 @@ public class MenuTests : ServerTest
         Assert.Equal(1, GameData.selectedLevel.seasonIndex);
         Assert.True(Until(() => (bool?)ServerCopy()["a20"]?["1"]?["a14"] == false));
     }
+
+    [Fact]
+    public void ASeasonBoughtAfterATopUpIsTheOneWhoseUnlockWasTapped()
+    {
+        EnterMenu();
+        MenuRootController.instance.ShowMenu(MenuType.LEVEL);
+        Click(Menu(MenuType.LEVEL).GetComponentsInChildren<UnLockSeasonButton>().First(b => b.seasonData.seasonIndex == 2));
+        DiamondDeficiencyDialog shortage = Dialog(DialogType.DiamondDeficiency).GetComponent<DiamondDeficiencyDialog>();
+        AndroidJavaClass.PayNextBillingForTest();
+        shortage.BuyDiamond();
+        Host.Frame();
+        Host.Frame();
+        Assert.True(DialogShown(DialogType.Confirm));
+        Assert.Equal("解锁赛季“第3赛季”？", DiamondBuyQueue.instance.infoLabel.text);
+    }
 }

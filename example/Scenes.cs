@@ -126,6 +126,7 @@ public static class Scenes
         manager.storeBoard = StoreBoard;
         manager.startBoard = new GameObject("StartBoard").AddComponent<StartBoard>();
         manager.startBoard.goStartButton.AddComponent<StartButton>();
+        menus.boards = new[] { GameObject.Find("TopBoard"), manager.startBoard.gameObject };
         manager.propSelectedInfo = PropSelectedInfo;
         manager.randomProp = new GameObject("RandomProp").AddComponent<RandomProp>();
         manager.randomProp.randomPropInfos = new[] { new PropInfo { type = PropType.Coin, value = 50 }, new PropInfo { type = PropType.StartSprint, value = 3 },
@@ -584,7 +585,7 @@ public static class Scenes
 
         GameObject top = new GameObject("TopBoard");
         top.SetActive(false);
-        top.AddComponent<TopBoardController>();
+        top.AddComponent<TopBoardController>().goTypeInfo.AddComponent<TypeInfoController>();
         Part<OpenDiamondButton>(top, "OpenDiamond").gameObject.AddComponent<UIButton>();
         Part<OpenGoldButton>(top, "OpenGold").gameObject.AddComponent<UIButton>();
         Part<StoreButton>(top, "Store");

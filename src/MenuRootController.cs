@@ -19,6 +19,12 @@ public class MenuRootController : MonoBehaviour
     /// </summary>
     public GameObject unClickLayer;
 
+    /// <summary>
+    /// The boards over the menus (the top board, the start board): they read the current menu and the chosen motor
+    /// when enabled, so they are enabled again whenever either changes.
+    /// </summary>
+    public GameObject[] boards;
+
     private List<MenuType> menuStack = new List<MenuType>();
 
     void Awake()
@@ -99,5 +105,16 @@ public class MenuRootController : MonoBehaviour
         int index = (int)type;
         if (menus != null && index < menus.Length && menus[index] != null)
             menus[index].SetActive(active);
+        if (active)
+            UpdateBoards();
+    }
+
+    public void UpdateBoards()
+    {
+        foreach (GameObject board in boards)
+        {
+            board.SetActive(false);
+            board.SetActive(true);
+        }
     }
 }

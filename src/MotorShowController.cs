@@ -122,6 +122,7 @@ public class MotorShowController : MonoBehaviour
         CommonUtil.SetDataInt("MotorShowIndex", index);
         resetMotors();
         GameData.selectedMotor = SelectedMotor();
+        MenuRootController.instance.UpdateBoards();
     }
 
     public void ShowMotorFront()

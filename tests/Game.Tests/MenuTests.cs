@@ -60,6 +60,23 @@ public class MenuTests : ServerTest
     }
 
     [Fact]
+    public void TopAndStartBoardsFollowTheMenuAndTheChosenMotor()
+    {
+        EnterMenu();
+        TopBoardController top = GameObject.Find("TopBoard").GetComponent<TopBoardController>();
+        Assert.False(top.goBackButton.activeSelf);
+        Assert.True(top.goUserInfo.activeSelf);
+        MenuRootController.instance.ShowMenu(MenuType.GARAGE);
+        Assert.True(top.goMotorInfo.activeSelf);
+        Assert.True(StartBoard.instance.goStartButton.activeSelf);
+        MotorShowController.instance.ShowNext();
+        Assert.False(StartBoard.instance.goStartButton.activeSelf);
+        Assert.True(StartBoard.instance.goBuyMotorButton.activeSelf);
+        MenuRootController.instance.ShowMenu(MenuType.STORE);
+        Assert.Equal("商城", In<TypeInfoController>(top.goTypeInfo).typeInfo.text);
+    }
+
+    [Fact]
     public void StartButtonsLeadFromTheGarageThroughTheLevelToTheRace()
     {
         EnterMenu();

@@ -175,6 +175,8 @@ public class LotteryTests : ServerTest
         OpenLottery();
         LotteryShowController coins = In<LotteryShowController>(Menu(MenuType.LOTTERY));
         Assert.Equal("金币", coins.nameLabel.text);
+        Assert.Equal("x3000", coins.countLabel.text);
+        Assert.Equal("3次", Menu(MenuType.LOTTERY).GetComponentsInChildren<LotteryShowController>()[5].countLabel.text);
         ItemLotteryAnimation card = In<ItemLotteryAnimation>(Menu(MenuType.LOTTERY));
         card.StartLottery();
         Host.Run(0.8f);

@@ -566,6 +566,8 @@ public static class Scenes
             spree.originCost = (int)pack[2];
             spree.items = (SpreeItem[])pack[3];
             spree.containers = Containers(dialog, spree.items.Length);
+            // The first-recharge gift is opened only by FirstSpreeButton, which hides it once received.
+            if (type == DialogType.FirstSpree) continue;
             BuySpreeButton button = Part<BuySpreeButton>(store, type + "Button");
             button.spreeType = type;
             button.spreeData = spree;

@@ -172,6 +172,7 @@ public class StoreTests : ServerTest
         Assert.True(DialogShown(DialogType.SpreeSuccess));
         Host.Frame();
         Assert.False(first.gameObject.activeSelf);
+        Assert.DoesNotContain(Menu(MenuType.STORE).GetComponentsInChildren<BuySpreeButton>(true), b => b.spreeType == DialogType.FirstSpree);
     }
 
     [Fact]

@@ -126,6 +126,7 @@ public static class Scenes
         manager.storeBoard = StoreBoard;
         manager.startBoard = new GameObject("StartBoard").AddComponent<StartBoard>();
         manager.startBoard.goStartButton.AddComponent<StartButton>();
+        menus.boards = new[] { GameObject.Find("TopBoard"), manager.startBoard.gameObject };
         manager.propSelectedInfo = PropSelectedInfo;
         manager.randomProp = new GameObject("RandomProp").AddComponent<RandomProp>();
         manager.randomProp.randomPropInfos = new[] { new PropInfo { type = PropType.Coin, value = 50 }, new PropInfo { type = PropType.StartSprint, value = 3 },
@@ -456,7 +457,8 @@ public static class Scenes
     /// <summary>
     /// The main menu, the options and back buttons, and the level screens: the seasons and levels (loaded from the
     /// Levels data file by SeasonShowController), a select button per level and an unlock button per season on the
-    /// level menu, the selected level's card with its unlock button on the level info menu, the start buttons.
+    /// level menu (it shows every season at once: the season whose unlock button is tapped is the shown one), the
+    /// selected level's card with its unlock button on the level info menu, the start buttons.
     /// </summary>
     static void Levels(MenuRootController menus)
     {
@@ -482,6 +484,7 @@ public static class Scenes
                 UnLockSeasonButton unlock = Part<UnLockSeasonButton>(levelMenu, "UnlockSeason" + season.seasonIndex);
                 unlock.seasonData = season;
                 unlock.uiButton = unlock.gameObject.AddComponent<UIButton>();
+                unlock.uiButton.onClick.Add(new EventDelegate(() => Seasons.Select(season.seasonIndex)));
                 unlock.seasonLockInfo = Part<SeasonLockInfo>(unlock.gameObject, "Lock");
             }
         }
@@ -563,6 +566,8 @@ public static class Scenes
             spree.originCost = (int)pack[2];
             spree.items = (SpreeItem[])pack[3];
             spree.containers = Containers(dialog, spree.items.Length);
+            // The first-recharge gift is opened only by FirstSpreeButton, which hides it once received.
+            if (type == DialogType.FirstSpree) continue;
             BuySpreeButton button = Part<BuySpreeButton>(store, type + "Button");
             button.spreeType = type;
             button.spreeData = spree;
@@ -582,7 +587,7 @@ public static class Scenes
 
         GameObject top = new GameObject("TopBoard");
         top.SetActive(false);
-        top.AddComponent<TopBoardController>();
+        top.AddComponent<TopBoardController>().goTypeInfo.AddComponent<TypeInfoController>();
         Part<OpenDiamondButton>(top, "OpenDiamond").gameObject.AddComponent<UIButton>();
         Part<OpenGoldButton>(top, "OpenGold").gameObject.AddComponent<UIButton>();
         Part<StoreButton>(top, "Store");

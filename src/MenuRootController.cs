@@ -19,6 +19,12 @@ public class MenuRootController : MonoBehaviour
     /// </summary>
     public GameObject unClickLayer;
 
+    /// <summary>
+    /// The boards over the menus (the top board, the start board): they read the current menu and the chosen motor
+    /// when enabled, so they are enabled again whenever either changes.
+    /// </summary>
+    public GameObject[] boards;
+
     private List<MenuType> menuStack = new List<MenuType>();
 
     void Awake()
@@ -97,5 +103,16 @@ public class MenuRootController : MonoBehaviour
     private void SetMenuActive(MenuType type, bool active)
     {
         menus[(int)type].SetActive(active);
+        if (active)
+            UpdateBoards();
+    }
+
+    public void UpdateBoards()
+    {
+        foreach (GameObject board in boards)
+        {
+            board.SetActive(false);
+            board.SetActive(true);
+        }
     }
 }

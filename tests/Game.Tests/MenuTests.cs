@@ -60,6 +60,23 @@ public class MenuTests : ServerTest
     }
 
     [Fact]
+    public void TopAndStartBoardsFollowTheMenuAndTheChosenMotor()
+    {
+        EnterMenu();
+        TopBoardController top = GameObject.Find("TopBoard").GetComponent<TopBoardController>();
+        Assert.False(top.goBackButton.activeSelf);
+        Assert.True(top.goUserInfo.activeSelf);
+        MenuRootController.instance.ShowMenu(MenuType.GARAGE);
+        Assert.True(top.goMotorInfo.activeSelf);
+        Assert.True(StartBoard.instance.goStartButton.activeSelf);
+        MotorShowController.instance.ShowNext();
+        Assert.False(StartBoard.instance.goStartButton.activeSelf);
+        Assert.True(StartBoard.instance.goBuyMotorButton.activeSelf);
+        MenuRootController.instance.ShowMenu(MenuType.STORE);
+        Assert.Equal("商城", In<TypeInfoController>(top.goTypeInfo).typeInfo.text);
+    }
+
+    [Fact]
     public void StartButtonsLeadFromTheGarageThroughTheLevelToTheRace()
     {
         EnterMenu();
@@ -164,5 +181,20 @@ public class MenuTests : ServerTest
         Click(LevelButton(1, 0));
         Assert.Equal(1, GameData.selectedLevel.seasonIndex);
         Assert.True(Until(() => (bool?)ServerCopy()["a20"]?["1"]?["a14"] == false));
+    }
+
+    [Fact]
+    public void ASeasonBoughtAfterATopUpIsTheOneWhoseUnlockWasTapped()
+    {
+        EnterMenu();
+        MenuRootController.instance.ShowMenu(MenuType.LEVEL);
+        Click(Menu(MenuType.LEVEL).GetComponentsInChildren<UnLockSeasonButton>().First(b => b.seasonData.seasonIndex == 2));
+        DiamondDeficiencyDialog shortage = Dialog(DialogType.DiamondDeficiency).GetComponent<DiamondDeficiencyDialog>();
+        AndroidJavaClass.PayNextBillingForTest();
+        shortage.BuyDiamond();
+        Host.Frame();
+        Host.Frame();
+        Assert.True(DialogShown(DialogType.Confirm));
+        Assert.Equal("解锁赛季“第3赛季”？", DiamondBuyQueue.instance.infoLabel.text);
     }
 }

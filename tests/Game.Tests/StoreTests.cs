@@ -172,6 +172,7 @@ public class StoreTests : ServerTest
         Assert.True(DialogShown(DialogType.SpreeSuccess));
         Host.Frame();
         Assert.False(first.gameObject.activeSelf);
+        Assert.DoesNotContain(Menu(MenuType.STORE).GetComponentsInChildren<BuySpreeButton>(true), b => b.spreeType == DialogType.FirstSpree);
     }
 
     [Fact]
@@ -226,6 +227,30 @@ public class StoreTests : ServerTest
         Click(In<UIButton>(Dialog(DialogType.Confirm)));
         Assert.False(GameData.motorDatas[5].isLock);
         Assert.Equal(170 - 120, GameData.diamondCount);
+    }
+
+    [Fact]
+    public void APurchasePaidAtOnceIsNotOfferedAgainAfterATopUp()
+    {
+        EnterMenu();
+        Interface.DiamondChange(50);
+        StoreBoardController.instance.ShowGold();
+        Menu(MenuType.STORE).GetComponentsInChildren<BuyGoldButton>()[1].BuyGold();
+        GameObject tile = new GameObject("Missile");
+        tile.SetActive(false);
+        PropShowController missile = tile.AddComponent<PropShowController>();
+        missile.propData = PropSelectedInfo.instance.propDatas[(int)PropType.Missile];
+        tile.SetActive(true);
+        missile.BuyProp();
+        missile.BuyProp();
+        Assert.Equal(15, GameData.diamondCount);
+
+        StoreBoardController.instance.ShowDiamond();
+        AndroidJavaClass.PayNextBillingForTest();
+        Click(Menu(MenuType.STORE).GetComponentsInChildren<BuyDiamondButton>()[0]);
+        Billing();
+        Assert.Equal(15 + 6 * 20, GameData.diamondCount);
+        Assert.False(DialogShown(DialogType.Confirm));
     }
 
     [Fact]

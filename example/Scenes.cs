@@ -235,10 +235,12 @@ public static class Scenes
             Part<TurnRightButton>(controls, "Right");
             Part<BrakeButton>(controls, "Brake");
             Part<NitrogenButton>(controls, "Nitro");
-            Part<UseMissileButton>(controls, "Missile");
+            UseMissileButton missileButton = Part<UseMissileButton>(controls, "Missile");
+            missileButton.uiButton = missileButton.gameObject.AddComponent<UIButton>();
             Part<UseWeaponButton>(controls, "Weapon");
             Part<CameraButton>(controls, "Camera");
             Part<PauseButton>(controls, "Pause");
+            Part<OptionButton>(controls, "Option").rootController = menus;
             Part<ResetButton>(controls, "Reset");
         }
         Part<GravityModeButton>(play, "Mode");
@@ -269,12 +271,14 @@ public static class Scenes
         camera.AddComponent<Camera>();
         camera.AddComponent<MotorCameraController>();
         camera.AddComponent<LayerCull>().layercull = new[] { new LayerCull.LayerCullData { name = "Scenery", layer = 8, distance = 300 } };
-        CameraStartPos start = Child<CameraStartPos>(camera, "CountDown");
-        start.positions = new[] { Part<Transform>(start.gameObject, "1"), Part<Transform>(start.gameObject, "2"), Part<Transform>(start.gameObject, "3") };
+        CameraStartPos start = Child<CameraStartPos>(new GameObject("Grid"), "CountDown");
+        start.positions = new[] { Place(start.gameObject, "1", new Vector3(0, 2, -6)), Place(start.gameObject, "2", new Vector3(-8, 2, 4)),
+            Place(start.gameObject, "3", new Vector3(10, 4, 15)) };
         start.gameObject.SetActive(true);
         MyRaceManager race = new GameObject("MyRaceManager").AddComponent<MyRaceManager>();
         MyRaceAudio audio = race.gameObject.AddComponent<MyRaceAudio>();
         audio.backgroundMusic = new[] { audio.start };
+        audio.countDown.gameObject.AddComponent<IsEnableAudio>();
 
         MotorInfoContainner bikes = new GameObject("Bikes").AddComponent<MotorInfoContainner>();
         string[] types = Enum.GetNames(typeof(MotorType));
@@ -323,13 +327,14 @@ public static class Scenes
         bike.layer = 13;
         bike.AddComponent<Collider>();
         bike.AddComponent<AudioSource>();
+        bike.AddComponent<IsEnableAudio>();
         bike.AddComponent<MotorControl>();
         if (missile != null)
         {
             bike.tag = "Player";
             MotorInputPlayer input = bike.AddComponent<MotorInputPlayer>();
             input.missile = missile;
-            input.missileStartPoint = new[] { Part<Transform>(bike, "MissileStart") };
+            input.missileStartPoint = new[] { Place(bike, "MissileStart", new Vector3(0, 0, 2)) };
             input.steerCurve = new AnimationCurve(new Keyframe(-1, -1), new Keyframe(1, 1));
         }
         else
@@ -338,6 +343,15 @@ public static class Scenes
         }
         Part<MotorPlayerSkinController>(bike, "Seat").playerPrefab = rider;
         return bike;
+    }
+
+    /// <summary>A place in the scene: an empty child object at this local position.</summary>
+    static Transform Place(GameObject parent, string name, Vector3 position)
+    {
+        Transform place = new GameObject(name).transform;
+        place.parent = parent.transform;
+        place.localPosition = position;
+        return place;
     }
     static AllMissionsController AllMissions;
 

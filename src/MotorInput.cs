@@ -73,8 +73,8 @@ public class MotorInput : MonoBehaviour
     }
 
     /// <summary>
-    /// Puts the bike back in the middle of the track, upright; keepSpeed keeps its speed. The player gets the revival
-    /// sprint if one was taken into the race.
+    /// Puts the bike back in the middle of the track, upright, with its rider back on the seat after a crash; keepSpeed
+    /// keeps its speed. The player gets the revival sprint if one was taken into the race.
     /// </summary>
     public void Reset(bool keepSpeed)
     {
@@ -88,7 +88,7 @@ public class MotorInput : MonoBehaviour
             control.speed = 0;
         }
         MotorPlayerSkinController skin = GetComponentInChildren<MotorPlayerSkinController>();
-        if (skin != null && skin.player == null)
+        if (skin != null && (skin.player == null || skin.player.transform.parent == null))
         {
             skin.Reborn();
         }

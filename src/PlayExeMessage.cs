@@ -69,7 +69,8 @@ public class PlayExeMessage : MonoBehaviour
     public void ResumeGame()
     {
         Time.timeScale = 1;
-        GameStaticData.myRaceManager.pauseTime += Time.unscaledTime - pausedAt;
+        // Only a pause stopped the clock; the options button opens the options with the race going on.
+        if (GameStaticData.pauseController.activatePause) GameStaticData.myRaceManager.pauseTime += Time.unscaledTime - pausedAt;
         GameStaticData.pauseController.activatePause = false;
         MenuRootController.instance.ShowMenu(GameData.isButtonMode ? MenuType.BUTTON_PLAY : MenuType.PLAY);
     }

@@ -223,6 +223,7 @@ public class PropSelectedInfo : MonoBehaviour {
         // Cleared for every type, including types not listed above, so an unknown bonus is
         // dropped.
         GameData.randomPropIndex = -1;
+        GameData.randomProp = null;
         CommonUtil.SetDataInt("RandomPropIndex", -1);
     }
 

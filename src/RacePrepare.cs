@@ -47,10 +47,12 @@ public class RacePrepare : MonoBehaviour
     {
         int i = ChooseMotorFromType.Choose(GameData.selectedMotor.motorType);
         MotorControl mc = GameStaticData.motorInfo.playerMotors[i].GetComponent<MotorControl>();
-        mc.normalTargetSpeed = GameData.selectedMotor.CurrentEngineValue;
-        mc.brakeTorque = GameData.selectedMotor.CurrentBrakeValue;
-        mc.maxSteerAngle = GameData.selectedMotor.CurrentTireValue;
-        mc.nitroTargetSpeed = GameData.selectedMotor.CurrentNitrogenValue;
+        // The performance prop raises every figure by its value in percent for this race.
+        float performance = GameData.selectedProp.isPerformance ? 1 + GameData.selectedProp.performanceValue / 100f : 1;
+        mc.normalTargetSpeed = GameData.selectedMotor.CurrentEngineValue * performance;
+        mc.brakeTorque = GameData.selectedMotor.CurrentBrakeValue * performance;
+        mc.maxSteerAngle = GameData.selectedMotor.CurrentTireValue * performance;
+        mc.nitroTargetSpeed = GameData.selectedMotor.CurrentNitrogenValue * performance;
 
         MotorInput mi = GameStaticData.motorInfo.playerMotors[i].GetComponent<MotorInput>();
         mi.weapon = GameData.selectedWeapon.type;

@@ -8,16 +8,17 @@ public class StartLoadController : MonoBehaviour
 {
     void OnEnable()
     {
-        PropSelectedInfo.instance.InitSeletedProps();
         GameData.selectedProp = PropSelectedInfo.instance;
         LoadRace();
     }
 
     /// <summary>
-    /// Loads the race scene of GameData.selectedLevel, unpaused, with a fresh count of its results.
+    /// Loads the race scene of GameData.selectedLevel, unpaused, with a fresh count of its results; each race (a
+    /// restart, the next level too) takes the chosen props again from their stock.
     /// </summary>
     public static void LoadRace()
     {
+        GameData.selectedProp.InitSeletedProps();
         LevelData level = GameData.selectedLevel;
         level.OverRank = 0;
         level.OverTime = 0;

@@ -6,8 +6,8 @@ namespace UI
     /// The result screen of a single-player race (OVER): what the race earned by the rules of the other result
     /// screens (EndCompInfo): coins for the rank (first three), the coins picked up, the stunts and knock-downs, a
     /// race without damage, the coin prop; the level's star tasks done; the best rank and, when passed (first
-    /// three), the best time. It saves them (CheckpointEnd), opens the next level of the season when passed, and
-    /// counts the race for the missions.
+    /// three), the best time. It saves them (CheckpointEnd) and counts the race for the missions. (Levels are opened
+    /// by buying them, UnLockLevelButton.)
     /// </summary>
     public class EndLevelInfo : MonoBehaviour
     {
@@ -52,11 +52,6 @@ namespace UI
             Interface.CheckpointEnd(level.seasonIndex, level.levelIndex, GameData.goldCount + earnedCoins, GameData.diamondCount, rank, record,
                 GameData.selectedMotor.motorIndex, GameData.selectedWeapon.weaponIndex, tasksDone[0], tasksDone[1]);
             GameAnalytics.LevelAnalytics(level.seasonIndex, level.levelIndex, passed, !passed);
-            int next = level.levelIndex + 1;
-            if (passed && next < GameData.seasonDatas[level.seasonIndex].levelDatas.Length && GameData.seasonDatas[level.seasonIndex].levelDatas[next].isLock)
-            {
-                Interface.UnlockCheckpoint(level.seasonIndex, next, GameData.diamondCount);
-            }
             Interface.MissionCountChange(null);
             AllMissionsController.instance.UpdateAllMissions();
 

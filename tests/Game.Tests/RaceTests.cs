@@ -36,13 +36,15 @@ public class RaceTests : ServerTest
     {
         CommonUtil.SetDataBool("isFirstIntoGame", false);
         CommonUtil.SetDataInt("Motor0Unit1", 1);
+        CommonUtil.SetDataInt("Prop5Count", 1);
         LoadRace(0);
         RaceManager race = GameStaticData.raceManager;
         Assert.Equal(2, race.RaceLaps);
         Assert.Equal(6, race.RacePlayers);
         Assert.Equal(6, GameStaticData.myRaceManager.racerTotal);
         Assert.Equal(6, race.Racers.Count);
-        Assert.Equal(104f, Player.control.normalTargetSpeed);
+        Assert.Equal(104f * 1.1f, Player.control.normalTargetSpeed, 3);
+        Assert.Equal(GameData.selectedMotor.CurrentBrakeValue * 1.1f, Player.control.brakeTorque, 3);
         Assert.Equal(WeaponType.Boots, Player.weapon);
         Assert.Equal(GameData.selectedLevel.aiInfos[1].motorType.ToString(), race.AIRacerPrefab[1].name.Substring(2));
         Assert.Same(GameStaticData.gameDestoryController, GameStaticData.pauseController);
@@ -74,6 +76,13 @@ public class RaceTests : ServerTest
         Assert.Same(audio.start, audio.countDown.lastPlayed);
         Host.Run(3.5f);
         Assert.False(Player.isStartSprint);
+
+        Click(Hud<PauseButton>());
+        Click(In<RestartButton>(Menu(MenuType.GAME_OPTION)));
+        Host.Frame();
+        Assert.True(Until(() => GameStaticData.myRaceManager && GameStaticData.myRaceManager.startRecord));
+        UntilStarted();
+        Assert.False(Player.isStartSprint);
     }
 
     [Fact]
@@ -98,6 +107,11 @@ public class RaceTests : ServerTest
         Host.Frame();
         Assert.InRange(GameStaticData.myRaceManager.pauseTime, 1.9f, 2.1f);
         Assert.InRange(level.CurrentTime, 4.5f, 5.6f);
+        Click(Hud<OptionButton>());
+        Assert.True(MenuShown(MenuType.GAME_OPTION));
+        Host.Run(1);
+        Click(In<ResumeButton>(Menu(MenuType.GAME_OPTION)));
+        Assert.InRange(GameStaticData.myRaceManager.pauseTime, 1.9f, 2.1f);
 
         PlayExeMessage.instance.ErrorWay();
         Host.Frame();
@@ -157,19 +171,25 @@ public class RaceTests : ServerTest
         LoadRace(0);
         UntilStarted();
         Host.Frame();
+        Assert.NotEqual(Vector3.zero, GameStaticData.motorCamera.transform.position);
         UseMissileButton missile = Hud<UseMissileButton>();
+        GameData.isAutoAttack = false;
+        Player.transform.position = new Vector3(8, 0, Player.transform.position.z);
+        MotorInput ahead = Rival(2);
+        ahead.transform.position = Player.transform.position + new Vector3(0, 0, 5);
         Click(missile);
         Assert.Equal(0, GameData.propDatas[6].propCount);
-        Assert.NotNull(Object.FindObjectsOfType<MissleParent>().FirstOrDefault(m => m.gameObject.activeInHierarchy));
-        Host.Run(2.2f);
+        Click(missile);
+        Assert.Equal(7, GameData.diamondCount);
+        Assert.True(Host.RunUntil(() => ahead.fsm.currentState() == MotorFSM.State.Hurt, 1));
+        Assert.True(Host.RunUntil(() => missile.uiButton.isEnabled, 10));
         Click(missile);
         Assert.Equal(2, GameData.diamondCount);
-        Host.Run(2.2f);
+        Assert.True(Host.RunUntil(() => missile.uiButton.isEnabled, 10));
         Click(missile);
         Assert.True(DialogShown(DialogType.MissileDeficiency));
         DialogRootController.instance.CloseDialog();
 
-        GameData.isAutoAttack = false;
         MotorInput rival = Rival(1);
         rival.transform.position = Player.transform.position + new Vector3(1, 0, 0);
         Host.Frame();
@@ -208,6 +228,10 @@ public class RaceTests : ServerTest
         Click(Hud<ResetButton>());
         Assert.Equal(0f, Player.transform.position.x);
         Assert.True(Player.isResetState);
+        MotorPlayerSkinController seat = Player.GetComponentInChildren<MotorPlayerSkinController>();
+        seat.Crash();
+        Click(Hud<ResetButton>());
+        Assert.False(seat.player.isRagdoll);
 
         Host.Run(1.5f);
         UICamera.Press(Hud<BrakeButton>().gameObject, true);
@@ -279,7 +303,7 @@ public class RaceTests : ServerTest
     }
 
     [Fact]
-    public void TheRaceEndRecordsTheResultPaysAndOpensTheNextLevel()
+    public void TheRaceEndRecordsTheResultAndPaysAndNextGoesOnToAnOpenLevel()
     {
         LoadRace(0);
         UntilStarted();
@@ -298,11 +322,12 @@ public class RaceTests : ServerTest
         Assert.True(saved.tasks[0].isFinished);
         Assert.True(saved.tasks[1].isFinished);
         Assert.Equal(5, GameData.allStarCount);
-        Assert.False(GameData.seasonDatas[0].levelDatas[1].isLock);
+        Assert.True(GameData.seasonDatas[0].levelDatas[1].isLock);
         Assert.Equal(1, MissionDataCollector.passLevelCount);
         Assert.Equal(12, MissionDataCollector.coinGetCount);
         Assert.True(Until(() => (int?)ServerCopy()["a20"]?["0"]?["a22"]?["0"]?["a23"] == 1));
 
+        Interface.UnlockCheckpoint(0, 1, GameData.diamondCount); // level 1 bought, as UnLockLevelButton does
         Click(In<NextLevelButton>(Menu(MenuType.OVER)));
         Assert.True(Until(() => GameStaticData.myRaceManager && GameStaticData.myRaceManager.startRecord && GameData.selectedLevel.levelIndex == 1));
     }
@@ -324,9 +349,8 @@ public class RaceTests : ServerTest
         seat.Reborn();
         Assert.False(seat.player.isRagdoll);
 
-        AudioSource sound = new GameObject("Sound").AddComponent<AudioSource>();
-        sound.gameObject.AddComponent<IsEnableAudio>();
-        Assert.True(sound.mute);
+        Assert.True(GameStaticData.myRaceManager.GetComponent<MyRaceAudio>().countDown.mute);
+        Assert.True(Player.audio.mute);
 
         Assert.Equal(300f, Object.FindObjectOfType<Camera>().layerCullDistances[8]);
         Assert.NotEqual(0f, Object.FindObjectOfType<ArrowOnWallManager>().mat.mainTextureOffset.y);
@@ -357,5 +381,9 @@ public class RaceTests : ServerTest
         Assert.True(PropSelectedInfo.instance.isCoin);
         Assert.Equal(50f, PropSelectedInfo.instance.coinValue);
         Assert.Equal(-1, GameData.randomPropIndex);
+        Assert.True(Until(() => GameStaticData.myRaceManager && GameStaticData.myRaceManager.startRecord));
+        Click(Hud<PauseButton>());
+        Click(In<RestartButton>(Menu(MenuType.GAME_OPTION)));
+        Assert.False(PropSelectedInfo.instance.isCoin);
     }
 }

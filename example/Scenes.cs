@@ -128,7 +128,7 @@ public static class Scenes
         manager.startBoard.goStartButton.AddComponent<StartButton>();
         menus.boards = new[] { GameObject.Find("TopBoard"), manager.startBoard.gameObject };
         manager.propSelectedInfo = PropSelectedInfo;
-        manager.randomProp = new GameObject("RandomProp").AddComponent<RandomProp>();
+        manager.randomProp = Part<RandomProp>(boot, "RandomProp");
         manager.randomProp.randomPropInfos = new[] { new PropInfo { type = PropType.Coin, value = 50 }, new PropInfo { type = PropType.StartSprint, value = 3 },
             new PropInfo { type = PropType.Nitrogen, value = 50 }, new PropInfo { type = PropType.Performance, value = 10 },
             new PropInfo { type = PropType.RevivalSprint, value = 3 }, new PropInfo { type = PropType.Weapon, value = 3 } };

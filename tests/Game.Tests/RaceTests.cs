@@ -374,6 +374,9 @@ public class RaceTests : ServerTest
         Host.Frame();
         Assert.NotEqual("", RandomProp.instance.infoLabel.text);
         Assert.True(RandomProp.instance.BackGround.activeSelf);
+        Restart();
+        EnterMenu();
+        Assert.True(RandomProp.instance.BackGround.activeSelf);
 
         GameData.randomProp = new PropInfo { type = PropType.Coin, value = 50 };
         GameData.selectedLevel = FindLevel(0, 0);

@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -143,6 +144,9 @@ namespace GameServer
 
         public readonly List<string> Log = new List<string>();
 
+        /// <summary>The server's clock, by which competitions end: the machine's.</summary>
+        public Func<DateTime> Clock = () => DateTime.Now;
+
         private readonly object sync = new object();
         private readonly string stateFile;
         private readonly JObject data;
@@ -187,12 +191,12 @@ namespace GameServer
             handlers["Multi/GetMultiAi"] = GetMultiAi;
             handlers["Multi/MultiRaceEnd"] = r => { Prizes(Player(r.Username, true), (JObject)r.P[0]); changed = true; return Reply(Ok, ""); };
             handlers["Activity/GetActivityIdNew"] = r => Competitions().Count > 0 ? Reply(Ok, LatestId(Competitions(), "actId")) : Reply(NotHandled, "");
-            handlers["Activity/GetCompetitionInfoNew"] = r => Reply(Ok, Competitions());
+            handlers["Activity/GetCompetitionInfoNew"] = r => Reply(Ok, Running());
             handlers["Activity/PostCompetitionInfo"] = PostCompetitionInfo;
             handlers["Activity/GetCompetitionRankNew"] = GetCompetitionRank;
             handlers["Activity/GetPlayerRanking"] = GetPlayerRanking;
             handlers["Activity/GetCompetitionReward"] = GetCompetitionReward;
-            handlers["Activity/GetAward"] = r => { state.Claimed.Add((string)r.P[0] + "/" + r.Username); changed = true; return Reply(Ok, ""); };
+            handlers["Activity/GetAward"] = GetAward;
             handlers["Address/PostTelAndAddress"] = PostTelAndAddress;
             handlers["Address/GetTelAndAddress"] = GetTelAndAddress;
             handlers["Indiana/GetIndianaAward"] = GetIndianaAward;
@@ -505,13 +509,13 @@ namespace GameServer
         // ---- Start-up, time and nickname ----
 
         /// <summary>
-        /// [latest notice id, notices, latest competition id, competitions], the lists from data.json.
+        /// [latest notice id, notices, latest competition id, competitions still running], from data.json.
         /// </summary>
         private JObject GetServerInfo(Request r)
         {
             JArray notices = data["notices"] as JArray ?? new JArray();
             JArray competitions = data["competitions"] as JArray ?? new JArray();
-            return Reply(Ok, new JArray(LatestId(notices, "id"), notices, LatestId(competitions, "actId"), competitions));
+            return Reply(Ok, new JArray(LatestId(notices, "id"), notices, LatestId(competitions, "actId"), Running()));
         }
 
         /// <summary>
@@ -571,12 +575,23 @@ namespace GameServer
             return data["competitions"] as JArray ?? new JArray();
         }
 
+        /// <summary>The competitions not yet ended by the server's clock.</summary>
+        private JArray Running()
+        {
+            return new JArray(Competitions().Where(c => (DateTime)c["EndTime"] > Clock()));
+        }
+
         /// <summary>
-        /// The player's best time in a competition is kept (P: id, time, motor, first place 1/0).
+        /// The player's best time in a running competition is kept (P: id, time, motor, first place 1/0); a time
+        /// after its end is not.
         /// </summary>
         private JObject PostCompetitionInfo(Request r)
         {
             string id = (string)r.P[0];
+            if (!Running().Any(c => (string)c["actId"] == id))
+            {
+                return Reply(NotHandled, "");
+            }
             Dictionary<string, JArray> results;
             if (!state.Results.TryGetValue(id, out results))
             {
@@ -642,7 +657,7 @@ namespace GameServer
                 string id = (string)comp["actId"];
                 List<KeyValuePair<string, JArray>> ranking = Ranking(id);
                 int rank = ranking.FindIndex(p => p.Key == r.Username) + 1;
-                if ((DateTime)comp["EndTime"] > DateTime.Now || rank == 0 || state.Claimed.Contains(id + "/" + r.Username))
+                if ((DateTime)comp["EndTime"] > Clock() || rank == 0 || state.Claimed.Contains(id + "/" + r.Username))
                 {
                     continue;
                 }
@@ -668,6 +683,22 @@ namespace GameServer
                     { "calculatedRewardInfo", new JObject { { "rewardInfo", new JArray(info) } } } });
             }
             return rewards.Count > 0 ? Reply(Ok, rewards) : Reply(NotHandled, "");
+        }
+
+        /// <summary>
+        /// P: a reward GetCompetitionReward offers (the competition id, then the counts); its claim is kept, that of a
+        /// reward not offered is not.
+        /// </summary>
+        private JObject GetAward(Request r)
+        {
+            JArray offered = GetCompetitionReward(r)["result"] as JArray ?? new JArray();
+            if (!offered.Any(o => (string)o["calculatedRewardInfo"]["rewardInfo"][0] == (string)r.P[0]))
+            {
+                return Reply(NotHandled, "");
+            }
+            state.Claimed.Add((string)r.P[0] + "/" + r.Username);
+            changed = true;
+            return Reply(Ok, "");
         }
 
         // ---- Lottery (M "Indiana") ----

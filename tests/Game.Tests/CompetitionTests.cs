@@ -43,7 +43,7 @@ public class CompetitionTests : ServerTest
         EnterMenu();
         CompetitionButton badge = In<CompetitionButton>(Menu(MenuType.MAIN));
         Assert.True(badge.Number.activeSelf);
-        Assert.Equal("2", badge.newCompNumLabel.text);
+        Assert.Equal("1", badge.newCompNumLabel.text);
     }
 
     [Fact]
@@ -56,7 +56,7 @@ public class CompetitionTests : ServerTest
         Assert.True(Until(() => MenuShown(MenuType.COMPETITIONSUMMARY)));
         Assert.Equal("疾风骑士", UserAllInfo.allInfo.nickname);
         Host.Frame();
-        Assert.Equal(2, Menu(MenuType.COMPETITIONSUMMARY).GetComponentsInChildren<ShowCompetitionDetailButton>().Length);
+        Assert.Equal("城市争霸赛", Menu(MenuType.COMPETITIONSUMMARY).GetComponentsInChildren<ShowCompetitionDetailButton>().Single().competitionName.text);
     }
 
     [Fact]
@@ -131,7 +131,10 @@ public class CompetitionTests : ServerTest
     public void AFinishedCompetitionsRewardIsGrantedOnce()
     {
         EnterWithNickname();
+        server.Clock = () => new System.DateTime(2025, 12, 31);
+        Request("Activity", "GetAward", new JArray(1, 200, 30), UserAllInfo.allInfo.username, UserAllInfo.allInfo.loginTime);
         Request("Activity", "PostCompetitionInfo", new JArray(1, 90f, 0, 1), UserAllInfo.allInfo.username, UserAllInfo.allInfo.loginTime);
+        server.Clock = () => System.DateTime.Now;
         OpenCompetitions();
         Click(In<GetRewardButton>(Menu(MenuType.COMPETITIONSUMMARY)));
         Assert.True(Until(() => CompetitionController.instance.hasReward && !GameData.isShowDialog));
@@ -147,6 +150,19 @@ public class CompetitionTests : ServerTest
         Host.Run(0.5f);
         Assert.Equal(200, GameData.goldCount);
         Assert.Equal(10001, (int)Request("Activity", "GetCompetitionReward", new JArray(), UserAllInfo.allInfo.username, UserAllInfo.allInfo.loginTime)["Code"]);
+    }
+
+    [Fact]
+    public void ARaceAfterACompetitionsEndWinsNothing()
+    {
+        EnterWithNickname();
+        Request("Activity", "PostCompetitionInfo", new JArray(1, 90f, 0, 1), UserAllInfo.allInfo.username, UserAllInfo.allInfo.loginTime);
+        OpenCompetitions();
+        Click(In<GetRewardButton>(Menu(MenuType.COMPETITIONSUMMARY)));
+        Assert.True(Until(() => !GameData.isShowDialog));
+        Host.Frame();
+        Assert.False(CompetitionController.instance.hasReward);
+        Assert.Empty(Menu(MenuType.COMPETITIONSUMMARY).GetComponentsInChildren<GetCompetitionRewardButton>());
     }
 
     [Fact]

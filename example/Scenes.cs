@@ -204,7 +204,7 @@ public static class Scenes
         board.grid.tag = "CompetitionListContent";
 
         Host.RegisterPrefab("ShowCompetitionDetailButton", prefab => prefab.AddComponent<ShowCompetitionDetailButton>());
-        Host.RegisterPrefab("GetCompetitionRewardButton", prefab => prefab.AddComponent<GetCompetitionRewardButton>());
+        Host.RegisterPrefab("GetCompetitionRewardButton", prefab => prefab.AddComponent<GetCompetitionRewardButton>().haveGet.SetActive(false));
         Host.RegisterPrefab("CompetitionListItem", prefab => { prefab.AddComponent<UIWidget>(); prefab.AddComponent<CompetitionListItem>(); });
         Host.RegisterPrefab("RewardItemPrefab", prefab =>
         {

@@ -141,6 +141,7 @@ public class CompetitionTests : ServerTest
         Host.Frame();
         GetCompetitionRewardButton row = In<GetCompetitionRewardButton>(Menu(MenuType.COMPETITIONSUMMARY));
         Assert.Equal("雪原挑战赛", row.competitionName.text);
+        Assert.False(row.haveGet.activeSelf);
         Click(row);
         Assert.True(Until(() => DialogShown(DialogType.GetReward)));
         Assert.Equal(200, GameData.goldCount);

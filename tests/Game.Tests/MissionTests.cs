@@ -197,13 +197,17 @@ public class MissionTests : ServerTest
         Assert.Equal(2, detail.ChildShowMessages[0].childRewards.Length);
         Assert.Equal("X500", detail.ChildShowMessages[0].childRewards[0].Label.text);
 
-        ActivityCenterController.instance.ActivityRequiremntCountChange(ActivityRequirementType.UnlockLevel, 1);
-        Assert.True(row.ReachConditionActivities[0]);
+        Interface.DiamondChange(10);
+        foreach (LevelData level in Object.FindObjectOfType<SeasonShowController>().seasons[0].GetComponentsInChildren<LevelData>().Skip(1).Take(2))
+        {
+            GameData.selectedLevel = level;
+            MenuRootController.instance.ShowMenu(MenuType.LEVEL_INFO);
+            Click(In<UnLockLevelButton>(Menu(MenuType.LEVEL_INFO)));
+        }
+        Assert.Equal(new[] { true, true }, row.ReachConditionActivities);
         row.UpdateChildActivity();
         Assert.Equal("领取", detail.ChildShowMessages[0].ButtonShowLabel.text);
-        ActivityCenterController.instance.ActivityRequiremntCountChange(ActivityRequirementType.TotalGetGolds, 600);
-        row.UpdateChildActivity();
-        Assert.Equal("600/1000", detail.ChildShowMessages[1].FinishProgress.text);
+        Assert.Equal("领取", detail.ChildShowMessages[1].ButtonShowLabel.text);
 
         GameObject rewardDialog = new GameObject("Rewards");
         rewardDialog.SetActive(false);

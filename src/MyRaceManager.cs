@@ -306,7 +306,7 @@ public class MyRaceManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs 2 s after elimination. Single-player rank becomes the remaining count plus 1: with 3
+    /// Runs 2 s after elimination. The rank becomes the remaining count plus 1: with 3
     /// racers left, the player is 4th.
     /// </summary>
     void DelayEliminate()
@@ -317,7 +317,7 @@ public class MyRaceManager : MonoBehaviour
                 finishStanding = racerTotal + 1;
                 break;
             case LevelType.MultiplayerKnockout:
-                finishStanding = GameData.MuityplayerInfos[0].Rank;
+                finishStanding = racerTotal + 1;
                 break;
 
         }

@@ -115,4 +115,17 @@ public class MultiplayerTests : ServerTest
         Assert.Equal(10, (int)ServerCopy()["a1"]);
         Assert.True(Until(() => (float?)ServerCopy()["a41"] == 18f));
     }
+
+    [Fact]
+    public void AKnockedOutPlayerIsRankedBehindTheRacersStillIn()
+    {
+        EnterWithNickname();
+        Match(LevelType.MultiplayerKnockout);
+        Assert.True(Host.RunUntil(() => GameStaticData.myRaceManager && !GameData.selectedLevel.isPrewarm, 40, 0.2f));
+        GameStaticData.inputPlayer.transform.position = new Vector3(0, 0, -500);
+        GameStaticData.inputPlayer.control.normalTargetSpeed = 0;
+        Assert.True(Host.RunUntil(() => GameStaticData.myRaceManager.raceState == RaceState.Finished, 30, 0.2f));
+        Assert.Equal(8, GameData.selectedLevel.OverRank);
+        Assert.Equal("Label_Num_8", PlayExeMessage.instance.endBoard.GetComponent<EndBoard>().sprRank.spriteName);
+    }
 }

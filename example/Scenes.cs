@@ -249,11 +249,16 @@ public static class Scenes
         Part<BackMainButton>(options, "Back");
         EndCompInfo competition = menus.menus[(int)MenuType.END_COMP].AddComponent<EndCompInfo>();
         competition.lights = new[] { Part<Transform>(competition.gameObject, "Light0").gameObject, Part<Transform>(competition.gameObject, "Light1").gameObject };
+        competition.backButton = Part<BackMainButton>(competition.gameObject, "Back").gameObject;
+        competition.restartButton = Part<RestartButton>(competition.gameObject, "Restart").gameObject;
         GameObject rank = menus.menus[(int)MenuType.MUITYPLAY_RANK];
         rank.AddComponent<MuityplayRankBoard>();
         Part<EnterMuityplayRecordButton>(rank, "Results");
         MuityplayRecordBoardController results = menus.menus[(int)MenuType.MUITYPLAY_RECORD].AddComponent<MuityplayRecordBoardController>();
         results.Grid = Grid(results.gameObject, "Rewards");
+        Part<UIButton>(results.gameObject, "Back").onClick.Add(new EventDelegate(results.QuitMuityplay));
+        Part<UIButton>(results.gameObject, "ChangeMotor").onClick.Add(new EventDelegate(results.ChangeMotor));
+        Part<UIButton>(results.gameObject, "Next").onClick.Add(new EventDelegate(results.StartNext));
         GameObject over = menus.menus[(int)MenuType.OVER];
         over.AddComponent<EndLevelInfo>();
         Part<RestartButton>(over, "Restart");

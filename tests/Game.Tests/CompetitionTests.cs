@@ -125,6 +125,8 @@ public class CompetitionTests : ServerTest
         Request("Activity", "PostCompetitionInfo", new JArray(2, time + 10, 0, 0), UserAllInfo.allInfo.username, UserAllInfo.allInfo.loginTime);
         Assert.Equal(time, (float)Request("Activity", "GetPlayerRanking", new JArray(2), UserAllInfo.allInfo.username, UserAllInfo.allInfo.loginTime)["result"][1], 2);
         Assert.True(Until(() => (int?)ServerCopy()["a0"] == 129));
+        Click(In<UI.BackMainButton>(Menu(MenuType.END_COMP)));
+        Assert.True(Until(InMenu));
     }
 
     [Fact]

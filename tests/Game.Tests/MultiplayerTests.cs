@@ -114,6 +114,8 @@ public class MultiplayerTests : ServerTest
         Assert.Equal(725, CommonUtil.GetDataInt("GoldCount", 0));
         Assert.Equal(10, (int)ServerCopy()["a1"]);
         Assert.True(Until(() => (float?)ServerCopy()["a41"] == 18f));
+        Click(board.transform.Find("Back"));
+        Assert.True(Until(InMenu));
     }
 
     [Fact]

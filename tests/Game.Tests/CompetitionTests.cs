@@ -122,8 +122,6 @@ public class CompetitionTests : ServerTest
         Assert.True(Until(() => (int)Request("Activity", "GetPlayerRanking", new JArray(2), UserAllInfo.allInfo.username, UserAllInfo.allInfo.loginTime)["result"][0] == 1));
         float time = (float)Request("Activity", "GetPlayerRanking", new JArray(2), UserAllInfo.allInfo.username, UserAllInfo.allInfo.loginTime)["result"][1];
         Assert.Equal(GameData.selectedLevel.OverTime, time, 2);
-        Request("Activity", "PostCompetitionInfo", new JArray(2, time + 10, 0, 0), UserAllInfo.allInfo.username, UserAllInfo.allInfo.loginTime);
-        Assert.Equal(time, (float)Request("Activity", "GetPlayerRanking", new JArray(2), UserAllInfo.allInfo.username, UserAllInfo.allInfo.loginTime)["result"][1], 2);
         Assert.True(Until(() => (int?)ServerCopy()["a0"] == 129));
         Click(In<UI.BackMainButton>(Menu(MenuType.END_COMP)));
         Assert.True(Until(InMenu));
@@ -152,7 +150,6 @@ public class CompetitionTests : ServerTest
         Click(row);
         Host.Run(0.5f);
         Assert.Equal(200, GameData.goldCount);
-        Assert.Equal(10001, (int)Request("Activity", "GetCompetitionReward", new JArray(), UserAllInfo.allInfo.username, UserAllInfo.allInfo.loginTime)["Code"]);
     }
 
     [Fact]

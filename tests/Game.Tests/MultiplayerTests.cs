@@ -48,9 +48,13 @@ public class MultiplayerTests : ServerTest
         OpenLobby();
         MuiltyplayerBoard board = MuiltyplayerBoard.instance;
         int Count() { return int.Parse(board.NowPlayerCount.text.Split(new[] { "[46A3FF]", "[-]" }, System.StringSplitOptions.None)[1]); }
-        Assert.InRange(Count(), (int)(3000 * 0.02f), (int)(3000 * 0.38f * 1.2f));
-        Host.Run(3);
-        Assert.InRange(Count(), (int)(3000 * 0.02f), (int)(3000 * 0.38f * 1.2f));
+        System.DateTime now = System.DateTime.Now;
+        bool weekend = now.DayOfWeek == System.DayOfWeek.Saturday || now.DayOfWeek == System.DayOfWeek.Sunday;
+        float[] hours = (float[])typeof(MuiltyplayerController).GetField(weekend ? "weekend" : "workingDays",
+            System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(MuiltyplayerController.instance);
+        int players = MuiltyplayerController.instance.CurrentPlayerCount;
+        float low = System.Math.Min(hours[now.Hour], hours[now.Hour + 1]), high = System.Math.Max(hours[now.Hour], hours[now.Hour + 1]);
+        Assert.InRange(Count(), (int)(players * low), (int)(players * high * 1.2f));
     }
 
     [Fact]

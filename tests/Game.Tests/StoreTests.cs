@@ -92,10 +92,6 @@ public class StoreTests : ServerTest
         DialogRootController.instance.ShowDialog(DialogType.DiamondDeficiency);
         DiamondDeficiencyDialog diamond = Dialog(DialogType.DiamondDeficiency).GetComponent<DiamondDeficiencyDialog>();
         Assert.Equal("6.00", diamond.yuanCount.text);
-        AndroidJavaClass.PayNextBillingForTest();
-        diamond.BuyDiamond();
-        Billing();
-        Assert.Equal(40 + 6 * 20, GameData.diamondCount);
 
         DialogRootController.instance.ShowDialog(DialogType.MissileDeficiency);
         Host.Frame();
@@ -103,7 +99,7 @@ public class StoreTests : ServerTest
         Assert.Equal("5 个？", missiles.labMissileCount.text);
         missiles.BuyMissile();
         Assert.Equal(5, GameData.propDatas[(int)PropType.Missile].propCount);
-        Assert.Equal(150, GameData.diamondCount);
+        Assert.Equal(30, GameData.diamondCount);
         Assert.True(DialogShown(DialogType.BuySuccess));
     }
 

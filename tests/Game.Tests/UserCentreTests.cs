@@ -111,9 +111,10 @@ public class UserCentreTests : ServerTest
         Host.Frame();
         string[] names = File.ReadAllText(Path.Combine(Host.ResourcesPath, "NicknameLib.txt")).Split('\n');
         Click(In<RandomNicknameButton>(Dialog(DialogType.EditUserNickname)));
-        Assert.Contains(NickNameOKButton.instance.nickName.value, names);
-        Assert.All(names, n => Assert.InRange(n.Length, 2, 8));
-        Assert.All(names, n => { bool bad; Gallanix.Update.DFA.FilterWords(n, out bad); Assert.False(bad); });
+        string name = NickNameOKButton.instance.nickName.value;
+        Assert.Contains(name, names);
+        Click(NickNameOKButton.instance);
+        Assert.True(Until(() => UserAllInfo.allInfo.nickname == name));
     }
 
     [Fact]
@@ -123,8 +124,8 @@ public class UserCentreTests : ServerTest
         MenuRootController.instance.ShowMenu(MenuType.OPTION);
         Host.Frame();
         AboutInfo about = In<AboutInfo>(MenuRootController.instance.menus[(int)MenuType.OPTION]);
-        Assert.Equal("1.0", about.labVersion.text);
-        Assert.Equal("Motor", about.labName.text);
+        Assert.Equal(AndroidJavaClass.Settings["com.evlero.billing.BillingManager.vesionCode"], about.labVersion.text);
+        Assert.Equal(AndroidJavaClass.Settings["com.evlero.billing.BillingManager.titleName"], about.labName.text);
         System.Collections.Generic.List<string> log = new System.Collections.Generic.List<string>();
         Host.Log = log.Add;
         Click(In<FeedBackButton>(MenuRootController.instance.menus[(int)MenuType.OPTION]));

@@ -12,6 +12,6 @@ public static class StringEncryption
         StringBuilder hex = new StringBuilder();
         foreach (byte b in hash)
             hex.Append(b.ToString("x2"));
-        return hex.ToString(4, 16);
+        return hex.ToString(8, 16);
     }
 }

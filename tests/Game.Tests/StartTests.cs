@@ -68,7 +68,7 @@ public class StartTests : ServerTest
     [Fact]
     public void EmailLoginTellsEachFaultAndSavesTheLoginForTheNextStart()
     {
-        Registered("rider@mail.com", "secret1");
+        Request("Login", "Register", new JArray("rider@mail.com", "96da8f79d71d5e8c")); // the middle 16 of MD5("gas4u!")
         Registered("banned@mail.com", "secret1");
         server.Block("banned@mail.com");
         Boot();
@@ -87,7 +87,7 @@ public class StartTests : ServerTest
         Assert.True(Account.BlockTip.activeSelf);
 
         Account.ShowLoginDialog();
-        Login("rider@mail.com", "secret1");
+        Login("rider@mail.com", "gas4u!");
         Assert.True(Until(InMenu));
         Assert.True(CommonUtil.GetDataBool("UserAllDataAutoLogin", false));
 

@@ -305,6 +305,8 @@ namespace Client
                         // device at once. This way the next LoadLocalData, and any later upload,
                         // start from the server copy.
                         UserAllInfo.allInfo.JObjToUser(allInfoObject["result"] as JObject);
+                        // The first entry's full download is done: later starts keep the device copy.
+                        Interface.FirstIntoGameChange(false);
 
                         SetLocalData();
                         SaveShortcut(JObject.Parse(JsonConvert.SerializeObject(UserAllInfo.allInfo)));

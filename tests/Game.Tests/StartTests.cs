@@ -203,7 +203,22 @@ public class StartTests : ServerTest
         AndroidJavaClass.NetworkConnected = true;
         Assert.True(Until(() => !CommonUtil.GetDataBool("isNeedPost", true)));
         Assert.Contains(server.Log, l => l.StartsWith("User/PostAllInfo"));
+
+        // An offline session ends before the network is back: the next start keeps its progress and uploads it.
+        AndroidJavaClass.NetworkConnected = false;
+        Restart();
+        Boot();
+        Assert.True(Until(() => Account.NoConnectTip.activeSelf));
+        Client.ClientLogin.instance.ContinueEnter();
+        Assert.True(Until(InMenu));
+        Interface.GoldChange(GameData.goldCount + 250);
         int gold = GameData.goldCount;
+        AndroidJavaClass.NetworkConnected = true;
+        Restart();
+        Boot();
+        Assert.True(Until(InMenu));
+        Assert.Equal(gold, GameData.goldCount);
+        Assert.True(Until(() => (int?)ServerCopy()["a0"] == gold));
 
         NewInstall("device-2");
         Boot();

@@ -309,6 +309,8 @@ namespace Client
                         Interface.FirstIntoGameChange(false);
 
                         SetLocalData();
+                        // The star counts are summed again from the downloaded ranks and tasks.
+                        LoadLocalLevelData();
                         SaveShortcut(JObject.Parse(JsonConvert.SerializeObject(UserAllInfo.allInfo)));
 
                         GetServerInfo();

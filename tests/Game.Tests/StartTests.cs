@@ -158,6 +158,9 @@ public class StartTests : ServerTest
     {
         JArray account = Registered("rider@mail.com", "secret1");
         Request("User", "GoldChange", new JArray(500), (string)account[0], (string)account[1]);
+        // Level 1: rank 1 and a task (4 stars); level 2: rank 2 (2 stars).
+        JObject stars = JObject.Parse("{a20:{'0':{a22:{'0':{a23:1,a26:{'0':{a27:true}}},'1':{a23:2}}}}}");
+        Request("User", "PostAllInfo", new JArray(stars), (string)account[0], (string)account[1]);
         Boot();
         Assert.True(Until(() => Account.LoginDialog.activeSelf));
         TypeLogin("rider@mail.com", "secret1");
@@ -166,6 +169,7 @@ public class StartTests : ServerTest
         Assert.Equal(new[] { 24f, 48f }, GameData.LotteryServerConfigs);
         Assert.Equal(500, GameData.goldCount);
         Assert.Equal(500, CommonUtil.GetDataInt("GoldCount", 0));
+        Assert.Equal(6, GameData.allStarCount);
         Assert.NotEmpty(NoticeController.instance.noticeDatas);
         Assert.NotNull(CompetitionController.instance.competitions);
     }

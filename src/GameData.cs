@@ -130,11 +130,11 @@ public static class GameData
 
     /// <summary>
     /// The three daily missions (slots into the daily mission pool): picked anew, distinct and not started, on the
-    /// first start of each day; otherwise as saved.
+    /// first start of each day of the server's date (Interface.GetTime); otherwise as saved.
     /// </summary>
     public static void LoadDailyMissions(int poolSize)
     {
-        string today = System.DateTime.Now.ToString("yyyy-MM-dd");
+        string today = UserAllInfo.allInfo.loginYear + "-" + UserAllInfo.allInfo.loginWeekOfYear + "-" + UserAllInfo.allInfo.loginDayOfWeek;
         bool isNewDay = CommonUtil.GetDataString("DailyMissionDay", string.Empty) != today;
         System.Collections.Generic.List<int> pool = new System.Collections.Generic.List<int>();
         for (int i = 0; i < poolSize; i++)

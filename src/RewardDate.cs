@@ -1,8 +1,6 @@
-using System;
-using System.Globalization;
-
 /// <summary>
-/// The weekly sign-in calendar: one reward a day, counted within the current week (ISO weeks, as the server's GetTime).
+/// The weekly sign-in calendar: one reward a day, counted within the current week of the server's date (Interface.GetTime
+/// at the start: loginYear, loginWeekOfYear, loginDayOfWeek).
 /// The last claimed day is kept in UserAllInfo (getrwdyear, getrwdweek, getrwdday) with the week's count (loginCount).
 /// </summary>
 public class RewardDate
@@ -25,17 +23,17 @@ public class RewardDate
 
     public int getCurrentWeek()
     {
-        return ISOWeek.GetWeekOfYear(DateTime.Now);
+        return UserAllInfo.allInfo.loginWeekOfYear;
     }
 
     static int Today()
     {
-        return DateTime.Now.DayOfWeek == DayOfWeek.Sunday ? 7 : (int)DateTime.Now.DayOfWeek;
+        return UserAllInfo.allInfo.loginDayOfWeek;
     }
 
     bool IsThisWeek()
     {
-        return UserAllInfo.allInfo.getrwdyear == ISOWeek.GetYear(DateTime.Now) && UserAllInfo.allInfo.getrwdweek == getCurrentWeek();
+        return UserAllInfo.allInfo.getrwdyear == UserAllInfo.allInfo.loginYear && UserAllInfo.allInfo.getrwdweek == getCurrentWeek();
     }
 
     /// <summary>
@@ -80,6 +78,6 @@ public class RewardDate
         {
             Interface.DiamondChange(GameData.diamondCount + rewardCount);
         }
-        Interface.LoginCountChange(getLoginCount() + 1, ISOWeek.GetYear(DateTime.Now), getCurrentWeek(), Today());
+        Interface.LoginCountChange(getLoginCount() + 1, UserAllInfo.allInfo.loginYear, getCurrentWeek(), Today());
     }
 }

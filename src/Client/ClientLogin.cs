@@ -355,7 +355,7 @@ namespace Client
                             CompetitionController.instance.competitions = JsonConvert.DeserializeObject<CompetitionDatas[]>(jObject["result"][3].ToString());
                             CompetitionController.instance.UpdateData();
 
-                            Enter();
+                            Interface.GetTime(done => Enter());
                         }
                         else
                         {

@@ -143,6 +143,9 @@ namespace GameServer
 
         public readonly List<string> Log = new List<string>();
 
+        /// <summary>How far the server's clock runs ahead of this machine's (the date GetTime answers).</summary>
+        public TimeSpan ClockAhead;
+
         private readonly object sync = new object();
         private readonly string stateFile;
         private readonly JObject data;
@@ -519,7 +522,7 @@ namespace GameServer
         /// </summary>
         private JObject GetTime(Request r)
         {
-            DateTime now = DateTime.Now;
+            DateTime now = DateTime.Now + ClockAhead;
             JObject time = new JObject();
             time["year"] = ISOWeek.GetYear(now);
             time["week"] = ISOWeek.GetWeekOfYear(now);

@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using UI;
@@ -101,9 +100,11 @@ public class MissionTests : ServerTest
     [Fact]
     public void DailySignInGivesTodaysRewardOnceAndCountsTheDay()
     {
+        server.ClockAhead = System.TimeSpan.FromDays(7); // the server's date, not the device's, is the game's today
+        JObject today = (JObject)Request("User", "GetTime", new JArray())["result"];
         EnterMenu();
         RewardDialog signIn = In<RewardDialog>(Menu(MenuType.MAIN));
-        Assert.Equal("第" + ISOWeek.GetWeekOfYear(System.DateTime.Now) + "周签到奖励", signIn.title.text);
+        Assert.Equal("第" + today["week"] + "周签到奖励", signIn.title.text);
         Assert.Equal("0", signIn.count.text);
         RewardReceiveButon[] days = signIn.GetComponentsInChildren<RewardReceiveButon>();
         Assert.True(days[0].receviedButton.enabled);
@@ -114,7 +115,8 @@ public class MissionTests : ServerTest
         Assert.False(RewardDate.sharedInstance().isTodayReward());
         days[0].ReceviedReward();
         Assert.Equal(500, GameData.goldCount);
-        Assert.True(Until(() => (int?)ServerCopy()["a3"] == 1));
+        Assert.True(Until(() => (int?)ServerCopy()["a3"] == 1 && (int?)ServerCopy()["a5"] == (int)today["week"]));
+        Assert.Equal(today["year"] + "-" + today["week"] + "-" + today["day"], CommonUtil.GetDataString("DailyMissionDay", ""));
     }
 
     [Fact]

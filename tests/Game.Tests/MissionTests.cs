@@ -41,9 +41,9 @@ public class MissionTests : ServerTest
         Assert.Equal(50, CommonUtil.GetDataInt("DailyCoinGetCount", 0));
         Assert.Equal(1, CommonUtil.GetDataInt("PassLevelCount", 0));
 
-        UserAllInfo.allInfo.getrwdyear = System.Globalization.ISOWeek.GetYear(System.DateTime.Now);
-        UserAllInfo.allInfo.getrwdweek = RewardDate.sharedInstance().getCurrentWeek();
-        UserAllInfo.allInfo.getrwdday = System.DateTime.Now.DayOfWeek == System.DayOfWeek.Sunday ? 7 : (int)System.DateTime.Now.DayOfWeek;
+        UserAllInfo.allInfo.getrwdyear = UserAllInfo.allInfo.loginYear;
+        UserAllInfo.allInfo.getrwdweek = UserAllInfo.allInfo.loginWeekOfYear;
+        UserAllInfo.allInfo.getrwdday = UserAllInfo.allInfo.loginDayOfWeek;
         MissionDataCollector.LoadCollectorData();
         Assert.Equal(50, MissionDataCollector.dailyCoinGetCount);
         UserAllInfo.allInfo.getrwdday = 0;

@@ -305,8 +305,12 @@ namespace Client
                         // device at once. This way the next LoadLocalData, and any later upload,
                         // start from the server copy.
                         UserAllInfo.allInfo.JObjToUser(allInfoObject["result"] as JObject);
+                        // The first entry's full download is done: later starts keep the device copy.
+                        Interface.FirstIntoGameChange(false);
 
                         SetLocalData();
+                        // The star counts are summed again from the downloaded ranks and tasks.
+                        LoadLocalLevelData();
                         SaveShortcut(JObject.Parse(JsonConvert.SerializeObject(UserAllInfo.allInfo)));
 
                         GetServerInfo();
@@ -351,7 +355,7 @@ namespace Client
                             CompetitionController.instance.competitions = JsonConvert.DeserializeObject<CompetitionDatas[]>(jObject["result"][3].ToString());
                             CompetitionController.instance.UpdateData();
 
-                            Enter();
+                            Interface.GetTime(done => Enter());
                         }
                         else
                         {

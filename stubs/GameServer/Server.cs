@@ -144,7 +144,7 @@ namespace GameServer
 
         public readonly List<string> Log = new List<string>();
 
-        /// <summary>The server's clock, by which competitions end: the machine's.</summary>
+        /// <summary>The server's clock (the date GetTime answers, by which competitions end): the machine's.</summary>
         public Func<DateTime> Clock = () => DateTime.Now;
 
         private readonly object sync = new object();
@@ -523,7 +523,7 @@ namespace GameServer
         /// </summary>
         private JObject GetTime(Request r)
         {
-            DateTime now = DateTime.Now;
+            DateTime now = Clock();
             JObject time = new JObject();
             time["year"] = ISOWeek.GetYear(now);
             time["week"] = ISOWeek.GetWeekOfYear(now);

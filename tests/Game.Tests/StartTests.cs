@@ -68,7 +68,7 @@ public class StartTests : ServerTest
     [Fact]
     public void EmailLoginTellsEachFaultAndSavesTheLoginForTheNextStart()
     {
-        Registered("rider@mail.com", "secret1");
+        Request("Login", "Register", new JArray("rider@mail.com", "96da8f79d71d5e8c")); // the middle 16 of MD5("gas4u!")
         Registered("banned@mail.com", "secret1");
         server.Block("banned@mail.com");
         Boot();
@@ -87,7 +87,7 @@ public class StartTests : ServerTest
         Assert.True(Account.BlockTip.activeSelf);
 
         Account.ShowLoginDialog();
-        Login("rider@mail.com", "secret1");
+        Login("rider@mail.com", "gas4u!");
         Assert.True(Until(InMenu));
         Assert.True(CommonUtil.GetDataBool("UserAllDataAutoLogin", false));
 
@@ -158,6 +158,9 @@ public class StartTests : ServerTest
     {
         JArray account = Registered("rider@mail.com", "secret1");
         Request("User", "GoldChange", new JArray(500), (string)account[0], (string)account[1]);
+        // Level 1: rank 1 and a task (4 stars); level 2: rank 2 (2 stars).
+        JObject stars = JObject.Parse("{a20:{'0':{a22:{'0':{a23:1,a26:{'0':{a27:true}}},'1':{a23:2}}}}}");
+        Request("User", "PostAllInfo", new JArray(stars), (string)account[0], (string)account[1]);
         Boot();
         Assert.True(Until(() => Account.LoginDialog.activeSelf));
         TypeLogin("rider@mail.com", "secret1");
@@ -166,6 +169,7 @@ public class StartTests : ServerTest
         Assert.Equal(new[] { 24f, 48f }, GameData.LotteryServerConfigs);
         Assert.Equal(500, GameData.goldCount);
         Assert.Equal(500, CommonUtil.GetDataInt("GoldCount", 0));
+        Assert.Equal(6, GameData.allStarCount);
         Assert.NotEmpty(NoticeController.instance.noticeDatas);
         Assert.NotNull(CompetitionController.instance.competitions);
     }
@@ -203,7 +207,22 @@ public class StartTests : ServerTest
         AndroidJavaClass.NetworkConnected = true;
         Assert.True(Until(() => !CommonUtil.GetDataBool("isNeedPost", true)));
         Assert.Contains(server.Log, l => l.StartsWith("User/PostAllInfo"));
+
+        // An offline session ends before the network is back: the next start keeps its progress and uploads it.
+        AndroidJavaClass.NetworkConnected = false;
+        Restart();
+        Boot();
+        Assert.True(Until(() => Account.NoConnectTip.activeSelf));
+        Client.ClientLogin.instance.ContinueEnter();
+        Assert.True(Until(InMenu));
+        Interface.GoldChange(GameData.goldCount + 250);
         int gold = GameData.goldCount;
+        AndroidJavaClass.NetworkConnected = true;
+        Restart();
+        Boot();
+        Assert.True(Until(InMenu));
+        Assert.Equal(gold, GameData.goldCount);
+        Assert.True(Until(() => (int?)ServerCopy()["a0"] == gold));
 
         NewInstall("device-2");
         Boot();

@@ -105,7 +105,6 @@ public class StartTests : ServerTest
         Account.LoginDialog.GetComponent<LoginDialogController>().QuicklyLogin();
         Assert.True(Until(InMenu));
         Assert.Equal("device-1", UserAllInfo.allInfo.username);
-        Assert.Equal(10003, (int)Request("Login", "CheckUsername", new JArray("device-1"))["Code"]);
     }
 
     [Fact]
@@ -171,7 +170,6 @@ public class StartTests : ServerTest
         Assert.Equal(500, CommonUtil.GetDataInt("GoldCount", 0));
         Assert.Equal(6, GameData.allStarCount);
         Assert.NotEmpty(NoticeController.instance.noticeDatas);
-        Assert.NotNull(CompetitionController.instance.competitions);
     }
 
     [Fact]

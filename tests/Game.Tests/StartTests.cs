@@ -195,25 +195,24 @@ public class StartTests : ServerTest
         TypeLogin("rider@mail.com", "secret1");
         Assert.True(Until(InMenu));
 
-        AndroidJavaClass.NetworkConnected = false;
-        Restart();
-        Boot();
-        Assert.True(Until(() => Account.NoConnectTip.activeSelf));
-        Client.ClientLogin.instance.ContinueEnter();
-        Assert.True(Until(InMenu));
-        Interface.GoldChange(GameData.goldCount + 250);
+        void PlayOffline()
+        {
+            AndroidJavaClass.NetworkConnected = false;
+            Restart();
+            Boot();
+            Assert.True(Until(() => Account.NoConnectTip.activeSelf));
+            Client.ClientLogin.instance.ContinueEnter();
+            Assert.True(Until(InMenu));
+            Interface.GoldChange(GameData.goldCount + 250);
+        }
+
+        PlayOffline();
         AndroidJavaClass.NetworkConnected = true;
         Assert.True(Until(() => !CommonUtil.GetDataBool("isNeedPost", true)));
         Assert.Contains(server.Log, l => l.StartsWith("User/PostAllInfo"));
 
         // An offline session ends before the network is back: the next start keeps its progress and uploads it.
-        AndroidJavaClass.NetworkConnected = false;
-        Restart();
-        Boot();
-        Assert.True(Until(() => Account.NoConnectTip.activeSelf));
-        Client.ClientLogin.instance.ContinueEnter();
-        Assert.True(Until(InMenu));
-        Interface.GoldChange(GameData.goldCount + 250);
+        PlayOffline();
         int gold = GameData.goldCount;
         AndroidJavaClass.NetworkConnected = true;
         Restart();

@@ -6,8 +6,7 @@ namespace UI
     /// The result screen of a single-player race (OVER): what the race earned by the rules of the other result
     /// screens (EndCompInfo): coins for the rank (first three), the coins picked up, the stunts and knock-downs, a
     /// race without damage, the coin prop; the level's star tasks done; the best rank and, when passed (first
-    /// three), the best time. It saves them (CheckpointEnd) and counts the race for the missions. (Levels are opened
-    /// by buying them, UnLockLevelButton.)
+    /// three), the best time. It saves them (CheckpointEnd) and counts the race for the missions.
     /// </summary>
     public class EndLevelInfo : MonoBehaviour
     {

@@ -45,11 +45,11 @@ public class RewardDate
     }
 
     /// <summary>
-    /// True while today's reward is not yet claimed.
+    /// True while today's reward is not yet claimed; never without the server's date (loginYear 0).
     /// </summary>
     public bool isTodayReward()
     {
-        return !IsThisWeek() || UserAllInfo.allInfo.getrwdday != Today();
+        return UserAllInfo.allInfo.loginYear != 0 && (!IsThisWeek() || UserAllInfo.allInfo.getrwdday != Today());
     }
 
     /// <summary>

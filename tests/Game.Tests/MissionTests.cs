@@ -120,6 +120,42 @@ public class MissionTests : ServerTest
     }
 
     [Fact]
+    public void SignInWithoutTheServersDateGrantsNothing()
+    {
+        Registered("rider@mail.com", "secret1");
+        Boot();
+        Assert.True(Until(() => Account.LoginDialog.activeSelf));
+        TypeLogin("rider@mail.com", "secret1");
+        Assert.True(Until(MenuReady));
+        bool MenuReady() { return InMenu() && MenuUIManager.isLoadUIFinished && !GameData.isShowDialog; }
+        RewardReceiveButon Day1() { return In<RewardDialog>(Menu(MenuType.MAIN)).GetComponentsInChildren<RewardReceiveButon>()[0]; }
+        Day1().ReceviedReward();
+        Assert.Equal(500, GameData.goldCount);
+
+        AndroidJavaClass.NetworkConnected = false;
+        Restart();
+        Boot();
+        Assert.True(Until(() => Account.NoConnectTip.activeSelf));
+        Client.ClientLogin.instance.ContinueEnter();
+        Assert.True(Until(MenuReady));
+        Day1().ReceviedReward();
+        Assert.Equal(500, GameData.goldCount);
+        Assert.Equal(1, UserAllInfo.allInfo.loginCount);
+        Assert.NotEqual(0, UserAllInfo.allInfo.getrwdyear);
+
+        AndroidJavaClass.NetworkConnected = true;
+        for (int start = 0; start < 2; start++) // the first uploads the offline session, without asking the date
+        {
+            Restart();
+            Boot();
+            Assert.True(Until(MenuReady));
+        }
+        Assert.NotEqual(0, UserAllInfo.allInfo.loginYear);
+        Assert.False(RewardDate.sharedInstance().isTodayReward());
+        Assert.Equal(1, RewardDate.sharedInstance().getLoginCount());
+    }
+
+    [Fact]
     public void ExchangeCodesGrantTheirRewardsOnce()
     {
         EnterMenu();

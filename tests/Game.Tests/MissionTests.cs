@@ -127,7 +127,6 @@ public class MissionTests : ServerTest
         Assert.True(Until(() => Account.LoginDialog.activeSelf));
         TypeLogin("rider@mail.com", "secret1");
         Assert.True(Until(MenuReady));
-        bool MenuReady() { return InMenu() && MenuUIManager.isLoadUIFinished && !GameData.isShowDialog; }
         RewardReceiveButon Day1() { return In<RewardDialog>(Menu(MenuType.MAIN)).GetComponentsInChildren<RewardReceiveButon>()[0]; }
         Day1().ReceviedReward();
         Assert.Equal(500, GameData.goldCount);

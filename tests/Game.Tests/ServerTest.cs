@@ -44,8 +44,11 @@ public abstract class ServerTest : GameTest
         Boot();
         Host.RunUntil(() => Account.LoginDialog.activeSelf, 10);
         Account.LoginDialog.GetComponent<LoginDialogController>().QuicklyLogin();
-        Host.RunUntil(() => InMenu() && MenuUIManager.isLoadUIFinished && !GameData.isShowDialog, 10);
+        Host.RunUntil(MenuReady, 10);
     }
+
+    /// <summary>The menu scene is up, its screens built and no dialog of the start is showing.</summary>
+    protected static bool MenuReady() { return InMenu() && MenuUIManager.isLoadUIFinished && !GameData.isShowDialog; }
 
     protected static GameObject Dialog(DialogType type) { return DialogRootController.instance.dialogs[(int)type]; }
 

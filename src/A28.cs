@@ -13,6 +13,7 @@ public class A28 : IToPatch<MissionDatas>, ISCDic
     {
         a29 = (int)SCHelper.Replace(json["missionLevel"]);
         a30 = (int)SCHelper.Replace(json["exeCount"]);
+        a31 = (MissionState)(int)SCHelper.Replace(json["state"]);
     }
     /// <summary>
     /// Only fields that differ from the mission go into the patch, under the short keys

@@ -68,7 +68,7 @@ public class CompetitionButton : MonoBehaviour
 				{
 					DialogRootController.instance.ShowDialog(DialogType.Timeout);
 				}
-				else if (CompetitionController.instance.hasComp && !string.IsNullOrEmpty(CompetitionController.instance.newComp) && CompetitionController.instance.newComp.Equals(CompetitionController.instance.tempComp))
+				else if (CompetitionController.instance.hasComp && !string.IsNullOrEmpty(CompetitionController.instance.newComp) && !CompetitionController.instance.newComp.Equals(CompetitionController.instance.tempComp))
 				{
 					Interface.GetCompetitionInfo(true, (bool getCompInfo) => {
 						if (!getCompInfo)

@@ -28,7 +28,7 @@ public class ExchangeRewardDialog : MonoBehaviour
             rewardOriginData = rewardOriginData.Remove(0, 1);
 
             //设置图标即奖励
-			gridItem.GetComponent<FinishedRewardItem>().rewardIcon.spriteName = CommonUtil.getRewardSpriteName(Type, CompetitionController.instance.exchangeRewardsArray[i]);
+			gridItem.GetComponent<FinishedRewardItem>().rewardIcon.spriteName = CommonUtil.getRewardSpriteName(Type, CompetitionController.instance.exchangeRewardsArray[Type]);
             gridItem.GetComponent<FinishedRewardItem>().reward.text = rewardOriginData;
         }
         grid.GetComponent<UIBetterGrid>().SortBasedOnScrollMovement();

@@ -62,7 +62,7 @@ public class ExchangeRewardInputOKButton : MonoBehaviour
 
 	private void Update()
 	{
-		NickName.label.text.Replace(" ", string.Empty);
+		NickName.label.text = NickName.label.text.Replace(" ", string.Empty);
 	}
 
 	private void OnClick()

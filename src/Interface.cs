@@ -2830,7 +2830,7 @@ public class Interface : MonoBehaviour
             webItem = WebManager.Ins.AddItem
                    (new WebItem
                    {
-                       A = "GetNewNoticeID",
+                       A = "GetNoticeIDNew",
                        P = new JArray(),
                        M = "Notice",
                        Callback = callback =>

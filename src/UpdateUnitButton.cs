@@ -16,7 +16,7 @@ public class UpdateUnitButton : MonoBehaviour {
 
 	MotorUnit motorUnit;
 
-    int costValue = 0;
+    int costValue = -1;
 
 	CostType costType = CostType.None;
 	

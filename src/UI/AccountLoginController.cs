@@ -192,6 +192,8 @@ namespace UI
 						switch (code)
 						{
 						case -1:
+							ShowNoConnectTip();
+							break;
 						case 10003:
 							//成功
 							instance.SetLoginInfo();

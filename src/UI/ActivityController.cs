@@ -145,9 +145,7 @@ namespace UI
             Requirements.LevelPlayCount = PlayerPrefs.GetInt("Activity" + ActivityId + ActivityRequirementType.LevelPlayCount.ToString(), 0);
             Requirements.TotalPlayTime = PlayerPrefs.GetInt("Activity" + ActivityId + ActivityRequirementType.TotalPlayTime.ToString(), 0);
             Requirements.TotalGetGolds = PlayerPrefs.GetInt("Activity" + ActivityId + ActivityRequirementType.TotalGetGolds.ToString(), 0);
-            // There is no load or save for CompetitionPlayCount, although
-            // VerifyActivityRequirement adds to it for type "5". Its count starts at the
-            // ActivityRequirement default on each load.
+            Requirements.CompetitionPlayCount = PlayerPrefs.GetInt("Activity" + ActivityId + ActivityRequirementType.CompetitionPlayCount.ToString(), 0);
             Requirements.CompetitionRank = PlayerPrefs.GetInt("Activity" + ActivityId + ActivityRequirementType.CompetitionRank.ToString(), 0);
             Requirements.PassLevel = PlayerPrefs.GetInt("Activity" + ActivityId + ActivityRequirementType.PassLevel.ToString(), 0);
             Requirements.FinishComptition = PlayerPrefs.GetInt("Activity" + ActivityId + ActivityRequirementType.FinishComptition.ToString(), 0);
@@ -181,6 +179,7 @@ namespace UI
             PlayerPrefs.SetInt("Activity" + ActivityId + ActivityRequirementType.LevelPlayCount.ToString(), Requirements.LevelPlayCount);
             PlayerPrefs.SetInt("Activity" + ActivityId + ActivityRequirementType.TotalPlayTime.ToString(), Requirements.TotalPlayTime);
             PlayerPrefs.SetInt("Activity" + ActivityId + ActivityRequirementType.TotalGetGolds.ToString(), Requirements.TotalGetGolds);
+            PlayerPrefs.SetInt("Activity" + ActivityId + ActivityRequirementType.CompetitionPlayCount.ToString(), Requirements.CompetitionPlayCount);
             PlayerPrefs.SetInt("Activity" + ActivityId + ActivityRequirementType.CompetitionRank.ToString(), Requirements.CompetitionRank);
             PlayerPrefs.SetInt("Activity" + ActivityId + ActivityRequirementType.PassLevel.ToString(), Requirements.PassLevel);
             PlayerPrefs.SetInt("Activity" + ActivityId + ActivityRequirementType.FinishComptition.ToString(), Requirements.FinishComptition);
@@ -355,8 +354,6 @@ namespace UI
                             }
                             break;
                         case "5":
-                            // CompetitionPlayCount is not saved, so this running total is lost on
-                            // the next LoadActivityDatas.
                             Requirements.CompetitionPlayCount += count;
                             if (Requirements.CompetitionPlayCount >= int.Parse(ActivityData.child[i].counts))
                             {

@@ -16,7 +16,7 @@ namespace UI
 
 		// Use this for initialization
 		void Start () {
-			transform.localScale.Set(0,0,0);
+			transform.localScale = Vector3.zero;
 			
 			if(dataController.Icon.spriteName.Contains("Icon_Motor"))
 			{

@@ -38,8 +38,8 @@ namespace UI
 
         void OnEnable()
         {
-            // Cleared so a leftover SetChangeRoomEnable from a previous match cannot re-enable the
-            // button once the lobby is full.
+            // Cleared for the new match, so its SetChangeRoomEnable can enable the button until the
+            // lobby is full.
             GameData.isStartToPlay = false;
             btnChangeRoom.isEnabled = false;
             alreadyExistPlayer = 0;
@@ -67,6 +67,10 @@ namespace UI
 			// Player slots, room id and the fill timers are only set up after this succeeds; on
 			// failure the lobby stays in its "matching" state behind the timeout dialog.
 			Interface.GetMultiAi(true, (isSuccess) => {
+				if (!isActiveAndEnabled)
+				{
+					return;
+				}
 				if(isSuccess)
 				{
 		            // MultiAis must already hold at least seven entries by this point, because
@@ -145,6 +149,10 @@ namespace UI
             if (IsInvoking("StartMuityplay"))
             {
                 CancelInvoke("StartMuityplay");
+            }
+            if (IsInvoking("SetChangeRoomEnable"))
+            {
+                CancelInvoke("SetChangeRoomEnable");
             }
         }
 

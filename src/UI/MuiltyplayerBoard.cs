@@ -18,8 +18,8 @@ namespace UI {
 	    {
 		    levelData.isNeedUpdate = false;
 		    levelData.recordTime = 0;
-		    getNowPlayerCount();
 		    InvokeRepeating("getNowPlayerCount", 1f, 1f);
+		    getNowPlayerCount();
 	    }
 
 	    void OnDisable()

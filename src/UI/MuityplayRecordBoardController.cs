@@ -263,6 +263,7 @@ namespace UI
         /// </summary>
         void GetReward()
         {
+            RewardDataForServer.Clear();
             if (rewardList != null && rewardList.Count > 0)
             {
                 foreach (MultiRewardData reward in rewardList)

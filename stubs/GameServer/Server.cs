@@ -183,7 +183,7 @@ namespace GameServer
             handlers["Activity/GetNickName"] = GetNickName;
             handlers["Indiana/GetIndianaTime"] = GetIndianaTime;
             handlers["Notice/GetNoticeInfo"] = r => Reply(Ok, data["notices"] ?? new JArray());
-            handlers["Notice/GetNoticeIDNew"] = handlers["Notice/GetNewNoticeID"] = r => Reply(Ok, LatestId(data["notices"] as JArray ?? new JArray(), "id"));
+            handlers["Notice/GetNoticeIDNew"] = r => Reply(Ok, LatestId(data["notices"] as JArray ?? new JArray(), "id"));
             handlers["Events/GetEvents"] = r => Reply(Ok, data["events"] ?? new JArray());
             handlers["Exchange/PostExchangeCode"] = PostExchangeCode;
             handlers["Multi/GetMultiRewardInfo"] = r => Reply(Ok, new JArray(data["multiplayer"]?["players"] ?? 0,

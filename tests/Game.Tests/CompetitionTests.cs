@@ -57,6 +57,14 @@ public class CompetitionTests : ServerTest
         Assert.Equal("疾风骑士", UserAllInfo.allInfo.nickname);
         Host.Frame();
         Assert.Equal("城市争霸赛", Menu(MenuType.COMPETITIONSUMMARY).GetComponentsInChildren<ShowCompetitionDetailButton>().Single().competitionName.text);
+
+        MenuRootController.instance.BackMenu();
+        CompetitionController.instance.tempComp = "1"; // competition 2 arrived after the list was fetched
+        CompetitionController.instance.competitions = new CompetitionDatas[0];
+        Click(button);
+        Assert.True(Until(() => CompetitionController.instance.tempComp == "2"));
+        Host.Frame();
+        Assert.Equal("城市争霸赛", Menu(MenuType.COMPETITIONSUMMARY).GetComponentsInChildren<ShowCompetitionDetailButton>().Single().competitionName.text);
     }
 
     [Fact]

@@ -228,7 +228,7 @@ public class MissionTests : ServerTest
         ActivityController row = ActivityCenterController.instance.GetComponentsInChildren<ActivityController>().Single();
         ChildActivityController detail = row.childActivityController;
         Assert.Equal("活动期间完成目标即可领取奖励。", detail.ActivityDescription.text);
-        Assert.Equal(2, detail.ChildShowMessages.Length);
+        Assert.Equal(3, detail.ChildShowMessages.Length);
         Assert.Equal("解锁关卡 1", detail.ChildShowMessages[0].ChildRequirement.text);
         Assert.Equal("未达到", detail.ChildShowMessages[0].ButtonShowLabel.text);
         Assert.Equal(2, detail.ChildShowMessages[0].childRewards.Length);
@@ -241,7 +241,10 @@ public class MissionTests : ServerTest
             MenuRootController.instance.ShowMenu(MenuType.LEVEL_INFO);
             Click(In<UnLockLevelButton>(Menu(MenuType.LEVEL_INFO)));
         }
-        Assert.Equal(new[] { true, true }, row.ReachConditionActivities);
+        Assert.Equal(new[] { true, true, false }, row.ReachConditionActivities);
+        ActivityCenterController.instance.ActivityRequiremntCountChange(ActivityRequirementType.CompetitionPlayCount, 1);
+        ActivityCenterController.instance.ActivityRequiremntCountChange(ActivityRequirementType.CompetitionPlayCount, 1);
+        Assert.True(row.ReachConditionActivities[2]);
         row.UpdateChildActivity();
         Assert.Equal("领取", detail.ChildShowMessages[0].ButtonShowLabel.text);
         Assert.Equal("领取", detail.ChildShowMessages[1].ButtonShowLabel.text);
@@ -273,5 +276,11 @@ public class MissionTests : ServerTest
         Assert.False(CommonUtil.GetDataBool("Notice1New", true));
         Click(In<CloseNoticeInfoButton>(Dialog(DialogType.NoticeInfo)));
         Assert.False(DialogShown(DialogType.NoticeInfo));
+
+        bool asked = false;
+        Interface.GetNewNoticeID(false, done => asked = done);
+        Assert.True(Until(() => asked));
+        Assert.True(NoticeController.instance.hasNotice);
+        Assert.False(NoticeController.instance.hasNewNotice);
     }
 }

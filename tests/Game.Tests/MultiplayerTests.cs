@@ -75,6 +75,15 @@ public class MultiplayerTests : ServerTest
     public void MatchmakingPicksATrackTheLapsAndSevenRivalsThenStarts()
     {
         EnterWithNickname();
+        OpenLobby();
+        Click(Menu(MenuType.MUILTY_PLAYER).GetComponentsInChildren<MultiplayerModeButton>().First(b => b.type == LevelType.MultiplayerKnockout));
+        MenuRootController.instance.ShowMenu(MenuType.MATCH_PALYER);
+        MenuRootController.instance.BackMenu(); // left before the rivals arrive
+        Host.Run(12);
+        Assert.Null(GameData.MuityplayerInfos);
+        Assert.False(MenuShown(MenuType.START_LOAD));
+        MenuRootController.instance.BackMenu();
+        MenuRootController.instance.BackMenu();
         Match(LevelType.MultiplayerKnockout);
         LevelData level = GameData.selectedLevel;
         Assert.Equal(100, level.lapCount);
@@ -118,6 +127,13 @@ public class MultiplayerTests : ServerTest
         Assert.Equal(725, CommonUtil.GetDataInt("GoldCount", 0));
         Assert.Equal(10, (int)ServerCopy()["a1"]);
         Assert.True(Until(() => (float?)ServerCopy()["a41"] == 18f));
+        Interface.DiamondChange(0);
+        Assert.True(Until(() => (int)ServerCopy()["a1"] == 0));
+        board.gameObject.SetActive(false);
+        GameData.MuityplayerInfos[0].Rank = 4; // shown again for a rank that pays gold alone
+        board.gameObject.SetActive(true);
+        Assert.True(Until(() => (int)ServerCopy()["a0"] == GameData.goldCount));
+        Assert.Equal(0, (int)ServerCopy()["a1"]);
         Click(board.transform.Find("Back"));
         Assert.True(Until(InMenu));
     }

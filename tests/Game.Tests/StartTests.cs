@@ -95,6 +95,12 @@ public class StartTests : ServerTest
         Boot();
         Assert.True(Until(InMenu));
         Assert.Equal("rider@mail.com", UserAllInfo.allInfo.account);
+
+        server.Stop(); // the auto-login gets no reply
+        Restart();
+        Boot();
+        Assert.True(Until(() => Account.NoConnectTip.activeSelf));
+        Assert.False(InMenu());
     }
 
     [Fact]

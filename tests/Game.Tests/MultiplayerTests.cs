@@ -21,11 +21,17 @@ public class MultiplayerTests : ServerTest
         Assert.True(Host.RunUntil(() => MenuShown(MenuType.MUILTY_PLAYER) && !GameData.isShowDialog, 10));
     }
 
-    static void Match(LevelType mode)
+    /// <summary>The lobby of a mode: its rivals are asked for.</summary>
+    static void StartMatch(LevelType mode)
     {
         OpenLobby();
         Click(Menu(MenuType.MUILTY_PLAYER).GetComponentsInChildren<MultiplayerModeButton>().First(b => b.type == mode));
         MenuRootController.instance.ShowMenu(MenuType.MATCH_PALYER);
+    }
+
+    static void Match(LevelType mode)
+    {
+        StartMatch(mode);
         Assert.True(Host.RunUntil(() => GameData.MuityplayerInfos != null && !GameData.isShowDialog, 10));
     }
 
@@ -75,9 +81,7 @@ public class MultiplayerTests : ServerTest
     public void MatchmakingPicksATrackTheLapsAndSevenRivalsThenStarts()
     {
         EnterWithNickname();
-        OpenLobby();
-        Click(Menu(MenuType.MUILTY_PLAYER).GetComponentsInChildren<MultiplayerModeButton>().First(b => b.type == LevelType.MultiplayerKnockout));
-        MenuRootController.instance.ShowMenu(MenuType.MATCH_PALYER);
+        StartMatch(LevelType.MultiplayerKnockout);
         MenuRootController.instance.BackMenu(); // left before the rivals arrive
         Host.Run(12);
         Assert.Null(GameData.MuityplayerInfos);
@@ -127,7 +131,7 @@ public class MultiplayerTests : ServerTest
         Assert.Equal(725, CommonUtil.GetDataInt("GoldCount", 0));
         Assert.Equal(10, (int)ServerCopy()["a1"]);
         Assert.True(Until(() => (float?)ServerCopy()["a41"] == 18f));
-        Interface.DiamondChange(0);
+        Interface.DiamondChange(0); // the race's diamonds are spent
         Assert.True(Until(() => (int)ServerCopy()["a1"] == 0));
         board.gameObject.SetActive(false);
         GameData.MuityplayerInfos[0].Rank = 4; // shown again for a rank that pays gold alone

@@ -1,6 +1,5 @@
 using Newtonsoft.Json.Linq;
 using System;
-using System.Collections.Generic;
 
 // WeaponDatas JSON model for patch
 [Serializable]

@@ -1,6 +1,5 @@
 using Newtonsoft.Json.Linq;
 using System;
-using System.Collections.Generic;
 
 // MotorUnitsDatas JSON model for patch
 [Serializable]

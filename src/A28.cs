@@ -1,6 +1,5 @@
 using Newtonsoft.Json.Linq;
 using System;
-using UnityEngine;
 
 // MissionDatas JSON model for patch
 [Serializable]

@@ -1,6 +1,5 @@
 using Newtonsoft.Json.Linq;
 using System;
-using UnityEngine;
 
 // MissionCount JSON model for patch
 [Serializable]

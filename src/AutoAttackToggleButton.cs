@@ -1,5 +1,4 @@
 using UnityEngine;
-using UI;
 
 /// <summary>
 /// 自动开火按钮（是否自动开火）

@@ -1,12 +1,7 @@
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 public class BrakeButton : MonoBehaviour
 {
-	public BrakeButton()
-	{
-	}
-
 	private void OnDisable()
 	{
 		PlayExeMessage.instance.EndBrakeMotor();

@@ -4,10 +4,6 @@ public class ButtonModeButton : MonoBehaviour
 {
 	public GameObject tips;
 
-	public ButtonModeButton()
-	{
-	}
-
 	private void Start()
 	{
 		if (GameData.clickModeButtonTimes >= 2)

@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 public class BuyDiamondButton : MonoBehaviour
@@ -16,10 +15,6 @@ public class BuyDiamondButton : MonoBehaviour
 	public bool isHot;
 
 	public GameObject hotTag;
-
-	public BuyDiamondButton()
-	{
-	}
 
 	private void Start()
 	{

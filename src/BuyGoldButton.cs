@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 public class BuyGoldButton : MonoBehaviour
@@ -12,10 +11,6 @@ public class BuyGoldButton : MonoBehaviour
 	public CostInfo payCost;
 
 	public UILabel payCountLabel;
-
-	public BuyGoldButton()
-	{
-	}
 
 	private void Start()
 	{

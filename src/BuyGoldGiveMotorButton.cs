@@ -1,12 +1,7 @@
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 public class BuyGoldGiveMotorButton : MonoBehaviour
 {
-	public BuyGoldGiveMotorButton()
-	{
-	}
-
 	private void OnClick()
 	{
 		if (GameData.ServerConfigs[2] == 1)

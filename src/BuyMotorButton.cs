@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 public class BuyMotorButton : MonoBehaviour
@@ -18,10 +17,6 @@ public class BuyMotorButton : MonoBehaviour
 	private MotorData motorData;
 
 	private CostInfo currentCost;
-
-	public BuyMotorButton()
-	{
-	}
 
 	private void OnEnable()
 	{

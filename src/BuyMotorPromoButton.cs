@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using UI;
 using UnityEngine;
 
@@ -11,10 +10,6 @@ public class BuyMotorPromoButton : MonoBehaviour
 	public UILabel handselLabel;
 
 	public UISprite sprGradeIcon;
-
-	public BuyMotorPromoButton()
-	{
-	}
 
 	private void Start()
 	{

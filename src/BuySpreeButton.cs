@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 public class BuySpreeButton : MonoBehaviour
@@ -8,10 +7,6 @@ public class BuySpreeButton : MonoBehaviour
 	public SpreeData spreeData;
 
 	public UILabel payCountLabel;
-
-	public BuySpreeButton()
-	{
-	}
 
 	private void Start()
 	{

@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 public class ChangeButton : MonoBehaviour
@@ -6,10 +5,6 @@ public class ChangeButton : MonoBehaviour
 	public UILabel showLabel;
 
 	public GameObject attackButton;
-
-	public ChangeButton()
-	{
-	}
 
 	private void Start()
 	{

@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
@@ -13,10 +12,6 @@ public class CompetitionButton : MonoBehaviour
 	private int newCompNum;
 
 	private int showCompNum;
-
-	public CompetitionButton()
-	{
-	}
 
 	private void Awake()
 	{

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using UMCOM;
 
 /// <summary>
 /// Serialized so the reward can be set per mission level in the Inspector.

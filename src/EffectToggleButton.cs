@@ -1,13 +1,8 @@
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 public class EffectToggleButton : MonoBehaviour
 {
 	public UIToggle toggle;
-
-	public EffectToggleButton()
-	{
-	}
 
 	private void Update()
 	{

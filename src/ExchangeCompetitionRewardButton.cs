@@ -1,12 +1,7 @@
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 public class ExchangeCompetitionRewardButton : MonoBehaviour
 {
-	public ExchangeCompetitionRewardButton()
-	{
-	}
-
 	private void OnClick()
 	{
 		if (!Interface.isNetworkConnected())

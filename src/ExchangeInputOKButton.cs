@@ -1,6 +1,4 @@
-using System;
 using System.Collections;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 public class ExchangeInputOKButton : MonoBehaviour
@@ -8,10 +6,6 @@ public class ExchangeInputOKButton : MonoBehaviour
 	public UIInput exchangeCode;
 
 	public UILabel labError;
-
-	public ExchangeInputOKButton()
-	{
-	}
 
 	private void OnEnable()
 	{

@@ -1,5 +1,4 @@
 using Gallanix.Update;
-using System;
 using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -23,10 +22,6 @@ public class ExchangeRewardInputOKButton : MonoBehaviour
 	public GameObject NickNameLimitedLabel;
 
 	public BoxCollider NickNameInputCollider;
-
-	public ExchangeRewardInputOKButton()
-	{
-	}
 
 	private void Start()
 	{

@@ -1,13 +1,8 @@
-using System.Runtime.CompilerServices;
 using Umeng;
 using UnityEngine;
 
 public class FeedBackButton : MonoBehaviour
 {
-	public FeedBackButton()
-	{
-	}
-
 	private void Start()
 	{
 	}

@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 public class FirstSpreeButton : MonoBehaviour
@@ -6,10 +5,6 @@ public class FirstSpreeButton : MonoBehaviour
 	public GameObject FirstSpreeItem;
 
 	public UIScrollView scrollview;
-
-	public FirstSpreeButton()
-	{
-	}
 
 	private void Update()
 	{

@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using UI;
 using UnityEngine;
 
@@ -17,10 +16,6 @@ public class GetCompetitionRewardButton : MonoBehaviour
 	public CompetitionFinishReward _data;
 
 	private bool isGetReward;
-
-	public GetCompetitionRewardButton()
-	{
-	}
 
 	private void OnEnable()
 	{

@@ -1,12 +1,7 @@
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 public class GetRewardButton : MonoBehaviour
 {
-	public GetRewardButton()
-	{
-	}
-
 	private void OnClick()
 	{
 		if (!Interface.isNetworkConnected())

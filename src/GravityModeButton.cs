@@ -1,13 +1,8 @@
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 public class GravityModeButton : MonoBehaviour
 {
 	public GameObject tips;
-
-	public GravityModeButton()
-	{
-	}
 
 	private void Start()
 	{

@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 public class LevelSelectButton : MonoBehaviour
@@ -8,10 +7,6 @@ public class LevelSelectButton : MonoBehaviour
 	public LevelData leveData;
 
 	public UIButton uiButton;
-
-	public LevelSelectButton()
-	{
-	}
 
 	private void Start()
 	{

@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// Static counters behind mission progress. Each kept in three places: this field,

@@ -17,9 +17,6 @@ public class MotorInfo : UData
     DbAccess access = new DbAccess();
 
 
-    public MotorInfo()
-    {
-    }
     static string filename = "TestDb.db";
     /// <summary>
     /// Loads the cost, motor and unit rows into datamanager, in that order (a motor's unlockCost and a unit's buyCost
@@ -93,8 +90,6 @@ public class MotorInfo : UData
         public string payCode;
 
 
-        public costinfo(){ }
-
         public CostInfo ToCostInfo()
         {
             return new CostInfo { type = type, value = value, payCode = payCode };
@@ -149,7 +144,6 @@ public class MotorInfo : UData
         private int costId;
         public int unitId;
         
-        public motorinfo(){ }
         /// <summary>
         /// Cost rows must be loaded before motor rows, because unlockCost is resolved during this
         /// call.
@@ -182,7 +176,6 @@ public class MotorInfo : UData
         public int unitGrade;
 
         private int costId;
-        public motorunitinfo() { }
         public motorunitinfo Init(SqliteDataReader reader)
         {
             // The float cast only unboxes a float. A double value would throw.

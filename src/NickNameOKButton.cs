@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 using Gallanix.Update;
 
 public class NickNameOKButton : MonoBehaviour

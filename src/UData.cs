@@ -1,4 +1,3 @@
-using UnityEngine;
 using Mono.Data.Sqlite;
 using Newtonsoft.Json.Linq;
 

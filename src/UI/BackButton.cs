@@ -4,10 +4,6 @@ namespace UI
 {
 	public class BackButton : MonoBehaviour
 	{
-		public BackButton()
-		{
-		}
-
 		private void Update()
 		{
 			if (!GameData.isShowDialog && Input.GetKeyDown(KeyCode.Escape))

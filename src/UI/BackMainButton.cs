@@ -4,10 +4,6 @@ namespace UI
 {
 	public class BackMainButton : MonoBehaviour
 	{
-		public BackMainButton()
-		{
-		}
-
 		public void OnClick()
 		{
 			PlayExeMessage.instance.BackLevel();

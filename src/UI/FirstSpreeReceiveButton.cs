@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 namespace UI
@@ -8,10 +7,6 @@ namespace UI
 		public UILabel labText;
 
 		public SpreeData spreeData;
-
-		public FirstSpreeReceiveButton()
-		{
-		}
 
 		private void OnEnable()
 		{

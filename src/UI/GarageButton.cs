@@ -1,14 +1,9 @@
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 namespace UI
 {
 	public class GarageButton : MonoBehaviour
 	{
-		public GarageButton()
-		{
-		}
-
 		private void OnClick()
 		{
 			GameData.selectedLevel = null;

@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 namespace UI
@@ -10,10 +9,6 @@ namespace UI
 		public UILabel costLabel;
 
 		private MotorData motorData;
-
-		public HireMotorButton()
-		{
-		}
 
 		private void OnEnable()
 		{

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 namespace UI
@@ -13,10 +12,6 @@ namespace UI
 		public float GoldFreeHour;
 
 		public float DiamondFreeHour;
-
-		public LotteryButton()
-		{
-		}
 
 		private void Awake()
 		{

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System;
 using System.Collections.Generic;
-using UI;
 
 [System.Serializable]
 public class LotteryLevelData

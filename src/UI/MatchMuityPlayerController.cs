@@ -1,5 +1,4 @@
 using UnityEngine;
-using DerbyAPISpace;
 
 namespace UI
 {

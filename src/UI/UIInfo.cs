@@ -19,10 +19,6 @@ namespace UI
 
         private static Dictionary<string, int> difficultyMap;
 
-        public UIInfo()
-        {
-        }
-
         public static void SetMotorGradeIcon(UISprite spr, int grade)
         {
             string str = "Icon_Motor_Grade_";

@@ -101,7 +101,7 @@ public class MotorPlayerSkinController : MonoBehaviour
 
         if (GameStaticData.myRaceManager.raceState != RaceState.Finished)
         {
-            Transform clone = ((GameObject)Instantiate(playerPrefab)).transform;
+            Transform clone = Instantiate(playerPrefab).transform;
             clone.parent = transform;
             clone.localPosition = driverPosition;
             clone.localRotation = driverRotation;

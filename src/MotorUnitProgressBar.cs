@@ -69,7 +69,7 @@ public class MotorUnitProgressBar : MonoBehaviour {
         }
 
         // The preview shows only on the upgrade screen and only while a higher grade exists.
-        if ((MenuType)MenuRootController.instance.currentType() == MenuType.MOTOR_UPDATE && motorUnit.unitGrade < motorUnit.unitGradeInfos.Length - 1)
+        if (MenuRootController.instance.currentType() == MenuType.MOTOR_UPDATE && motorUnit.unitGrade < motorUnit.unitGradeInfos.Length - 1)
         {
             if (updateBar.gameObject.activeInHierarchy == false)
             {

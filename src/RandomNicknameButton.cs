@@ -6,14 +6,14 @@ public class RandomNicknameButton : MonoBehaviour
 
     void OnClick()
     {
-        TextAsset gameOverText = Resources.Load("NicknameLib") as TextAsset;
-        string text = gameOverText.text;
+        TextAsset nicknameLib = Resources.Load("NicknameLib") as TextAsset;
+        string text = nicknameLib.text;
         // Splits on the platform newline, so a file saved with other line endings stays one line.
-        string[] spliStr = System.Text.RegularExpressions.Regex.Split(text, System.Environment.NewLine, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+        string[] lines = System.Text.RegularExpressions.Regex.Split(text, System.Environment.NewLine, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
         // The int Random.Range excludes its max, so any line can be picked.
-        string randStr = spliStr[Random.Range(0, spliStr.Length)];
+        string nickname = lines[Random.Range(0, lines.Length)];
 
-        inputText.value = randStr;
+        inputText.value = nickname;
         inputText.label.color = new Color(1, 1, 1, 1);
     }
 }

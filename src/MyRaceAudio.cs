@@ -76,10 +76,10 @@ public class MyRaceAudio : MonoBehaviour
     /// </summary>
     private void PlayBackgroundMusic()
     {
-        int temp = UnityEngine.Random.Range(0, backgroundMusic.Length);
-        background.clip = backgroundMusic[temp];
+        int track = UnityEngine.Random.Range(0, backgroundMusic.Length);
+        background.clip = backgroundMusic[track];
         background.Play();
         //一首歌播完多缓一秒再开始播放背景音乐
-        Invoke("PlayBackgroundMusic", backgroundMusic[temp].length + 1);
+        Invoke("PlayBackgroundMusic", backgroundMusic[track].length + 1);
     }
 }

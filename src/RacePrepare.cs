@@ -45,8 +45,8 @@ public class RacePrepare : MonoBehaviour
     /// </summary>
     void ChooseMotor()
     {
-        int i = ChooseMotorFromType.Choose(GameData.selectedMotor.motorType);
-        MotorControl mc = GameStaticData.motorInfo.playerMotors[i].GetComponent<MotorControl>();
+        int prefabIndex = ChooseMotorFromType.Choose(GameData.selectedMotor.motorType);
+        MotorControl mc = GameStaticData.motorInfo.playerMotors[prefabIndex].GetComponent<MotorControl>();
         // The performance prop raises every figure by its value in percent for this race.
         float performance = GameData.selectedProp.isPerformance ? 1 + GameData.selectedProp.performanceValue / 100f : 1;
         mc.normalTargetSpeed = GameData.selectedMotor.CurrentEngineValue * performance;
@@ -54,11 +54,11 @@ public class RacePrepare : MonoBehaviour
         mc.maxSteerAngle = GameData.selectedMotor.CurrentTireValue * performance;
         mc.nitroTargetSpeed = GameData.selectedMotor.CurrentNitrogenValue * performance;
 
-        MotorInput mi = GameStaticData.motorInfo.playerMotors[i].GetComponent<MotorInput>();
+        MotorInput mi = GameStaticData.motorInfo.playerMotors[prefabIndex].GetComponent<MotorInput>();
         mi.weapon = GameData.selectedWeapon.type;
         mi.index = 0;
 
-        GameStaticData.raceManager.HumanRacerPrefab = GameStaticData.motorInfo.playerMotors[i];
+        GameStaticData.raceManager.HumanRacerPrefab = GameStaticData.motorInfo.playerMotors[prefabIndex];
 
     }
     public void StartRace()

@@ -36,7 +36,7 @@ public class ExchangeInputOKButton : MonoBehaviour
 				{
 					labError.text = string.Empty;
 					setArrayList();
-					for (int i = 0; i < (int)CompetitionController.instance.exchangeRewardsArray.Length; i++)
+					for (int i = 0; i < CompetitionController.instance.exchangeRewardsArray.Length; i++)
 					{
 						CommonUtil.setLocalRewardByType(i, CompetitionController.instance.exchangeRewardsArray[i]);
 					}
@@ -61,7 +61,7 @@ public class ExchangeInputOKButton : MonoBehaviour
 	private void setArrayList()
 	{
 		CompetitionController.instance.exchangeRewards = new ArrayList();
-		for (int i = 0; i < (int)CompetitionController.instance.exchangeRewardsArray.Length; i++)
+		for (int i = 0; i < CompetitionController.instance.exchangeRewardsArray.Length; i++)
 		{
 			if (CompetitionController.instance.exchangeRewardsArray[i] > 0)
 			{

@@ -51,7 +51,7 @@ public class GetCompetitionRewardButton : MonoBehaviour
 			{
 				for (int i = 1; i < calculatedRewardInfo.rewardInfo.Count; i++)
 				{
-					CommonUtil.setLocalRewardByType(i - 1, (int)calculatedRewardInfo.rewardInfo[i]);
+					CommonUtil.setLocalRewardByType(i - 1, calculatedRewardInfo.rewardInfo[i]);
 				}
 				giftIcon.SetActive(false);
 				haveGet.SetActive(true);

@@ -26,22 +26,22 @@ public class CompetitionDetailLeftPartController : MonoBehaviour
     /// </summary>
     private void SetTwoRewardCount()
     {
-        int num = GameData.selectedComp.award.Length;
-        int j = 0;
-        int k = 0;
-        for (int i = 0; i < num; i++)
+        int awardCount = GameData.selectedComp.award.Length;
+        int finishCount = 0;
+        int rankCount = 0;
+        for (int i = 0; i < awardCount; i++)
         {
             if (GameData.selectedComp.award[i].ranking == 0)
             {
-                j++;
+                finishCount++;
             }
             else
             {
-                k++;
+                rankCount++;
             }
         }
-        competitionRewardCount = j;
-        rankRewardCount = k;
+        competitionRewardCount = finishCount;
+        rankRewardCount = rankCount;
     }
 
     /// <summary>
@@ -49,13 +49,13 @@ public class CompetitionDetailLeftPartController : MonoBehaviour
     /// </summary>
     void Update()
     {
-        foreach (UIWidget uiward in competitionReward.GetComponents<UIWidget>())
+        foreach (UIWidget widget in competitionReward.GetComponents<UIWidget>())
         {
-            uiward.UpdateAnchors();
+            widget.UpdateAnchors();
         }
-        foreach (UIWidget uiward in rankReward.GetComponents<UIWidget>())
+        foreach (UIWidget widget in rankReward.GetComponents<UIWidget>())
         {
-            uiward.UpdateAnchors();
+            widget.UpdateAnchors();
         }
     }
 
@@ -195,13 +195,13 @@ public class CompetitionDetailLeftPartController : MonoBehaviour
 
                 accessPermission.text = CommonUtil.getAccessPermissionBypermissionCode(GameData.selectedComp.limits);
 
-                foreach (UIWidget uiward in competitionReward.GetComponents<UIWidget>())
+                foreach (UIWidget widget in competitionReward.GetComponents<UIWidget>())
                 {
-                    uiward.UpdateAnchors();
+                    widget.UpdateAnchors();
                 }
-                foreach (UIWidget uiward in rankReward.GetComponents<UIWidget>())
+                foreach (UIWidget widget in rankReward.GetComponents<UIWidget>())
                 {
-                    uiward.UpdateAnchors();
+                    widget.UpdateAnchors();
                 }
             }else {
 				DialogRootController.instance.ShowDialog(DialogType.Timeout);

@@ -18,7 +18,7 @@ public class ExchangeRewardDialog : MonoBehaviour
             gridItem = NGUITools.AddChild(grid, (GameObject)Resources.Load("FinishedRewardItem"));
 
             //奖励字符串的第一个字符转换为类型整型
-            int Type = int.Parse(CompetitionController.instance.exchangeRewards[i].ToString().Substring(0, 1), System.Globalization.NumberStyles.AllowHexSpecifier);
+            int type = int.Parse(CompetitionController.instance.exchangeRewards[i].ToString().Substring(0, 1), System.Globalization.NumberStyles.AllowHexSpecifier);
 
             //奖励字符串原始数据
             string rewardOriginData = CompetitionController.instance.exchangeRewards[i].ToString();
@@ -28,7 +28,7 @@ public class ExchangeRewardDialog : MonoBehaviour
             rewardOriginData = rewardOriginData.Remove(0, 1);
 
             //设置图标即奖励
-			gridItem.GetComponent<FinishedRewardItem>().rewardIcon.spriteName = CommonUtil.getRewardSpriteName(Type, CompetitionController.instance.exchangeRewardsArray[Type]);
+			gridItem.GetComponent<FinishedRewardItem>().rewardIcon.spriteName = CommonUtil.getRewardSpriteName(type, CompetitionController.instance.exchangeRewardsArray[type]);
             gridItem.GetComponent<FinishedRewardItem>().reward.text = rewardOriginData;
         }
         grid.GetComponent<UIBetterGrid>().SortBasedOnScrollMovement();

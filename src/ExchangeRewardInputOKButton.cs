@@ -68,9 +68,9 @@ public class ExchangeRewardInputOKButton : MonoBehaviour
 			NickNameErrorLabel.SetActive(true);
 			return;
 		}
-		bool flag = true;
-		DFA.FilterWords(NickName.label.text, out flag);
-		if (flag)
+		bool hasBadWord = true;
+		DFA.FilterWords(NickName.label.text, out hasBadWord);
+		if (hasBadWord)
 		{
 			initLabel();
 			NickNameLimitedLabel.SetActive(true);

@@ -18,7 +18,7 @@ public class EndCompInfo : MonoBehaviour
     public GameObject restartButton;
     public GameObject[] lights;
 
-    private int GetCoinCount;
+    private int earnedCoins;
 
     void OnEnable()
     {
@@ -27,7 +27,7 @@ public class EndCompInfo : MonoBehaviour
         {
             return;
         }
-        // CalculateResult must run first: ShowCountLabel animates up to GetCoinCount, and
+        // CalculateResult must run first: ShowCountLabel animates up to earnedCoins, and
         // RecordRank sets the playerRank that the report below sends.
         CalculateResult();
         InitAnimation();
@@ -35,15 +35,15 @@ public class EndCompInfo : MonoBehaviour
         ShowSuccessAnimation();
         ShowCountLabel();
         ShowButton();
-        Interface.PostCompetitionInfo(true, GameData.selectedComp.actId, GameData.selectedLevel.OverTime, GameData.selectedMotor.motorIndex, GameData.selectedLevel.playerRank == 1 ? 1 : 0, delegate(bool ondone1)
+        Interface.PostCompetitionInfo(true, GameData.selectedComp.actId, GameData.selectedLevel.OverTime, GameData.selectedMotor.motorIndex, GameData.selectedLevel.playerRank == 1 ? 1 : 0, delegate(bool posted)
         {
-            if (ondone1)
+            if (posted)
             {
                 // The gold sent is the player's total after the reward. A failure at either step
                 // shows the Timeout dialog.
-                Interface.CompetitionEnd(true, GameData.goldCount + GetCoinCount, GameData.diamondCount, GameData.selectedMotor.motorIndex, GameData.selectedWeapon.weaponIndex, delegate(bool ondone2)
+                Interface.CompetitionEnd(true, GameData.goldCount + earnedCoins, GameData.diamondCount, GameData.selectedMotor.motorIndex, GameData.selectedWeapon.weaponIndex, delegate(bool ended)
                 {
-                    if (!ondone2)
+                    if (!ended)
                     {
                         DialogRootController.instance.ShowDialog(DialogType.Timeout);
                     }
@@ -68,26 +68,26 @@ public class EndCompInfo : MonoBehaviour
     void CalculateResult()
     {
         // Reset so that enabling the screen again does not add to the previous total.
-        GetCoinCount = 0;
+        earnedCoins = 0;
         RecordRank();
-        GetCoinCount += GameData.selectedLevel.GetCoinCount;
+        earnedCoins += GameData.selectedLevel.GetCoinCount;
         MissionDataCollector.CollectCoinGet(GameData.selectedLevel.GetCoinCount);
-        GetCoinCount += GameData.selectedLevel.RollerCount*7;
+        earnedCoins += GameData.selectedLevel.RollerCount*7;
         MissionDataCollector.CollectRoller(GameData.selectedLevel.RollerCount);
-        GetCoinCount += GameData.selectedLevel.SpiralCount*8;
+        earnedCoins += GameData.selectedLevel.SpiralCount*8;
          MissionDataCollector.CollectSpiral(GameData.selectedLevel.SpiralCount);
-        GetCoinCount += GameData.selectedLevel.KnockedCount*5;
+        earnedCoins += GameData.selectedLevel.KnockedCount*5;
         MissionDataCollector.CollectKnocked(GameData.selectedLevel.KnockedCount);
-        GetCoinCount +=  GameData.selectedLevel.DamageCount <= 0 ? 25: 0;
+        earnedCoins +=  GameData.selectedLevel.DamageCount <= 0 ? 25: 0;
 
         if (GameData.selectedProp.isCoin)
         {
             // The coin prop scales the whole total and truncates. For example, 152 with coinValue
             // 50 becomes 228.
-            GetCoinCount = (int) (GetCoinCount*(1 + (GameData.selectedProp.coinValue/100f)));
+            earnedCoins = (int) (earnedCoins*(1 + (GameData.selectedProp.coinValue/100f)));
         }
 
-		GameAnalytics.CoinBonusAnaytics (GetCoinCount, CostType.Gold, Umeng.GA.BonusSource.Level);
+		GameAnalytics.CoinBonusAnaytics (earnedCoins, CostType.Gold, Umeng.GA.BonusSource.Level);
 
         // Runs after the MissionDataCollector calls above so that missions see this race's counts.
         AllMissionsController.instance.UpdateAllMissions();
@@ -100,13 +100,13 @@ public class EndCompInfo : MonoBehaviour
         switch (GameData.selectedLevel.OverRank)
         {
             case 1:
-                GetCoinCount += 100;
+                earnedCoins += 100;
                 break;
             case 2:
-                GetCoinCount += 80;
+                earnedCoins += 80;
                 break;
             case 3:
-                GetCoinCount += 60;
+                earnedCoins += 60;
                 break;
         }
         GameData.selectedLevel.playerRank = GameData.selectedLevel.OverRank;
@@ -183,9 +183,9 @@ public class EndCompInfo : MonoBehaviour
 
     public void ShowCountLabel()
     {
-        // Counts time up to OverTime, then counts coins up to GetCoinCount after a 0.3 s delay.
+        // Counts time up to OverTime, then counts coins up to earnedCoins after a 0.3 s delay.
         iTween.ValueTo(gameObject, iTween.Hash("from", 0f, "to", GameData.selectedLevel.OverTime, "onupdate", "UpdateTime", "ignoretimescale", true));
-        iTween.ValueTo(gameObject, iTween.Hash("from", 0, "to", GetCoinCount, "onupdate", "UpdateCoinCount", "delay", 0.3f, "ignoretimescale", true));
+        iTween.ValueTo(gameObject, iTween.Hash("from", 0, "to", earnedCoins, "onupdate", "UpdateCoinCount", "delay", 0.3f, "ignoretimescale", true));
     }
 
     public void UpdateTime(float time)

@@ -32,7 +32,7 @@ public class DailyMissions : MonoBehaviour {
 
     public MissionData[] dailyMissionDatas;
 
-    private int tempExeCount;
+    private int oldExeCount;
 
     void Start() {
 
@@ -71,7 +71,7 @@ public class DailyMissions : MonoBehaviour {
         for (int i = 0; i < 3; i++) {
 
             // Keeps the old count so the count is written to storage only when it changed.
-            tempExeCount = GameData.dailyMissionDatas[i].missionData.exeCount;
+            oldExeCount = GameData.dailyMissionDatas[i].missionData.exeCount;
 
             switch (dailyMissionDatas[GameData.dailyMissionDatas[i].missionIndex].
                 missinInfo[GameData.dailyMissionDatas[i].missionData.missionLevel].type) {
@@ -127,7 +127,7 @@ public class DailyMissions : MonoBehaviour {
                 CommonUtil.SetDataInt("DailyMission" + i + "State", (int)GameData.dailyMissionDatas[i].missionData.state, false);
             }
 
-            if (tempExeCount != GameData.dailyMissionDatas[i].missionData.exeCount) {
+            if (oldExeCount != GameData.dailyMissionDatas[i].missionData.exeCount) {
 
                 CommonUtil.SetDataInt("DailyMission" + i + "Count", GameData.dailyMissionDatas[i].missionData.exeCount, false);
             }

@@ -11,7 +11,7 @@ public class LoadRootProgressBarController : MonoBehaviour
     private float progressTime;  //进度条加载总时间,模拟的
     private float nextMoveTime;  //随机一个移动时间
     private bool hasInit;        //是否初始化下次移动时间
-    private float tmpTime;       //时间累加
+    private float elapsedTime;       //时间累加
 
     // Use this for initialization
     void Start()
@@ -19,7 +19,7 @@ public class LoadRootProgressBarController : MonoBehaviour
         progressTime = GameData.timeOut;
         nextMoveTime = 0;
         hasInit = false;
-        tmpTime = 0;
+        elapsedTime = 0;
     }
 
     // Update is called once per frame
@@ -33,12 +33,12 @@ public class LoadRootProgressBarController : MonoBehaviour
         }
 
         //累加时间
-        tmpTime += Time.deltaTime;
+        elapsedTime += Time.deltaTime;
 
         //累加的时间大于随机下一次移动的时间,则移动一点进度条
-        if (tmpTime >= nextMoveTime)
+        if (elapsedTime >= nextMoveTime)
         {
-            tmpTime = 0;
+            elapsedTime = 0;
             // A timeOut of 0 would divide by zero. UISlider clamps the value at 1.
             Slider.value += (nextMoveTime / progressTime);
             hasInit = false;

@@ -1,5 +1,4 @@
 using Gallanix.Update;
-using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using Gallanix.Update;
-using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using UnityEngine;
 
@@ -68,9 +67,9 @@ public class ExchangeRewardInputOKButton : MonoBehaviour
 			NickNameErrorLabel.SetActive(true);
 			return;
 		}
-		bool flag = true;
-		DFA.FilterWords(NickName.label.text, out flag);
-		if (flag)
+		bool hasBadWord = true;
+		DFA.FilterWords(NickName.label.text, out hasBadWord);
+		if (hasBadWord)
 		{
 			initLabel();
 			NickNameLimitedLabel.SetActive(true);

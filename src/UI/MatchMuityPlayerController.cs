@@ -211,17 +211,17 @@ namespace UI
         }
 
         /// <summary>
-        /// Fills the next free slot with racer num and moves the cursor on. The local player (num
-        /// 0) gets a lighter background colour.
+        /// Fills the next free slot with the racer at racerIndex and moves the cursor on. The local
+        /// player (racerIndex 0) gets a lighter background colour.
         /// </summary>
-        void SetMatchShowInfo(int num)
+        void SetMatchShowInfo(int racerIndex)
         {
-            loadingUserInfo[alreadyExistPlayer].Picture.spriteName = GameData.MuityplayerInfos[num].Picture;
-            loadingUserInfo[alreadyExistPlayer].Nickname.text = GameData.MuityplayerInfos[num].Nickname;
-            loadingUserInfo[alreadyExistPlayer].Level.text = "Lv." + GameData.MuityplayerInfos[num].Level;
+            loadingUserInfo[alreadyExistPlayer].Picture.spriteName = GameData.MuityplayerInfos[racerIndex].Picture;
+            loadingUserInfo[alreadyExistPlayer].Nickname.text = GameData.MuityplayerInfos[racerIndex].Nickname;
+            loadingUserInfo[alreadyExistPlayer].Level.text = "Lv." + GameData.MuityplayerInfos[racerIndex].Level;
             loadingUserInfo[alreadyExistPlayer].Matching.SetActive(false);
             loadingUserInfo[alreadyExistPlayer].Ready.SetActive(true);
-            loadingUserInfo[alreadyExistPlayer].sprBG.color = num == 0 ? new Color32(64, 80, 201, 255) : new Color32(31, 65, 101, 255);
+            loadingUserInfo[alreadyExistPlayer].sprBG.color = racerIndex == 0 ? new Color32(64, 80, 201, 255) : new Color32(31, 65, 101, 255);
             alreadyExistPlayer ++;
         }
 

@@ -56,22 +56,22 @@ namespace UI {
 	    {
             int hour = DateTime.Now.Hour;
             
-		    int maxN;
+		    int baseCount;
             if (DateTime.Now.DayOfWeek != DayOfWeek.Saturday && DateTime.Now.DayOfWeek != DayOfWeek.Sunday)
             {
-                maxN = (int)(
+                baseCount = (int)(
                     CurrentPlayerCount * 
                     ((DateTime.Now.Minute / 60f) * (workingDays[hour + 1] - workingDays[hour]) + workingDays[hour])
                     );
             }
             else
             {
-                maxN = (int)(
+                baseCount = (int)(
                     CurrentPlayerCount * 
                     ((DateTime.Now.Minute / 60f) * (weekend[hour + 1] - weekend[hour]) + weekend[hour])
                     );
             }
-		    return (int)UnityEngine.Random.Range(maxN, 1.2f * maxN);
+		    return (int)UnityEngine.Random.Range(baseCount, 1.2f * baseCount);
 	        }
 
         /// <summary>

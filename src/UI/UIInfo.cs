@@ -181,37 +181,37 @@ namespace UI
         //根据任务获取任务描述
         public static string GetTaskInfo(LevelTask task)
         {
-            string description_empty = string.Empty;
+            string description = string.Empty;
             switch (task.type)
             {
                 case TaskType.NoDamage:
-                    description_empty = "[A3A3A3]无损坏[-]";
+                    description = "[A3A3A3]无损坏[-]";
                     break;
                 case TaskType.Spiral:
-                    description_empty = "[A3A3A3]水平螺旋x[-][00FF00]" + task.exeCount + "[-]";
+                    description = "[A3A3A3]水平螺旋x[-][00FF00]" + task.exeCount + "[-]";
                     break;
                 case TaskType.Roller:
-                    description_empty = "[A3A3A3]桶滚x[-][00FF00]" + task.exeCount + "[-]";
+                    description = "[A3A3A3]桶滚x[-][00FF00]" + task.exeCount + "[-]";
                     break;
                 case TaskType.Knocked:
-                    description_empty = "[A3A3A3]击倒对手x[-][00FF00]" + task.exeCount + "[-]";
+                    description = "[A3A3A3]击倒对手x[-][00FF00]" + task.exeCount + "[-]";
                     break;
                 case TaskType.GetCoin:
-                    description_empty = "[A3A3A3]获得金币x[-][00FF00]" + task.exeCount + "[-]";
+                    description = "[A3A3A3]获得金币x[-][00FF00]" + task.exeCount + "[-]";
                     break;
                 case TaskType.UseMotor:
-                    description_empty = "[A3A3A3]使用赛车[-][00FF00]<" + MotorShowController.instance.GetMotorDataByRealIndex(task.exeCount).motorName + ">[-]";
+                    description = "[A3A3A3]使用赛车[-][00FF00]<" + MotorShowController.instance.GetMotorDataByRealIndex(task.exeCount).motorName + ">[-]";
                     break;
                 case TaskType.LimitTime:
-                    description_empty = "[A3A3A3]限时完成[-][00FF00]" + CommonUtil.GetFormatTime(task.exeCount) + "[-]";
+                    description = "[A3A3A3]限时完成[-][00FF00]" + CommonUtil.GetFormatTime(task.exeCount) + "[-]";
                     break;
                 case TaskType.UseWeapon:
                     // exeCount indexes the weapons array directly, so it must be within its
                     // bounds.
-                    description_empty = "[A3A3A3]使用武器[-][00FF00]<" + WeaponSelectController.instance.weapons[task.exeCount].weaponName + ">[-]";
+                    description = "[A3A3A3]使用武器[-][00FF00]<" + WeaponSelectController.instance.weapons[task.exeCount].weaponName + ">[-]";
                     break;
             }
-            return description_empty;
+            return description;
         }
 
         //根据道具获取道具描述
@@ -260,7 +260,7 @@ namespace UI
         //根据level获取exp
         public static float GetMinExpByLevel(int level)
         {
-            return (float)(15f * level * (level + 1) / 2);
+            return 15f * level * (level + 1) / 2;
         }
 
         /// <summary>
@@ -284,77 +284,77 @@ namespace UI
         /// </summary>
         public static string GetAwardTypeById(string id) //根据每日的奖励Id  获得该赛季的奖励
         {
-            string award_type_empty = string.Empty;
+            string awardName = string.Empty;
             switch (id)
             {
                 case "0":
-                    award_type_empty = "金币";    
+                    awardName = "金币";    
                     break;
                 case "1":
-                    award_type_empty = "钻石";   
+                    awardName = "钻石";   
                     break;
                 case "2":
-                    award_type_empty = "导弹道具";
+                    awardName = "导弹道具";
                     break;
                 case "3":
-                    award_type_empty = "开局冲刺";
+                    awardName = "开局冲刺";
                     break;
                 case "4":
-                    award_type_empty = "氮气翻倍";
+                    awardName = "氮气翻倍";
                     break;
                 case "5":
-                    award_type_empty = "抵御伤害";
+                    awardName = "抵御伤害";
                     break;
                 case "6":
-                    award_type_empty = "重置加速";
+                    awardName = "重置加速";
                     break;
                 case "7":
-                    award_type_empty = "提升属性";
+                    awardName = "提升属性";
                     break;
                 case "8":
-                    award_type_empty = "仙人掌";
+                    awardName = "仙人掌";
                     break;
                 case "9":
-                    award_type_empty = "链条";
+                    awardName = "链条";
                     break;
                 case "10":
-                    award_type_empty = "棒球棍";
+                    awardName = "棒球棍";
                     break;
                 case "11":
-                    award_type_empty = "租用力帆火刃";
+                    awardName = "租用力帆火刃";
                     break;
                 case "12":
-                    award_type_empty = "租用川崎ER";
+                    awardName = "租用川崎ER";
                     break;
                 case "13":
-                    award_type_empty = "租用铃木隼";
+                    awardName = "租用铃木隼";
                     break;
                 case "14":
-                    award_type_empty = "租用雅马哈";
+                    awardName = "租用雅马哈";
                     break;
                 case "15":
-                    award_type_empty = "租用本田瑞影";
+                    awardName = "租用本田瑞影";
                     break;
                 case "16":
-                    award_type_empty = "租用哈雷火龙";
+                    awardName = "租用哈雷火龙";
                     break;
                 case "17":
-                    award_type_empty = "租用宝马幻影";
+                    awardName = "租用宝马幻影";
                     break;
                 case "18":
-                    award_type_empty = "租用道奇战斧";
+                    awardName = "租用道奇战斧";
                     break;
                 case "19":
-                    award_type_empty = "租用法拉利V4";
+                    awardName = "租用法拉利V4";
                     break;
                 case "20":
-                    award_type_empty = "租用创战纪";
+                    awardName = "租用创战纪";
                     break;
                 default:     //金币
-                    award_type_empty = "金币";
+                    awardName = "金币";
                     break;
             }
-            return award_type_empty;
+            return awardName;
         }
 
         /// <summary>
@@ -362,77 +362,77 @@ namespace UI
         /// </summary>
         public static string GetAwardIconById(string id)//根据每日的奖励Id  获得该赛季的奖励
         {
-            string award_icon_empty = string.Empty;
+            string awardIcon = string.Empty;
             switch (id)
             {
                 case "0":    // Icon_UI_Gold  金币
-                    award_icon_empty = "Icon_UI_Gold";
+                    awardIcon = "Icon_UI_Gold";
                     break;
                 case "1":   // Icon_UI_Gem 钻石 
-                    award_icon_empty = "Icon_UI_Gem";
+                    awardIcon = "Icon_UI_Gem";
                     break;
                 case "2":  // Icon_Prop_Missile  导弹道具
-                    award_icon_empty = "Icon_Prop_Missile";
+                    awardIcon = "Icon_Prop_Missile";
                     break;
                 case "3":   //开局冲刺
-                    award_icon_empty = "Icon_Prop_StartSprint";
+                    awardIcon = "Icon_Prop_StartSprint";
                     break;
                 case "4":   //Icon_Prop_Reserve_Doubled  氮气翻倍
-                    award_icon_empty = "Icon_Prop_Reserve_Doubled";
+                    awardIcon = "Icon_Prop_Reserve_Doubled";
                     break;
                 case "5":    //Icon_Prop_Shield    抵御伤害
-                    award_icon_empty = "Icon_Prop_Shield";
+                    awardIcon = "Icon_Prop_Shield";
                     break;
                 case "6":   //Icon_Prop_RevivalSprint  重置加速
-                    award_icon_empty = "Icon_Prop_RevivalSprint";
+                    awardIcon = "Icon_Prop_RevivalSprint";
                     break;
                 case "7":  //Icon_Prop_Performance   提升属性
-                    award_icon_empty = "Icon_Prop_Performance";
+                    awardIcon = "Icon_Prop_Performance";
                     break;
                 case "8":   //仙人掌
-                    award_icon_empty = "Icon_Weapon_Cactus_Small";
+                    awardIcon = "Icon_Weapon_Cactus_Small";
                     break;
                 case "9":  //链条
-                    award_icon_empty = "Icon_Weapon_Chain_Small";
+                    awardIcon = "Icon_Weapon_Chain_Small";
                     break;
                 case "10":   //棒球棍
-                    award_icon_empty = "Icon_Weapon_Bat_Small";
+                    awardIcon = "Icon_Weapon_Bat_Small";
                     break;
                 case "11":
-                    award_icon_empty = "Button_Reset_Motor_Icon";
+                    awardIcon = "Button_Reset_Motor_Icon";
                     break;
                 case "12":
-                    award_icon_empty = "Button_Reset_Motor_Icon";
+                    awardIcon = "Button_Reset_Motor_Icon";
                     break;
                 case "13":
-                    award_icon_empty = "Button_Reset_Motor_Icon";
+                    awardIcon = "Button_Reset_Motor_Icon";
                     break;
                 case "14":
-                    award_icon_empty = "Button_Reset_Motor_Icon";
+                    awardIcon = "Button_Reset_Motor_Icon";
                     break;
                 case "15":
-                    award_icon_empty = "Button_Reset_Motor_Icon";
+                    awardIcon = "Button_Reset_Motor_Icon";
                     break;
                 case "16":
-                    award_icon_empty = "Button_Reset_Motor_Icon";
+                    awardIcon = "Button_Reset_Motor_Icon";
                     break;
                 case "17":
-                    award_icon_empty = "Button_Reset_Motor_Icon";
+                    awardIcon = "Button_Reset_Motor_Icon";
                     break;
                 case "18":
-                    award_icon_empty = "Button_Reset_Motor_Icon";
+                    awardIcon = "Button_Reset_Motor_Icon";
                     break;
                 case "19":
-                    award_icon_empty = "Button_Reset_Motor_Icon";
+                    awardIcon = "Button_Reset_Motor_Icon";
                     break;
                 case "20":
-                    award_icon_empty = "Button_Reset_Motor_Icon";
+                    awardIcon = "Button_Reset_Motor_Icon";
                     break;
                 default:
-                    award_icon_empty = "Icon_Top_Spree";
+                    awardIcon = "Icon_Top_Spree";
                     break;
             }
-            return award_icon_empty;
+            return awardIcon;
         }
 
         /// <summary>

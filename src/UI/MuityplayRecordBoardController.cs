@@ -299,111 +299,111 @@ namespace UI
                         case MultiRewardType.Weapon_Cactus:
                             // The weaponDatas and propDatas indexes are fixed slots per item type;
                             // the save key is built from the same index.
-                            UserAllInfo.allInfo.weaponDatas[3].weaponCount = GameData.weaponDatas[3].weaponCount += reward.count;
-                            CommonUtil.SetDataInt("Weapon" + 3 + "Count", GameData.weaponDatas[3].weaponCount, true);
+                            UserAllInfo.allInfo.weaponDatas[(int)WeaponType.Cactus].weaponCount = GameData.weaponDatas[(int)WeaponType.Cactus].weaponCount += reward.count;
+                            CommonUtil.SetDataInt("Weapon" + (int)WeaponType.Cactus + "Count", GameData.weaponDatas[(int)WeaponType.Cactus].weaponCount, true);
                             if (!RewardDataForServer.ContainsKey(reward.sign))
                             {
-                                RewardDataForServer.Add(reward.sign, GameData.weaponDatas[3].weaponCount);
+                                RewardDataForServer.Add(reward.sign, GameData.weaponDatas[(int)WeaponType.Cactus].weaponCount);
                             }
                             else
                             {
-                                RewardDataForServer[reward.sign] = GameData.weaponDatas[3].weaponCount;
+                                RewardDataForServer[reward.sign] = GameData.weaponDatas[(int)WeaponType.Cactus].weaponCount;
                             }
                             break;
                         case MultiRewardType.Weapon_Chain:
-                            UserAllInfo.allInfo.weaponDatas[2].weaponCount = GameData.weaponDatas[2].weaponCount += reward.count;
-                            CommonUtil.SetDataInt("Weapon" + 2 + "Count", GameData.weaponDatas[2].weaponCount, true);
+                            UserAllInfo.allInfo.weaponDatas[(int)WeaponType.Chain].weaponCount = GameData.weaponDatas[(int)WeaponType.Chain].weaponCount += reward.count;
+                            CommonUtil.SetDataInt("Weapon" + (int)WeaponType.Chain + "Count", GameData.weaponDatas[(int)WeaponType.Chain].weaponCount, true);
                             if (!RewardDataForServer.ContainsKey(reward.sign))
                             {
-                                RewardDataForServer.Add(reward.sign, GameData.weaponDatas[2].weaponCount);
+                                RewardDataForServer.Add(reward.sign, GameData.weaponDatas[(int)WeaponType.Chain].weaponCount);
                             }
                             else
                             {
-                                RewardDataForServer[reward.sign] = GameData.weaponDatas[2].weaponCount;
+                                RewardDataForServer[reward.sign] = GameData.weaponDatas[(int)WeaponType.Chain].weaponCount;
                             }
                             break;
                         case MultiRewardType.Weapon_Bat:
-                            UserAllInfo.allInfo.weaponDatas[1].weaponCount = GameData.weaponDatas[1].weaponCount += reward.count;
-                            CommonUtil.SetDataInt("Weapon" + 1 + "Count", GameData.weaponDatas[1].weaponCount, true);
+                            UserAllInfo.allInfo.weaponDatas[(int)WeaponType.Bat].weaponCount = GameData.weaponDatas[(int)WeaponType.Bat].weaponCount += reward.count;
+                            CommonUtil.SetDataInt("Weapon" + (int)WeaponType.Bat + "Count", GameData.weaponDatas[(int)WeaponType.Bat].weaponCount, true);
                             if (!RewardDataForServer.ContainsKey(reward.sign))
                             {
-                                RewardDataForServer.Add(reward.sign, GameData.weaponDatas[1].weaponCount);
+                                RewardDataForServer.Add(reward.sign, GameData.weaponDatas[(int)WeaponType.Bat].weaponCount);
                             }
                             else
                             {
-                                RewardDataForServer[reward.sign] = GameData.weaponDatas[1].weaponCount;
+                                RewardDataForServer[reward.sign] = GameData.weaponDatas[(int)WeaponType.Bat].weaponCount;
                             }
                             break;
                         case MultiRewardType.Prop_Missile:
-                            UserAllInfo.allInfo.propDatas[6].propCount = GameData.propDatas[6].propCount += reward.count;
-                            CommonUtil.SetDataInt("Prop" + 6 + "Count", GameData.propDatas[6].propCount, true);
+                            UserAllInfo.allInfo.propDatas[(int)PropType.Missile].propCount = GameData.propDatas[(int)PropType.Missile].propCount += reward.count;
+                            CommonUtil.SetDataInt("Prop" + (int)PropType.Missile + "Count", GameData.propDatas[(int)PropType.Missile].propCount, true);
                             if (!RewardDataForServer.ContainsKey(reward.sign))
                             {
-                                RewardDataForServer.Add(reward.sign, GameData.propDatas[6].propCount);
+                                RewardDataForServer.Add(reward.sign, GameData.propDatas[(int)PropType.Missile].propCount);
                             }
                             else
                             {
-                                RewardDataForServer[reward.sign] = GameData.propDatas[6].propCount;
+                                RewardDataForServer[reward.sign] = GameData.propDatas[(int)PropType.Missile].propCount;
                             }
                             break;
                         case MultiRewardType.Prop_StartSprint:
-                            UserAllInfo.allInfo.propDatas[1].propCount = GameData.propDatas[1].propCount += reward.count;
-                            CommonUtil.SetDataInt("Prop" + 1 + "Count", GameData.propDatas[1].propCount, true);
+                            UserAllInfo.allInfo.propDatas[(int)PropType.StartSprint].propCount = GameData.propDatas[(int)PropType.StartSprint].propCount += reward.count;
+                            CommonUtil.SetDataInt("Prop" + (int)PropType.StartSprint + "Count", GameData.propDatas[(int)PropType.StartSprint].propCount, true);
                             if (!RewardDataForServer.ContainsKey(reward.sign))
                             {
-                                RewardDataForServer.Add(reward.sign, GameData.propDatas[1].propCount);
+                                RewardDataForServer.Add(reward.sign, GameData.propDatas[(int)PropType.StartSprint].propCount);
                             }
                             else
                             {
-                                RewardDataForServer[reward.sign] = GameData.propDatas[1].propCount;
+                                RewardDataForServer[reward.sign] = GameData.propDatas[(int)PropType.StartSprint].propCount;
                             }
                             break;
                         case MultiRewardType.Prop_Reserve_Double:
-                            UserAllInfo.allInfo.propDatas[2].propCount = GameData.propDatas[2].propCount += reward.count;
-                            CommonUtil.SetDataInt("Prop" + 2 + "Count", GameData.propDatas[2].propCount, true);
+                            UserAllInfo.allInfo.propDatas[(int)PropType.Reserve].propCount = GameData.propDatas[(int)PropType.Reserve].propCount += reward.count;
+                            CommonUtil.SetDataInt("Prop" + (int)PropType.Reserve + "Count", GameData.propDatas[(int)PropType.Reserve].propCount, true);
                             if (!RewardDataForServer.ContainsKey(reward.sign))
                             {
-                                RewardDataForServer.Add(reward.sign, GameData.propDatas[2].propCount);
+                                RewardDataForServer.Add(reward.sign, GameData.propDatas[(int)PropType.Reserve].propCount);
                             }
                             else
                             {
-                                RewardDataForServer[reward.sign] = GameData.propDatas[2].propCount;
+                                RewardDataForServer[reward.sign] = GameData.propDatas[(int)PropType.Reserve].propCount;
                             }
                             break;
                         case MultiRewardType.Prop_Shield:
-                            UserAllInfo.allInfo.propDatas[3].propCount = GameData.propDatas[3].propCount += reward.count;
-                            CommonUtil.SetDataInt("Prop" + 3 + "Count", GameData.propDatas[3].propCount, true);
+                            UserAllInfo.allInfo.propDatas[(int)PropType.Shield].propCount = GameData.propDatas[(int)PropType.Shield].propCount += reward.count;
+                            CommonUtil.SetDataInt("Prop" + (int)PropType.Shield + "Count", GameData.propDatas[(int)PropType.Shield].propCount, true);
                             if (!RewardDataForServer.ContainsKey(reward.sign))
                             {
-                                RewardDataForServer.Add(reward.sign, GameData.propDatas[3].propCount);
+                                RewardDataForServer.Add(reward.sign, GameData.propDatas[(int)PropType.Shield].propCount);
                             }
                             else
                             {
-                                RewardDataForServer[reward.sign] = GameData.propDatas[3].propCount;
+                                RewardDataForServer[reward.sign] = GameData.propDatas[(int)PropType.Shield].propCount;
                             }
                             break;
                         case MultiRewardType.Prop_RevivalSprint:
-                            UserAllInfo.allInfo.propDatas[4].propCount = GameData.propDatas[4].propCount += reward.count;
-                            CommonUtil.SetDataInt("Prop" + 4 + "Count", GameData.propDatas[4].propCount, true);
+                            UserAllInfo.allInfo.propDatas[(int)PropType.RevivalSprint].propCount = GameData.propDatas[(int)PropType.RevivalSprint].propCount += reward.count;
+                            CommonUtil.SetDataInt("Prop" + (int)PropType.RevivalSprint + "Count", GameData.propDatas[(int)PropType.RevivalSprint].propCount, true);
                             if (!RewardDataForServer.ContainsKey(reward.sign))
                             {
-                                RewardDataForServer.Add(reward.sign, GameData.propDatas[4].propCount);
+                                RewardDataForServer.Add(reward.sign, GameData.propDatas[(int)PropType.RevivalSprint].propCount);
                             }
                             else
                             {
-                                RewardDataForServer[reward.sign] = GameData.propDatas[4].propCount;
+                                RewardDataForServer[reward.sign] = GameData.propDatas[(int)PropType.RevivalSprint].propCount;
                             }
                             break;
                         case MultiRewardType.Prop_Performance:
-                            UserAllInfo.allInfo.propDatas[5].propCount = GameData.propDatas[5].propCount += reward.count;
-                            CommonUtil.SetDataInt("Prop" + 5 + "Count", GameData.propDatas[5].propCount, true);
+                            UserAllInfo.allInfo.propDatas[(int)PropType.Performance].propCount = GameData.propDatas[(int)PropType.Performance].propCount += reward.count;
+                            CommonUtil.SetDataInt("Prop" + (int)PropType.Performance + "Count", GameData.propDatas[(int)PropType.Performance].propCount, true);
                             if (!RewardDataForServer.ContainsKey(reward.sign))
                             {
-                                RewardDataForServer.Add(reward.sign, GameData.propDatas[5].propCount);
+                                RewardDataForServer.Add(reward.sign, GameData.propDatas[(int)PropType.Performance].propCount);
                             }
                             else
                             {
-                                RewardDataForServer[reward.sign] = GameData.propDatas[5].propCount;
+                                RewardDataForServer[reward.sign] = GameData.propDatas[(int)PropType.Performance].propCount;
                             }
                             break;
                     }

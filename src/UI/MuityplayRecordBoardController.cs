@@ -35,8 +35,8 @@ namespace UI
         /// </summary>
         private Dictionary<string, int> RewardDataForServer = new Dictionary<string, int>();
 
-        int tempLevel;
-        float tempExp;
+        int shownLevel;
+        float oldExp;
 
         List<MultiRewardData> rewardList;
 
@@ -88,22 +88,22 @@ namespace UI
             Picture.spriteName = UIInfo.GetHeadIconName(UserAllInfo.allInfo.iconID);
             PlayerRank.spriteName = UIInfo.GetRankSpriteName(GameData.MuityplayerInfos[0].Rank);
 
-            tempExp = UserAllInfo.allInfo.exe;
-            tempLevel = UIInfo.GetUserLevelByExe(tempExp);
+            oldExp = UserAllInfo.allInfo.exe;
+            shownLevel = UIInfo.GetUserLevelByExe(oldExp);
             // Exp is granted here and saved right after, whether or not the network check passes.
-            UserAllInfo.allInfo.exe = tempExp + UIInfo.GetExpByRank(GameData.MuityplayerInfos[0].Rank);
-            labExp.text = "EXP + " + (UserAllInfo.allInfo.exe - tempExp);
+            UserAllInfo.allInfo.exe = oldExp + UIInfo.GetExpByRank(GameData.MuityplayerInfos[0].Rank);
+            labExp.text = "EXP + " + (UserAllInfo.allInfo.exe - oldExp);
 
             LevelUp.SetActive(false);
             CommonUtil.SetDataFloat("Player_Level", UserAllInfo.allInfo.exe);
             // Slider fraction within the current level, e.g. 150 exp at level 2 with a minimum of
             // 100 and a gap of 200 gives 0.25.
-            LevelSlider.value = (tempExp - UIInfo.GetMinExpByLevel(tempLevel)) / UIInfo.GetGapExpByLevel(tempLevel, tempLevel + 1);
-            LeftLevel.text = "Lv." + tempLevel;
-            RightLevel.text = "Lv." + (tempLevel + 1);
+            LevelSlider.value = (oldExp - UIInfo.GetMinExpByLevel(shownLevel)) / UIInfo.GetGapExpByLevel(shownLevel, shownLevel + 1);
+            LeftLevel.text = "Lv." + shownLevel;
+            RightLevel.text = "Lv." + (shownLevel + 1);
             // Computed against the old level, so it can exceed 1; UpdateExp treats reaching 1 as a
             // level-up and ShowLevelUp recomputes it for the next level.
-            sliderEndValue = (UserAllInfo.allInfo.exe - UIInfo.GetMinExpByLevel(tempLevel)) / UIInfo.GetGapExpByLevel(tempLevel, tempLevel + 1);
+            sliderEndValue = (UserAllInfo.allInfo.exe - UIInfo.GetMinExpByLevel(shownLevel)) / UIInfo.GetGapExpByLevel(shownLevel, shownLevel + 1);
         }
 
         void InitAnimation()
@@ -119,11 +119,11 @@ namespace UI
         {
             SoundManager.instance.PlayExpUp();
 
-            tempLevel++;
-            LeftLevel.text = "Lv." + tempLevel;
-            RightLevel.text = "Lv." + (tempLevel + 1);
+            shownLevel++;
+            LeftLevel.text = "Lv." + shownLevel;
+            RightLevel.text = "Lv." + (shownLevel + 1);
             LevelSlider.value = 0;
-            sliderEndValue = (UserAllInfo.allInfo.exe - UIInfo.GetMinExpByLevel(tempLevel)) / UIInfo.GetGapExpByLevel(tempLevel, tempLevel + 1);
+            sliderEndValue = (UserAllInfo.allInfo.exe - UIInfo.GetMinExpByLevel(shownLevel)) / UIInfo.GetGapExpByLevel(shownLevel, shownLevel + 1);
             LevelUp.SetActive(true);
 
             // The tween needs its name so the running fill can be stopped before the next one

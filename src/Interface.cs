@@ -72,11 +72,8 @@ public class Interface : MonoBehaviour
     #region Diamond Click Post
     static public void DiamondBuyGold(int diamond, int gold, Action<bool> ondone = null)
     {
-        int value;
-        UserAllInfo.allInfo.diamond = value = diamond;
-        GameData.diamondCount = value;
-        UserAllInfo.allInfo.gold = value = gold;
-        GameData.goldCount = value;
+        UserAllInfo.allInfo.diamond = GameData.diamondCount = diamond;
+        UserAllInfo.allInfo.gold = GameData.goldCount = gold;
 
         CommonUtil.SetDataInt("DiamondCount", diamond, true);
         CommonUtil.SetDataInt("GoldCount", gold, true);
@@ -108,9 +105,7 @@ public class Interface : MonoBehaviour
 
     static public void GoldChange(int gold, Action<bool> ondone = null)
     {
-        int value;
-        UserAllInfo.allInfo.gold = value = gold;
-        GameData.goldCount = value;
+        UserAllInfo.allInfo.gold = GameData.goldCount = gold;
         CommonUtil.SetDataInt("GoldCount", gold, true);
         RewardDate.hasGetReward = true;
 
@@ -141,9 +136,7 @@ public class Interface : MonoBehaviour
 
     static public void DiamondChange(int diamond, Action<bool> ondone = null)
     {
-        int value;
-        UserAllInfo.allInfo.diamond = value = diamond;
-        GameData.diamondCount = value;
+        UserAllInfo.allInfo.diamond = GameData.diamondCount = diamond;
         CommonUtil.SetDataInt("DiamondCount", diamond, true);
 
         if (ondone != null) ondone(true);
@@ -246,9 +239,7 @@ public class Interface : MonoBehaviour
     static public void ChangeIcon(int diamond, int id, Action<bool> ondone = null)
     {
         UserAllInfo.allInfo.iconID = id;
-        int value;
-        UserAllInfo.allInfo.diamond = value = diamond;
-        GameData.diamondCount = value;
+        UserAllInfo.allInfo.diamond = GameData.diamondCount = diamond;
         CommonUtil.SetDataInt("IconID", id, true);
         CommonUtil.SetDataInt("DiamondCount", diamond, true);
 
@@ -313,9 +304,7 @@ public class Interface : MonoBehaviour
 
     static public void NeedMenuGuideChange(bool b, Action<bool> ondone = null)
     {
-        bool value;
-        UserAllInfo.allInfo.settingDatas.isNeedMenuGuide = value = b;
-        GameData.isNeedMenuGuide = value;
+        UserAllInfo.allInfo.settingDatas.isNeedMenuGuide = GameData.isNeedMenuGuide = b;
         CommonUtil.SetDataBool("isNeedMenuGuide", b);
 
         if (ondone != null) ondone(true);
@@ -345,9 +334,7 @@ public class Interface : MonoBehaviour
 
     static public void NeedUpdateGuideChange(bool b, Action<bool> ondone = null)
     {
-        bool value;
-        UserAllInfo.allInfo.settingDatas.isNeedUpdateGuide = value = b;
-        GameData.isNeedUpdateGuide = value;
+        UserAllInfo.allInfo.settingDatas.isNeedUpdateGuide = GameData.isNeedUpdateGuide = b;
         CommonUtil.SetDataBool("isNeedUpdateGuide", b);
 
         if (ondone != null) ondone(true);
@@ -377,9 +364,7 @@ public class Interface : MonoBehaviour
 
     static public void GetGuideRewardChange(bool b, int gold, int diamond, Action<bool> ondone = null)
     {
-        bool value;
-        UserAllInfo.allInfo.settingDatas.hasGetGuideReward = value = b;
-        GameData.hasGetGuideReward = value;
+        UserAllInfo.allInfo.settingDatas.hasGetGuideReward = GameData.hasGetGuideReward = b;
         CommonUtil.SetDataBool("hasGetGuideReward", b);
 
         if (ondone != null) ondone(true);
@@ -409,9 +394,7 @@ public class Interface : MonoBehaviour
 
     static public void UpdateTipseeChange(bool b, Action<bool> ondone = null)
     {
-        bool value;
-        UserAllInfo.allInfo.settingDatas.isUpdateTipsee = value = b;
-        GameData.isUpdateTipSee = value;
+        UserAllInfo.allInfo.settingDatas.isUpdateTipsee = GameData.isUpdateTipSee = b;
         CommonUtil.SetDataBool("isUpdateTipSee", b);
 
         if (ondone != null) ondone(true);
@@ -441,9 +424,7 @@ public class Interface : MonoBehaviour
 
     static public void FirstIntoGameChange(bool b, Action<bool> ondone = null)
     {
-        bool value;
-        UserAllInfo.allInfo.settingDatas.isFirstIntoGame = value = b;
-        GameData.isFirstIntoGame = value;
+        UserAllInfo.allInfo.settingDatas.isFirstIntoGame = GameData.isFirstIntoGame = b;
         CommonUtil.SetDataBool("isFirstIntoGame", b);
 
         if (ondone != null) ondone(true);
@@ -475,10 +456,7 @@ public class Interface : MonoBehaviour
     #region Prop Click Post
     static public void PropCountChange(int index,int propcount, Action<bool> ondone = null)
     {
-        PropSaveData d = GameData.propDatas[index];
-        int value;
-        UserAllInfo.allInfo.propDatas[index].propCount = value = propcount;
-        d.propCount = value;
+        UserAllInfo.allInfo.propDatas[index].propCount = GameData.propDatas[index].propCount = propcount;
         CommonUtil.SetDataInt("Prop" + index + "Count", propcount, true);
         
         if (ondone != null) ondone(true);
@@ -508,14 +486,8 @@ public class Interface : MonoBehaviour
 
     static public void PropFree(int index, bool b,int propcount, Action<bool> ondone = null)
     {
-        PropSaveData d = GameData.propDatas[index];
-        int value;
-        UserAllInfo.allInfo.propDatas[index].propCount = value = propcount;
-        d.propCount = value;
-        PropSaveData d2 = GameData.propDatas[index];
-        bool b2;
-        UserAllInfo.allInfo.propDatas[index].isFree = b2 = b;
-        d2.isFree = b2;
+        UserAllInfo.allInfo.propDatas[index].propCount = GameData.propDatas[index].propCount = propcount;
+        UserAllInfo.allInfo.propDatas[index].isFree = GameData.propDatas[index].isFree = b;
         CommonUtil.SetDataInt("Prop" + index + "Count", propcount, true);
         CommonUtil.SetDataBool("Prop" + index + "Free", b);
 
@@ -546,12 +518,8 @@ public class Interface : MonoBehaviour
 
     static public void GoldBuyProp(int propindex, int propcount,int gold, Action<bool> ondone = null)
     {
-        int value;
-        UserAllInfo.allInfo.gold =value = gold;
-        GameData.goldCount = value;
-        PropSaveData d = GameData.propDatas[propindex];
-        UserAllInfo.allInfo.propDatas[propindex].propCount = value = propcount;
-        d.propCount = value;
+        UserAllInfo.allInfo.gold = GameData.goldCount = gold;
+        UserAllInfo.allInfo.propDatas[propindex].propCount = GameData.propDatas[propindex].propCount = propcount;
         CommonUtil.SetDataInt("GoldCount", gold, true);
         CommonUtil.SetDataInt("Prop" + propindex + "Count", propcount, true);
 
@@ -582,12 +550,8 @@ public class Interface : MonoBehaviour
 
     static public void DiamondBuyProp(int propindex, int propcount, int diamond, Action<bool> ondone = null)
     {
-        int value;
-        UserAllInfo.allInfo.diamond = value = diamond;
-        GameData.diamondCount = value;
-        PropSaveData d = GameData.propDatas[propindex];
-        UserAllInfo.allInfo.propDatas[propindex].propCount = value = propcount;
-        d.propCount = value;
+        UserAllInfo.allInfo.diamond = GameData.diamondCount = diamond;
+        UserAllInfo.allInfo.propDatas[propindex].propCount = GameData.propDatas[propindex].propCount = propcount;
         CommonUtil.SetDataInt("DiamondCount", diamond, true);
         CommonUtil.SetDataInt("Prop" + propindex + "Count", propcount, true);
 
@@ -620,13 +584,9 @@ public class Interface : MonoBehaviour
     #region Weapon Click Post
     static public void GoldBuyWeapon(int weaponindex, int weaponcount, int gold, Action<bool> ondone = null)
     {
-        int value;
-        UserAllInfo.allInfo.gold = value = gold;
-        GameData.goldCount = value;
+        UserAllInfo.allInfo.gold = GameData.goldCount = gold;
 
-        WeaponSaveData d = GameData.weaponDatas[weaponindex];
-        UserAllInfo.allInfo.weaponDatas[weaponindex].weaponCount = value = weaponcount;
-        d.weaponCount = value;
+        UserAllInfo.allInfo.weaponDatas[weaponindex].weaponCount = GameData.weaponDatas[weaponindex].weaponCount = weaponcount;
         CommonUtil.SetDataInt("GoldCount", gold, true);
         CommonUtil.SetDataInt("Weapon" + weaponindex + "Count", weaponcount, true);
 
@@ -657,13 +617,9 @@ public class Interface : MonoBehaviour
 
     static public void DiamondBuyWeapon(int weaponindex, int weaponcount, int diamond, Action<bool> ondone = null)
     {
-        int value;
-        UserAllInfo.allInfo.diamond = value = diamond;
-        GameData.diamondCount = value;
+        UserAllInfo.allInfo.diamond = GameData.diamondCount = diamond;
 
-        WeaponSaveData d = GameData.weaponDatas[weaponindex];
-        UserAllInfo.allInfo.weaponDatas[weaponindex].weaponCount = value = weaponcount;
-        d.weaponCount = value;
+        UserAllInfo.allInfo.weaponDatas[weaponindex].weaponCount = GameData.weaponDatas[weaponindex].weaponCount = weaponcount;
         CommonUtil.SetDataInt("DiamondCount", diamond, true);
         CommonUtil.SetDataInt("Weapon" + weaponindex + "Count", weaponcount, true);
 
@@ -694,10 +650,7 @@ public class Interface : MonoBehaviour
 
     static public void WeaponCountChange(int index, int weaponcount, Action<bool> ondone = null)
     {
-        WeaponSaveData d = GameData.weaponDatas[index];
-        int value;
-        UserAllInfo.allInfo.weaponDatas[index].weaponCount = value = weaponcount;
-        d.weaponCount = value;
+        UserAllInfo.allInfo.weaponDatas[index].weaponCount = GameData.weaponDatas[index].weaponCount = weaponcount;
         CommonUtil.SetDataInt("Weapon" + index + "Count", weaponcount, true);
 
         if (ondone != null) ondone(true);
@@ -729,16 +682,9 @@ public class Interface : MonoBehaviour
     #region Motor Click Post
     static public void GoldUnlockMotor(int gold, int index,Action<bool> ondone = null)
     {
-        int value;
-        UserAllInfo.allInfo.gold = value = gold;
-        GameData.goldCount = value;
-        MotorSaveData d = GameData.motorDatas[index];
-        bool b;
-        UserAllInfo.allInfo.motorDatas[index].isLock = b = false;
-        d.isLock = b;
-        MotorSaveData d2 = GameData.motorDatas[index];
-        UserAllInfo.allInfo.motorDatas[index].isHired = b = false;
-        d2.isHired = b;
+        UserAllInfo.allInfo.gold = GameData.goldCount = gold;
+        UserAllInfo.allInfo.motorDatas[index].isLock = GameData.motorDatas[index].isLock = false;
+        UserAllInfo.allInfo.motorDatas[index].isHired = GameData.motorDatas[index].isHired = false;
         CommonUtil.SetDataInt("GoldCount", gold, true);
         CommonUtil.SetDataBool("Motor" + index + "Lock", false);
         CommonUtil.SetDataBool("Motor" + index + "Hired", false);
@@ -770,16 +716,9 @@ public class Interface : MonoBehaviour
 
     static public void DiamondUnlockMotor(int diamond,int index ,Action<bool> ondone = null)
     {
-        int value;
-        UserAllInfo.allInfo.diamond = value = diamond;
-        GameData.diamondCount = value;
-        MotorSaveData d = GameData.motorDatas[index];
-        bool b;
-        UserAllInfo.allInfo.motorDatas[index].isLock = b = false;
-        d.isLock = b;
-        MotorSaveData d2 = GameData.motorDatas[index];
-        UserAllInfo.allInfo.motorDatas[index].isHired = b = false;
-        d2.isHired = b;
+        UserAllInfo.allInfo.diamond = GameData.diamondCount = diamond;
+        UserAllInfo.allInfo.motorDatas[index].isLock = GameData.motorDatas[index].isLock = false;
+        UserAllInfo.allInfo.motorDatas[index].isHired = GameData.motorDatas[index].isHired = false;
         CommonUtil.SetDataInt("DiamondCount", diamond, true);
         CommonUtil.SetDataBool("Motor" + index + "Lock", false);
         CommonUtil.SetDataBool("Motor" + index + "Hired", false);
@@ -813,16 +752,9 @@ public class Interface : MonoBehaviour
     {
         if (hiredtimes < 0)
             hiredtimes = 0;
-        int value;
-        UserAllInfo.allInfo.gold = value = gold;
-        GameData.goldCount = value;
-        MotorSaveData d = GameData.motorDatas[index];
-        bool b;
-        UserAllInfo.allInfo.motorDatas[index].isHired = b = hiredtimes > 0;
-        d.isHired = b;
-        MotorSaveData d2 = GameData.motorDatas[index];
-        UserAllInfo.allInfo.motorDatas[index].hiredTimes = value = hiredtimes;
-        d2.hiredTimes = value;
+        UserAllInfo.allInfo.gold = GameData.goldCount = gold;
+        UserAllInfo.allInfo.motorDatas[index].isHired = GameData.motorDatas[index].isHired = hiredtimes > 0;
+        UserAllInfo.allInfo.motorDatas[index].hiredTimes = GameData.motorDatas[index].hiredTimes = hiredtimes;
         CommonUtil.SetDataInt("GoldCount", gold, true);
         CommonUtil.SetDataBool("Motor" + index + "Hired", hiredtimes > 0);
         CommonUtil.SetDataInt("Motor" + index + "HiredTimes", hiredtimes, true);
@@ -854,14 +786,9 @@ public class Interface : MonoBehaviour
 
     static public void MotorUnitLevelUp(int motorindex, int unitindex, int grade, int gold,int diamond, Action<bool> ondone = null)
     {
-        int value;
-        UserAllInfo.allInfo.gold = value = gold;
-        GameData.goldCount = value;
-        MotorUnit motor = GameData.motorDatas[motorindex].motorUnits[unitindex];
-        UserAllInfo.allInfo.motorDatas[motorindex].motorUnits[unitindex].unitGrade= value = grade;
-        motor.unitGrade = value;
-        UserAllInfo.allInfo.diamond = value = diamond;
-        GameData.diamondCount = value;
+        UserAllInfo.allInfo.gold = GameData.goldCount = gold;
+        UserAllInfo.allInfo.motorDatas[motorindex].motorUnits[unitindex].unitGrade = GameData.motorDatas[motorindex].motorUnits[unitindex].unitGrade = grade;
+        UserAllInfo.allInfo.diamond = GameData.diamondCount = diamond;
 
         CommonUtil.SetDataInt("GoldCount", gold, true);
         CommonUtil.SetDataInt("Motor" + motorindex + "Unit" + unitindex, grade, true);
@@ -894,16 +821,12 @@ public class Interface : MonoBehaviour
 
     static public void AllMotorUnitsLevelUpUseDiamond(int motorindex,int diamondCount,Action<bool> ondone = null)
     {
-        int value;
         for (int i = 0; i < 4; i++)
         {
-            MotorUnit motor = GameData.motorDatas[motorindex].motorUnits[i];
-            UserAllInfo.allInfo.motorDatas[motorindex].motorUnits[i].unitGrade = value = 5;
-            motor.unitGrade = value;
+            UserAllInfo.allInfo.motorDatas[motorindex].motorUnits[i].unitGrade = GameData.motorDatas[motorindex].motorUnits[i].unitGrade = 5;
             CommonUtil.SetDataInt("Motor" + motorindex + "Unit" + i,5, true);
         }
-        UserAllInfo.allInfo.diamond =value = diamondCount;
-        GameData.diamondCount = value;
+        UserAllInfo.allInfo.diamond = GameData.diamondCount = diamondCount;
         CommonUtil.SetDataInt("DiamondCount", diamondCount, true);
 
         if (ondone != null) ondone(true);
@@ -935,10 +858,7 @@ public class Interface : MonoBehaviour
     #region Mission Click Post
     static public void MissionStateChange(int index, MissionState state, Action<bool> ondone = null)
     {
-        MissionSaveData d = GameData.missionDatas[index];
-            MissionState value;
-        UserAllInfo.allInfo.missionDatas[index].state = value = state;
-        d.state = value;
+        UserAllInfo.allInfo.missionDatas[index].state = GameData.missionDatas[index].state = state;
         CommonUtil.SetDataInt("Mission" + index + "State", (int)state, true);
 
         if (ondone != null) ondone(true);
@@ -968,17 +888,9 @@ public class Interface : MonoBehaviour
 
     static public void MissionChange(int index, int level,int execount, MissionState state,Action<bool> ondone = null)
     {
-        MissionSaveData d = GameData.missionDatas[index];
-        MissionState value;
-        UserAllInfo.allInfo.missionDatas[index].state = value = state;
-        d.state = value;
-        MissionSaveData d2 = GameData.missionDatas[index];
-        int value2;
-        UserAllInfo.allInfo.missionDatas[index].exeCount = value2 = execount;
-        d2.exeCount = value2;
-        MissionSaveData d3 = GameData.missionDatas[index];
-        UserAllInfo.allInfo.missionDatas[index].missionLevel = value2 = level;
-        d3.missionLevel = value2;
+        UserAllInfo.allInfo.missionDatas[index].state = GameData.missionDatas[index].state = state;
+        UserAllInfo.allInfo.missionDatas[index].exeCount = GameData.missionDatas[index].exeCount = execount;
+        UserAllInfo.allInfo.missionDatas[index].missionLevel = GameData.missionDatas[index].missionLevel = level;
         
         CommonUtil.SetDataInt("Mission" + index + "State", (int)state, true);
         CommonUtil.SetDataInt("Mission" + index + "Level", level, true);
@@ -1013,19 +925,10 @@ public class Interface : MonoBehaviour
     #region Season and Checkpoint Click Post
     static public void UnlockSeason(int seasonindex, int diamond, Action<bool> ondone = null)
     {
-        int value;
-        UserAllInfo.allInfo.diamond = value = diamond;
-        GameData.diamondCount = value;
-        SeasonSaveData d = GameData.seasonDatas[seasonindex];
-        bool b;
-        UserAllInfo.allInfo.seasonDatas[seasonindex].isLock = b = false;
-        d.isLock = b;
-        LevelSaveData d2 = GameData.seasonDatas[seasonindex].levelDatas[0];
-        UserAllInfo.allInfo.seasonDatas[seasonindex].levelDatas[0].isLock = b = false;
-        d2.isLock = b;
-        LevelSaveData d3 = GameData.seasonDatas[seasonindex].levelDatas[0];
-        UserAllInfo.allInfo.seasonDatas[seasonindex].levelDatas[0].isNew = b = true;
-        d3.isNew = b;
+        UserAllInfo.allInfo.diamond = GameData.diamondCount = diamond;
+        UserAllInfo.allInfo.seasonDatas[seasonindex].isLock = GameData.seasonDatas[seasonindex].isLock = false;
+        UserAllInfo.allInfo.seasonDatas[seasonindex].levelDatas[0].isLock = GameData.seasonDatas[seasonindex].levelDatas[0].isLock = false;
+        UserAllInfo.allInfo.seasonDatas[seasonindex].levelDatas[0].isNew = GameData.seasonDatas[seasonindex].levelDatas[0].isNew = true;
         CommonUtil.SetDataInt("DiamondCount", diamond, true);
         CommonUtil.SetDataBool("Season" + seasonindex + "Lock", false);
         CommonUtil.SetDataBool("Season" + seasonindex + "Level" + 0 + "Lock", false);
@@ -1058,16 +961,9 @@ public class Interface : MonoBehaviour
 
     static public void UnlockCheckpoint(int seasonindex, int checkpointindex, int diamond, Action<bool> ondone = null)
     {
-        int value;
-        UserAllInfo.allInfo.diamond = value = diamond;
-        GameData.diamondCount = value;
-        LevelSaveData d = GameData.seasonDatas[seasonindex].levelDatas[checkpointindex];
-        bool b;
-        UserAllInfo.allInfo.seasonDatas[seasonindex].levelDatas[checkpointindex].isLock = b = false;
-        d.isLock = b;
-        LevelSaveData d2 = GameData.seasonDatas[seasonindex].levelDatas[checkpointindex];
-        UserAllInfo.allInfo.seasonDatas[seasonindex].levelDatas[checkpointindex].isNew = b = true;
-        d2.isNew = b;
+        UserAllInfo.allInfo.diamond = GameData.diamondCount = diamond;
+        UserAllInfo.allInfo.seasonDatas[seasonindex].levelDatas[checkpointindex].isLock = GameData.seasonDatas[seasonindex].levelDatas[checkpointindex].isLock = false;
+        UserAllInfo.allInfo.seasonDatas[seasonindex].levelDatas[checkpointindex].isNew = GameData.seasonDatas[seasonindex].levelDatas[checkpointindex].isNew = true;
         CommonUtil.SetDataInt("DiamondCount", diamond, true);
         CommonUtil.SetDataBool("Season" + seasonindex + "Level" + checkpointindex + "Lock", false);
         CommonUtil.SetDataBool("Season" + seasonindex + "Level" + checkpointindex + "New", true);
@@ -1102,27 +998,15 @@ public class Interface : MonoBehaviour
     {
         for(int i = 1;i < 7;i++)
             UserAllInfo.allInfo.propDatas[i].propCount = GameData.propDatas[i].propCount < 0 ? 0 : GameData.propDatas[i].propCount;
-        int value,i2,i3;
-        UserAllInfo.allInfo.gold = value = gold;
-        GameData.goldCount = value;
+        int i2,i3;
+        UserAllInfo.allInfo.gold = GameData.goldCount = gold;
 
-        UserAllInfo.allInfo.diamond = value = diamond;
-        GameData.diamondCount = value;
+        UserAllInfo.allInfo.diamond = GameData.diamondCount = diamond;
 
-        LevelSaveData d = GameData.seasonDatas[seasonindex].levelDatas[checkpointindex];
-        UserAllInfo.allInfo.seasonDatas[seasonindex].levelDatas[checkpointindex].playerRank = value = playerrank;
-        d.playerRank = value;
-        LevelSaveData d2 = GameData.seasonDatas[seasonindex].levelDatas[checkpointindex];
-        float value2;
-        UserAllInfo.allInfo.seasonDatas[seasonindex].levelDatas[checkpointindex].recordTime = value2 = recordtime;
-        d2.recordTime = value2;
-        LevelTask d3 = GameData.seasonDatas[seasonindex].levelDatas[checkpointindex].tasks[0];
-        bool b;
-        UserAllInfo.allInfo.seasonDatas[seasonindex].levelDatas[checkpointindex].tasks[0].isFinished = b = task1;
-        d3.isFinished = b;
-        LevelTask d4 = GameData.seasonDatas[seasonindex].levelDatas[checkpointindex].tasks[1];
-        UserAllInfo.allInfo.seasonDatas[seasonindex].levelDatas[checkpointindex].tasks[1].isFinished = b = task2;
-        d4.isFinished = b;
+        UserAllInfo.allInfo.seasonDatas[seasonindex].levelDatas[checkpointindex].playerRank = GameData.seasonDatas[seasonindex].levelDatas[checkpointindex].playerRank = playerrank;
+        UserAllInfo.allInfo.seasonDatas[seasonindex].levelDatas[checkpointindex].recordTime = GameData.seasonDatas[seasonindex].levelDatas[checkpointindex].recordTime = recordtime;
+        UserAllInfo.allInfo.seasonDatas[seasonindex].levelDatas[checkpointindex].tasks[0].isFinished = GameData.seasonDatas[seasonindex].levelDatas[checkpointindex].tasks[0].isFinished = task1;
+        UserAllInfo.allInfo.seasonDatas[seasonindex].levelDatas[checkpointindex].tasks[1].isFinished = GameData.seasonDatas[seasonindex].levelDatas[checkpointindex].tasks[1].isFinished = task2;
 
         CommonUtil.SetDataInt("GoldCount", gold, true);
         CommonUtil.SetDataInt("DiamondCount", diamond, true);
@@ -1152,9 +1036,7 @@ public class Interface : MonoBehaviour
 
         if (GameData.seasonDatas[seasonindex].levelDatas[checkpointindex].isNew == true)
         {
-            LevelSaveData d5 = GameData.seasonDatas[seasonindex].levelDatas[checkpointindex];
-            UserAllInfo.allInfo.seasonDatas[seasonindex].levelDatas[checkpointindex].isNew = b = false;
-            d5.isNew = b;
+            UserAllInfo.allInfo.seasonDatas[seasonindex].levelDatas[checkpointindex].isNew = GameData.seasonDatas[seasonindex].levelDatas[checkpointindex].isNew = false;
             CommonUtil.SetDataBool("Season" + seasonindex + "Level" + checkpointindex + "New", false);
         }
         if (ondone != null) ondone(true);
@@ -2127,12 +2009,9 @@ public class Interface : MonoBehaviour
         UserAllInfo.allInfo.motorDatas[motorindex].isHired = GameData.motorDatas[motorindex].isHired;
         UserAllInfo.allInfo.motorDatas[motorindex].isLock = GameData.motorDatas[motorindex].isLock;
 
-        int value;
-        UserAllInfo.allInfo.gold = value = gold;
-        GameData.goldCount = value;
+        UserAllInfo.allInfo.gold = GameData.goldCount = gold;
 
-        UserAllInfo.allInfo.diamond = value = diamond;
-        GameData.diamondCount = value;
+        UserAllInfo.allInfo.diamond = GameData.diamondCount = diamond;
 
         CommonUtil.SetDataInt("GoldCount", gold, true);
         CommonUtil.SetDataInt("DiamondCount", diamond, true);

@@ -1071,33 +1071,18 @@ public class Interface : MonoBehaviour
     #region Spree Click Post
     static public void BuyFirstSpree(Action<bool> ondone = null)
     {
-        int value;
-        UserAllInfo.allInfo.diamond = GameData.diamondCount = value = GameData.diamondCount + 288;
+        UserAllInfo.allInfo.diamond = GameData.diamondCount += 288;
 
-        UserAllInfo.allInfo.gold = GameData.goldCount = value = GameData.goldCount + 9999;
+        UserAllInfo.allInfo.gold = GameData.goldCount += 9999;
 
-        PropDatas d = UserAllInfo.allInfo.propDatas[1];
-        PropSaveData d2 = GameData.propDatas[1];
-        d2.propCount = value = d2.propCount + 20;
-        d.propCount = value;
+        UserAllInfo.allInfo.propDatas[1].propCount = GameData.propDatas[1].propCount += 20;
 
-        PropDatas d3 = UserAllInfo.allInfo.propDatas[6];
-        PropSaveData d4 = GameData.propDatas[6];
-        d4.propCount = value = d4.propCount + 20;
-        d3.propCount = value;
-        SeasonSaveData d5 = GameData.seasonDatas[1];
+        UserAllInfo.allInfo.propDatas[6].propCount = GameData.propDatas[6].propCount += 20;
         bool b;
-        UserAllInfo.allInfo.seasonDatas[1].isLock = b = false;
-        d5.isLock = b;
-        LevelSaveData d6 = GameData.seasonDatas[1].levelDatas[0];
-        UserAllInfo.allInfo.seasonDatas[1].levelDatas[0].isLock = b = false;
-        d6.isLock = b;
-        SeasonSaveData d7 = GameData.seasonDatas[2];
-        UserAllInfo.allInfo.seasonDatas[2].isLock = b = false;
-        d7.isLock = b;
-        LevelSaveData d8 = GameData.seasonDatas[2].levelDatas[0];
-        UserAllInfo.allInfo.seasonDatas[2].levelDatas[0].isLock = b = false;
-        d8.isLock = b;
+        UserAllInfo.allInfo.seasonDatas[1].isLock = GameData.seasonDatas[1].isLock = false;
+        UserAllInfo.allInfo.seasonDatas[1].levelDatas[0].isLock = GameData.seasonDatas[1].levelDatas[0].isLock = false;
+        UserAllInfo.allInfo.seasonDatas[2].isLock = GameData.seasonDatas[2].isLock = false;
+        UserAllInfo.allInfo.seasonDatas[2].levelDatas[0].isLock = GameData.seasonDatas[2].levelDatas[0].isLock = false;
         UserAllInfo.allInfo.settingDatas.hasBuyFirstSpree = b =true;
         GameData.hasBuyFirstSpree = b;
 
@@ -1146,30 +1131,18 @@ public class Interface : MonoBehaviour
 
     static public void BuyBigSpree(Action<bool> ondone = null)
     {
-        int value;
-        UserAllInfo.allInfo.diamond = GameData.diamondCount = value = GameData.diamondCount + 399;
+        UserAllInfo.allInfo.diamond = GameData.diamondCount += 399;
 
-        UserAllInfo.allInfo.gold = GameData.goldCount = value = GameData.goldCount + 15999;
+        UserAllInfo.allInfo.gold = GameData.goldCount += 15999;
 
-        PropDatas d6 = UserAllInfo.allInfo.propDatas[6];
-        PropSaveData d7 = GameData.propDatas[6];
-        d7.propCount = value = d7.propCount + 150;
-        d6.propCount = value;
-        WeaponDatas d2 = UserAllInfo.allInfo.weaponDatas[3];
-        WeaponSaveData d3 = GameData.weaponDatas[3];
-        d3.weaponCount = value = d3.weaponCount + 150;
-        d2.weaponCount = value;
+        UserAllInfo.allInfo.propDatas[6].propCount = GameData.propDatas[6].propCount += 150;
+        UserAllInfo.allInfo.weaponDatas[3].weaponCount = GameData.weaponDatas[3].weaponCount += 150;
 
         for (int i = 1; i < 6; i++)
         {
-            SeasonSaveData d4 = GameData.seasonDatas[i];
-            bool b;
-            UserAllInfo.allInfo.seasonDatas[i].isLock = b = false;
-            d4.isLock = b;
+            UserAllInfo.allInfo.seasonDatas[i].isLock = GameData.seasonDatas[i].isLock = false;
             CommonUtil.SetDataBool("Season" + i + "Lock", false);
-            LevelSaveData d5 = GameData.seasonDatas[i].levelDatas[0];
-            UserAllInfo.allInfo.seasonDatas[i].levelDatas[0].isLock = b = false;
-            d5.isLock = b;
+            UserAllInfo.allInfo.seasonDatas[i].levelDatas[0].isLock = GameData.seasonDatas[i].levelDatas[0].isLock = false;
             CommonUtil.SetDataBool("Season" + i + "Level" + 0 + "Lock", false);
 
         }
@@ -1211,26 +1184,13 @@ public class Interface : MonoBehaviour
 
     static public void BuyValueSpree(Action<bool> ondone = null)
     {
-        int value;
-        WeaponDatas d2 = UserAllInfo.allInfo.weaponDatas[3];
-        WeaponSaveData d3 = GameData.weaponDatas[3];
-        d3.weaponCount = value = d3.weaponCount + 40;
-        d2.weaponCount = value;
+        UserAllInfo.allInfo.weaponDatas[3].weaponCount = GameData.weaponDatas[3].weaponCount += 40;
 
-        PropDatas d4 = UserAllInfo.allInfo.propDatas[1];
-        PropSaveData d5 = GameData.propDatas[1];
-        d5.propCount = value = d5.propCount + 40;
-        d4.propCount = value;
+        UserAllInfo.allInfo.propDatas[1].propCount = GameData.propDatas[1].propCount += 40;
 
-        PropDatas d = UserAllInfo.allInfo.propDatas[5];
-        PropSaveData d6 = GameData.propDatas[5];
-        d6.propCount =value = d6.propCount + 40;
-        d.propCount = value;
+        UserAllInfo.allInfo.propDatas[5].propCount = GameData.propDatas[5].propCount += 40;
 
-        PropDatas d7 = UserAllInfo.allInfo.propDatas[6];
-        PropSaveData d8 = GameData.propDatas[6];
-        d8.propCount = value = d8.propCount + 40;
-        d7.propCount = value;
+        UserAllInfo.allInfo.propDatas[6].propCount = GameData.propDatas[6].propCount += 40;
 
         CommonUtil.SetDataInt("Weapon" + 3 + "Count", GameData.weaponDatas[3].weaponCount, true);
 
@@ -1267,21 +1227,11 @@ public class Interface : MonoBehaviour
 
     static public void BuyMissileSpree(Action<bool> ondone = null)
     {
-        int value;
-        PropDatas d = UserAllInfo.allInfo.propDatas[6];
-        PropSaveData d2 = GameData.propDatas[6];
-        d2.propCount = value = d2.propCount + 65;
-        d.propCount = value;
+        UserAllInfo.allInfo.propDatas[6].propCount = GameData.propDatas[6].propCount += 65;
 
-        PropDatas d3 = UserAllInfo.allInfo.propDatas[3];
-        PropSaveData d4 = GameData.propDatas[3];
-        d4.propCount = value = d4.propCount + 25;
-        d3.propCount = value;
+        UserAllInfo.allInfo.propDatas[3].propCount = GameData.propDatas[3].propCount += 25;
 
-        PropDatas d5 = UserAllInfo.allInfo.propDatas[4];
-        PropSaveData d6 = GameData.propDatas[4];
-        d6.propCount = value = d6.propCount + 25;
-        d5.propCount = value;
+        UserAllInfo.allInfo.propDatas[4].propCount = GameData.propDatas[4].propCount += 25;
 
         CommonUtil.SetDataInt("Prop" + 6 + "Count", GameData.propDatas[6].propCount, true);
 
@@ -1316,23 +1266,13 @@ public class Interface : MonoBehaviour
 
     static public void BuyGoldSpree(Action<bool> ondone = null)
     {
-        int value;
-        UserAllInfo.allInfo.gold = GameData.goldCount =value = GameData.goldCount + 29999;
+        UserAllInfo.allInfo.gold = GameData.goldCount += 29999;
 
-        PropDatas d = UserAllInfo.allInfo.propDatas[2];
-        PropSaveData d2 = GameData.propDatas[2];
-        d2.propCount = value = d2.propCount + 15;
-        d.propCount = value;
+        UserAllInfo.allInfo.propDatas[2].propCount = GameData.propDatas[2].propCount += 15;
 
-        PropDatas d3 = UserAllInfo.allInfo.propDatas[1];
-        PropSaveData d4 = GameData.propDatas[1];
-        d4.propCount = value = d4.propCount + 10;
-        d3.propCount = value;
+        UserAllInfo.allInfo.propDatas[1].propCount = GameData.propDatas[1].propCount += 10;
 
-        PropDatas d5 = UserAllInfo.allInfo.propDatas[3];
-        PropSaveData d6 = GameData.propDatas[3];
-        d6.propCount = value = d6.propCount + 10;
-        d5.propCount = value;
+        UserAllInfo.allInfo.propDatas[3].propCount = GameData.propDatas[3].propCount += 10;
 
         CommonUtil.SetDataInt("GoldCount", GameData.goldCount, true);
 
@@ -1369,21 +1309,11 @@ public class Interface : MonoBehaviour
 
     static public void BuyWeaponSpree(Action<bool> ondone = null)
     {
-        int value;
-        UserAllInfo.allInfo.gold = GameData.goldCount =value = GameData.goldCount + 5999;
+        UserAllInfo.allInfo.gold = GameData.goldCount += 5999;
 
-        WeaponDatas d = UserAllInfo.allInfo.weaponDatas[3];
-        WeaponSaveData d2 = GameData.weaponDatas[3];
-        d2.weaponCount = value = d2.weaponCount + 30;
-        d.weaponCount = value;
-        WeaponDatas d3 = UserAllInfo.allInfo.weaponDatas[1];
-        WeaponSaveData d4 = GameData.weaponDatas[1];
-        d4.weaponCount = value = d4.weaponCount + 30;
-        d3.weaponCount = value;
-        WeaponDatas d5 = UserAllInfo.allInfo.weaponDatas[2];
-        WeaponSaveData d6 = GameData.weaponDatas[2];
-        d6.weaponCount = value = d6.weaponCount + 30;
-        d5.weaponCount = value;
+        UserAllInfo.allInfo.weaponDatas[3].weaponCount = GameData.weaponDatas[3].weaponCount += 30;
+        UserAllInfo.allInfo.weaponDatas[1].weaponCount = GameData.weaponDatas[1].weaponCount += 30;
+        UserAllInfo.allInfo.weaponDatas[2].weaponCount = GameData.weaponDatas[2].weaponCount += 30;
 
         CommonUtil.SetDataInt("GoldCount", GameData.goldCount, true);
 
@@ -1420,20 +1350,13 @@ public class Interface : MonoBehaviour
 
     static public void BuyBlessSpree(Action<bool> ondone = null)
     {
-        int value;
-        UserAllInfo.allInfo.diamond = GameData.diamondCount =value = GameData.diamondCount + 10;
+        UserAllInfo.allInfo.diamond = GameData.diamondCount += 10;
 
-        UserAllInfo.allInfo.gold = GameData.goldCount =value = GameData.goldCount + 99;
+        UserAllInfo.allInfo.gold = GameData.goldCount += 99;
 
-        WeaponDatas d = UserAllInfo.allInfo.weaponDatas[3];
-        WeaponSaveData d2 = GameData.weaponDatas[3];
-        d2.weaponCount = value = d2.weaponCount + 1;
-        d.weaponCount = value;
+        UserAllInfo.allInfo.weaponDatas[3].weaponCount = GameData.weaponDatas[3].weaponCount += 1;
 
-        PropDatas d3 = UserAllInfo.allInfo.propDatas[6];
-        PropSaveData d4 = GameData.propDatas[6];
-        d4.propCount = value = d4.propCount + 1;
-        d3.propCount = value;
+        UserAllInfo.allInfo.propDatas[6].propCount = GameData.propDatas[6].propCount += 1;
 
         CommonUtil.SetDataInt("DiamondCount", GameData.diamondCount, true);
 
@@ -1474,29 +1397,14 @@ public class Interface : MonoBehaviour
 
     static public void BuyMotorASpree(Action<bool> ondone = null)
     {
-        MotorDatas d = UserAllInfo.allInfo.motorDatas[7];
-        bool b;
-        GameData.motorDatas[7].isLock = b = false;
-        d.isLock = b;
-        MotorDatas d2 = UserAllInfo.allInfo.motorDatas[7];
-        GameData.motorDatas[7].isHired = b = false;
-        d2.isHired = b;
+        GameData.motorDatas[7].isLock = UserAllInfo.allInfo.motorDatas[7].isLock = false;
+        GameData.motorDatas[7].isHired = UserAllInfo.allInfo.motorDatas[7].isHired = false;
 
-            PropDatas d3 = UserAllInfo.allInfo.propDatas[6];
-            PropSaveData d4 = GameData.propDatas[6];
-            int value;
-            d4.propCount = value = d4.propCount + 10;
-            d3.propCount = value;
+            UserAllInfo.allInfo.propDatas[6].propCount = GameData.propDatas[6].propCount += 10;
 
-             PropDatas d5 = UserAllInfo.allInfo.propDatas[1];
-            PropSaveData d6 = GameData.propDatas[1];
-            d6.propCount = value = d6.propCount + 10;
-            d5.propCount = value;
+            UserAllInfo.allInfo.propDatas[1].propCount = GameData.propDatas[1].propCount += 10;
 
-             PropDatas d7 = UserAllInfo.allInfo.propDatas[3];
-            PropSaveData d8 = GameData.propDatas[3];
-            d8.propCount = value = d8.propCount + 10;
-            d7.propCount = value;
+            UserAllInfo.allInfo.propDatas[3].propCount = GameData.propDatas[3].propCount += 10;
             CommonUtil.SetDataBool("Motor" + 7 + "Lock", false);
             CommonUtil.SetDataBool("Motor" + 7 + "Hired", false);
 
@@ -1533,29 +1441,14 @@ public class Interface : MonoBehaviour
 
     static public void BuyMotorSSpree(Action<bool> ondone = null)
     {
-        MotorDatas d = UserAllInfo.allInfo.motorDatas[9];
-        bool b;
-        GameData.motorDatas[9].isLock = b = false;
-        d.isLock = b;
-        MotorDatas d2 = UserAllInfo.allInfo.motorDatas[9];
-        GameData.motorDatas[9].isHired = b = false;
-        d2.isHired = b;
+        GameData.motorDatas[9].isLock = UserAllInfo.allInfo.motorDatas[9].isLock = false;
+        GameData.motorDatas[9].isHired = UserAllInfo.allInfo.motorDatas[9].isHired = false;
 
-            PropDatas d3 = UserAllInfo.allInfo.propDatas[6];
-            PropSaveData d4 = GameData.propDatas[6];
-            int value;
-            d4.propCount = value = d4.propCount + 15;
-            d3.propCount = value;
+            UserAllInfo.allInfo.propDatas[6].propCount = GameData.propDatas[6].propCount += 15;
 
-            PropDatas d5 = UserAllInfo.allInfo.propDatas[2];
-            PropSaveData d6 = GameData.propDatas[2];
-            d6.propCount = value = d6.propCount + 15;
-            d5.propCount = value;
+            UserAllInfo.allInfo.propDatas[2].propCount = GameData.propDatas[2].propCount += 15;
 
-            PropDatas d7 = UserAllInfo.allInfo.propDatas[5];
-            PropSaveData d8 = GameData.propDatas[5];
-            d8.propCount = value = d8.propCount + 15;
-            d7.propCount = value;
+            UserAllInfo.allInfo.propDatas[5].propCount = GameData.propDatas[5].propCount += 15;
             CommonUtil.SetDataBool("Motor" + 9 + "Lock", false);
             CommonUtil.SetDataBool("Motor" + 9 + "Hired", false);
 

@@ -998,7 +998,6 @@ public class Interface : MonoBehaviour
     {
         for(int i = 1;i < 7;i++)
             UserAllInfo.allInfo.propDatas[i].propCount = GameData.propDatas[i].propCount < 0 ? 0 : GameData.propDatas[i].propCount;
-        int i2,i3;
         UserAllInfo.allInfo.gold = GameData.goldCount = gold;
 
         UserAllInfo.allInfo.diamond = GameData.diamondCount = diamond;
@@ -1017,19 +1016,19 @@ public class Interface : MonoBehaviour
 
         // 重新计算首页显示的星星数
         GameData.allStarCount = 0;
-        for (i2 = 0; i2 < 10; i2++)
+        for (int i = 0; i < 10; i++)
         {
-            GameData.seasonDatas[i2].starCount = 0;
-            for (i3 = 0; i3 < 6; i3++)
+            GameData.seasonDatas[i].starCount = 0;
+            for (int j = 0; j < 6; j++)
             {
-                GameData.seasonDatas[i2].levelDatas[i3].starCount = 0;
-                GameData.seasonDatas[i2].levelDatas[i3].starCount = UserAllInfo.allInfo.seasonDatas[i2].levelDatas[i3].playerRank <= 3 && UserAllInfo.allInfo.seasonDatas[i2].levelDatas[i3].playerRank >= 1 ? 4 - UserAllInfo.allInfo.seasonDatas[i2].levelDatas[i3].playerRank : 0;
-                GameData.seasonDatas[i2].levelDatas[i3].starCount +=
-                    (GameData.seasonDatas[i2].levelDatas[i3].tasks[0].isFinished ? 1 : 0) + (GameData.seasonDatas[i2].levelDatas[i3].tasks[1].isFinished ? 1 : 0);
+                GameData.seasonDatas[i].levelDatas[j].starCount = 0;
+                GameData.seasonDatas[i].levelDatas[j].starCount = UserAllInfo.allInfo.seasonDatas[i].levelDatas[j].playerRank <= 3 && UserAllInfo.allInfo.seasonDatas[i].levelDatas[j].playerRank >= 1 ? 4 - UserAllInfo.allInfo.seasonDatas[i].levelDatas[j].playerRank : 0;
+                GameData.seasonDatas[i].levelDatas[j].starCount +=
+                    (GameData.seasonDatas[i].levelDatas[j].tasks[0].isFinished ? 1 : 0) + (GameData.seasonDatas[i].levelDatas[j].tasks[1].isFinished ? 1 : 0);
 
-                GameData.seasonDatas[i2].starCount += GameData.seasonDatas[i2].levelDatas[i3].starCount;
+                GameData.seasonDatas[i].starCount += GameData.seasonDatas[i].levelDatas[j].starCount;
             }
-            GameData.allStarCount += GameData.seasonDatas[i2].starCount;
+            GameData.allStarCount += GameData.seasonDatas[i].starCount;
         }
 
             UserAllInfo.allInfo.allStarCount = GameData.allStarCount;

@@ -1736,7 +1736,7 @@ public class Interface : MonoBehaviour
                                        {
                                            CompetitionController.instance.hasMyRanking = true;
                                            data.playerRanking = JsonConvert.DeserializeObject<int>(jsongettime["result"][0].ToString());
-                                           data.recordTime = Convert.ToSingle(JsonConvert.DeserializeObject<float>(jsongettime["result"][1].ToString()));
+                                           data.recordTime = JsonConvert.DeserializeObject<float>(jsongettime["result"][1].ToString());
                                            data.isFirst = JsonConvert.DeserializeObject<int>(jsongettime["result"][2].ToString());
                                        }
                                        else
@@ -1783,7 +1783,7 @@ public class Interface : MonoBehaviour
                                {
                                    CompetitionController.instance.hasMyRanking = true;
                                    data.playerRanking = JsonConvert.DeserializeObject<int>(jsongettime["result"][0].ToString());
-                                   data.recordTime = Convert.ToSingle(JsonConvert.DeserializeObject<float>(jsongettime["result"][1].ToString()));
+                                   data.recordTime = JsonConvert.DeserializeObject<float>(jsongettime["result"][1].ToString());
                                    data.isFirst = JsonConvert.DeserializeObject<int>(jsongettime["result"][2].ToString());
                                }
                                else
@@ -2994,8 +2994,8 @@ public class Interface : MonoBehaviour
                         if (code == 10003)
                         {
                             UserAllInfo.allInfo.username = jsongettime["result"][0].ToString();
-                            string p = jsongettime["result"][2].ToString();
-                            if (!p.Equals(UserAllInfo.allInfo.loginTime))
+                            string previousLoginTime = jsongettime["result"][2].ToString();
+                            if (!previousLoginTime.Equals(UserAllInfo.allInfo.loginTime))
                             {
                                 PlayerPrefs.DeleteAll();
                             }
@@ -3084,8 +3084,8 @@ public class Interface : MonoBehaviour
                         if (code == 10000)
                         {
                             UserAllInfo.allInfo.username = jsongettime["result"][0].ToString();
-                            string p = jsongettime["result"][2].ToString();
-                            if (!p.Equals(UserAllInfo.allInfo.loginTime))
+                            string previousLoginTime = jsongettime["result"][2].ToString();
+                            if (!previousLoginTime.Equals(UserAllInfo.allInfo.loginTime))
                             {
                                 PlayerPrefs.DeleteAll();
                             }

@@ -216,9 +216,9 @@ namespace UI
 
             // Destroy takes effect at the end of the frame, so the old children are still in the
             // grid while the new ones are added below.
-            foreach (Transform grid in childActivityController.ChildActivityGrid.transform)
+            foreach (Transform child in childActivityController.ChildActivityGrid.transform)
             {
-                GameObject.Destroy(grid.gameObject);
+                GameObject.Destroy(child.gameObject);
             }
             // The scroll and reposition are reset both before and after building, so the table
             // lays out again once the new rows exist.
@@ -280,14 +280,14 @@ namespace UI
         /// <returns></returns>
         private ArrangedAward[] ArrangeAward(string award)
         {
-            string[] a = Regex.Split(award, @",", RegexOptions.IgnoreCase);
-            ArrangedAward[] arrange = new ArrangedAward[a.Length];
-            for (int i = 0; i < a.Length; i++)
+            string[] items = Regex.Split(award, @",", RegexOptions.IgnoreCase);
+            ArrangedAward[] arrange = new ArrangedAward[items.Length];
+            for (int i = 0; i < items.Length; i++)
             {
                 arrange[i] = new ArrangedAward();
-                string[] b = Regex.Split(a[i], @"/", RegexOptions.IgnoreCase);
-                arrange[i].Icon = UIInfo.GetAwardIconById(b[0]);
-                arrange[i].Label = "X" + b[1];
+                string[] itemAndCount = Regex.Split(items[i], @"/", RegexOptions.IgnoreCase);
+                arrange[i].Icon = UIInfo.GetAwardIconById(itemAndCount[0]);
+                arrange[i].Label = "X" + itemAndCount[1];
             }
             return arrange;
         }

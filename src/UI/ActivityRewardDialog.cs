@@ -27,9 +27,9 @@ namespace UI
 
         void OnDisable()
         {
-            foreach (Transform grid in Grid.transform)
+            foreach (Transform child in Grid.transform)
             {
-                GameObject.Destroy(grid.gameObject);
+                GameObject.Destroy(child.gameObject);
             }
         }
     }

@@ -132,14 +132,14 @@ namespace UI
 			if(AwardId < count)
 			{
 				GameObject award = NGUITools.AddChild(LotteryAward, Resources.Load("LotteryAwardData") as GameObject);
-				LotteryAwardDataController ag = award.GetComponent<LotteryAwardDataController>();
-				ag.AwardId = AwardId;
-				if( ag.GetAwardDetailById() >= 0)//是车 提示并且停止
+				LotteryAwardDataController awardController = award.GetComponent<LotteryAwardDataController>();
+				awardController.AwardId = AwardId;
+				if( awardController.GetAwardDetailById() >= 0)//是车 提示并且停止
 				{
 					CancelInvoke("generateAward");
 					DialogRootController.instance.CloseDialog();
 									
-					LotteryGetMotorDialog.motorIndex = ag.GetAwardDetailById();
+					LotteryGetMotorDialog.motorIndex = awardController.GetAwardDetailById();
 					DialogRootController.instance.ShowDialog(DialogType.LotteryGetMotorDialog);
 				}
 				AwardId ++;

@@ -246,10 +246,10 @@ namespace UI
 				
 			}
 			
-			Dictionary<LotteryAwardType,int>.Enumerator enume = CalculatedAward.GetEnumerator();
+			Dictionary<LotteryAwardType,int>.Enumerator enumerator = CalculatedAward.GetEnumerator();
 			for (int i = 0; i < CalculatedAward.Count; i++) {
-				if (enume.MoveNext()) {
-					getSignByLotteryType(enume.Current.Key, enume.Current.Value);
+				if (enumerator.MoveNext()) {
+					getSignByLotteryType(enumerator.Current.Key, enumerator.Current.Value);
 				}
 			}
 

@@ -30,14 +30,14 @@ namespace UI
 		public void HireMotor()
 		{
 			motorData = MotorShowController.instance.SelectedMotor();
-			GameAnalytics.EventAnaytics(string.Concat("Button_Click_HireMotor_", motorData.motorType.ToString()));
-			motorData.hiredCost.Cost(base.gameObject, (bool result) => CostSuccess());
+			GameAnalytics.EventAnaytics("Button_Click_HireMotor_" + motorData.motorType.ToString());
+			motorData.hiredCost.Cost(gameObject, (bool result) => CostSuccess());
 		}
 
 		public void CostSuccess()
 		{
-			GameAnalytics.BuyPropAnaytics(string.Concat("Hire_", motorData.motorType.ToString()), motorData.hiredCost.type, motorData.hiredCost.value);
-			Interface.MotorHired(GameData.goldCount - motorData.hiredCost.value, motorData.motorIndex, GameData.motorDatas[motorData.motorIndex].hiredTimes + 1, (bool ondone2) => {
+			GameAnalytics.BuyPropAnaytics("Hire_" + motorData.motorType.ToString(), motorData.hiredCost.type, motorData.hiredCost.value);
+			Interface.MotorHired(GameData.goldCount - motorData.hiredCost.value, motorData.motorIndex, GameData.motorDatas[motorData.motorIndex].hiredTimes + 1, (bool done) => {
 				SoundManager.instance.PlayBuySuccess();
 				StartBoard.instance.UpdateGarageBoard();
 			});

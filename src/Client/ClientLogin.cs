@@ -173,39 +173,39 @@ namespace Client
             // current in-memory progress. The helper is then replaced on the next steps by the
             // stored "shortcut" snapshot, so the seeded state only survives when no snapshot is
             // stored.
-            JObject jsonObject = JObject.Parse(JsonConvert.SerializeObject(UserAllInfo.allInfo));
-            UserAllInfo.sc.Init(jsonObject);
+            JObject allInfoJson = JObject.Parse(JsonConvert.SerializeObject(UserAllInfo.allInfo));
+            UserAllInfo.sc.Init(allInfoJson);
 
-            var jstr = CommonUtil.GetDataString("shortcut", string.Empty);
+            var shortcutJson = CommonUtil.GetDataString("shortcut", string.Empty);
             // An empty stored snapshot means there is nothing to diff against. It counts as a
             // successful sync: the retry timer is stopped and the caller is told AllSuccess without
             // any request being sent.
-            if (jstr.Equals(string.Empty))
+            if (shortcutJson.Equals(string.Empty))
             {
                 CancelInvokePostAllInfo();
                 if (next != null) next(WebCallBackType.AllSuccess);
                 return;
             }
 
-            UserAllInfo.sc = JsonConvert.DeserializeObject<SCHelper>(jstr);
+            UserAllInfo.sc = JsonConvert.DeserializeObject<SCHelper>(shortcutJson);
             // ToPatch yields the fields that differ. A patch with no values means the server
             // already matches, which is handled like a successful upload.
-            var json = UserAllInfo.sc.ToPatch();
+            var patch = UserAllInfo.sc.ToPatch();
 
-            if (json.HasValues)
+            if (patch.HasValues)
             {
                 WebManager webManager = WebManager.Ins;
                 WebItem webItem = new WebItem()
                 {
                     A = "PostAllInfo",
-                    P = new JArray(json),
+                    P = new JArray(patch),
                     M = "User",
                     Callback = callback =>
                     {
                         if (callback.Success)
                         {
                             CancelInvokePostAllInfo();
-                            SaveShortcut(jsonObject);
+                            SaveShortcut(allInfoJson);
                         }
                         else
                         {
@@ -344,15 +344,15 @@ namespace Client
                     {
                         if (callback.Success)
                         {
-                            JObject jObject = JObject.Parse(callback.content);
+                            JObject serverInfoObject = JObject.Parse(callback.content);
                             //全局公告             
-                            NoticeController.instance.tempNotice = jObject["result"][0].ToString();
-                            NoticeController.instance.noticeDatas = JsonConvert.DeserializeObject<NoticeData[]>(jObject["result"][1].ToString());
+                            NoticeController.instance.tempNotice = serverInfoObject["result"][0].ToString();
+                            NoticeController.instance.noticeDatas = JsonConvert.DeserializeObject<NoticeData[]>(serverInfoObject["result"][1].ToString());
                             NoticeController.instance.UpdateData();
 
                             //大奖赛排名 
-                            CompetitionController.instance.tempComp = jObject["result"][2].ToString();
-                            CompetitionController.instance.competitions = JsonConvert.DeserializeObject<CompetitionDatas[]>(jObject["result"][3].ToString());
+                            CompetitionController.instance.tempComp = serverInfoObject["result"][2].ToString();
+                            CompetitionController.instance.competitions = JsonConvert.DeserializeObject<CompetitionDatas[]>(serverInfoObject["result"][3].ToString());
                             CompetitionController.instance.UpdateData();
 
                             Interface.GetTime(done => Enter());

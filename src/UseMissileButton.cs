@@ -51,9 +51,9 @@ public class UseMissileButton : MonoBehaviour
             countInfo.SetActive(true);
         }
 
-        if (missileCount != GameData.propDatas[6].propCount)
+        if (missileCount != GameData.propDatas[(int)PropType.Missile].propCount)
         {
-            missileCount = GameData.propDatas[6].propCount;
+            missileCount = GameData.propDatas[(int)PropType.Missile].propCount;
             missileCountLabel.text = missileCount + string.Empty;
         }
 
@@ -83,7 +83,7 @@ public class UseMissileButton : MonoBehaviour
         }
         GameAnalytics.EventAnaytics("Button_Click_UseMissile");
 
-        if (GameData.propDatas[6].propCount <= 0)
+        if (GameData.propDatas[(int)PropType.Missile].propCount <= 0)
         {
             if (GameData.diamondCount >= costCount)
             {
@@ -99,8 +99,8 @@ public class UseMissileButton : MonoBehaviour
         }
         else
         {
-            GameData.propDatas[6].propCount--;
-            CommonUtil.SetDataInt("Prop" + 6 + "Count", GameData.propDatas[6].propCount, true);
+            GameData.propDatas[(int)PropType.Missile].propCount--;
+            CommonUtil.SetDataInt("Prop" + (int)PropType.Missile + "Count", GameData.propDatas[(int)PropType.Missile].propCount, true);
             UseMissile();
         }
     }

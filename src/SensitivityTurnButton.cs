@@ -15,13 +15,13 @@ public class SensitivityTurnButton : MonoBehaviour
 
     public float sensitivityValue = -1;
 
-    private float tempValue = -1;
+    private float percent = -1;
 
-    private bool moveWhatever = false;
+    private bool isDragging = false;
 
     private float distance = 0;
 
-    private float recordValue = 0;
+    private float lastAngle = 0;
 
     void Start()
     {
@@ -49,10 +49,10 @@ public class SensitivityTurnButton : MonoBehaviour
                 // the hit.
                 if (hit.collider == collider)
                 {
-                    Vector3 dis = hit.point - transform.position;
-                    float angle = Vector3.Angle(Vector3.up, dis);
+                    Vector3 offset = hit.point - transform.position;
+                    float angle = Vector3.Angle(Vector3.up, offset);
 
-                    if (dis.x < 0)
+                    if (offset.x < 0)
                     {
                         // Vector3.Angle returns only 0-180, so the left half is mirrored: 90 on
                         // the left becomes 270.
@@ -61,30 +61,30 @@ public class SensitivityTurnButton : MonoBehaviour
                     GameData.sensitivityValue = angle / 360f;
 
                     distance = hit.distance;
-                    moveWhatever = true;
-                    recordValue = angle;
+                    isDragging = true;
+                    lastAngle = angle;
                 }
             }
         }
-        if (Input.GetMouseButton(0) && moveWhatever)
+        if (Input.GetMouseButton(0) && isDragging)
         {
             Ray ray = uiCamera.ScreenPointToRay(Input.mousePosition);
             // Reuses the first hit distance so the drag stays on the dial's plane even off the
             // collider.
             Vector3 p = ray.GetPoint(distance);
-            Vector3 dis = p - transform.position;
-            float angle = Vector3.Angle(Vector3.up, dis);
+            Vector3 offset = p - transform.position;
+            float angle = Vector3.Angle(Vector3.up, offset);
 
-            if (dis.x < 0)
+            if (offset.x < 0)
             {
                 angle = 360 - angle;
             }
 
             // A jump of 180 or more means the drag crossed the top; it clamps to 360 (100%) or 3.6
             // (1%) rather than wrapping.
-            if (Mathf.Abs(recordValue - angle) >= 180)
+            if (Mathf.Abs(lastAngle - angle) >= 180)
             {
-                if (recordValue > 180)
+                if (lastAngle > 180)
                 {
                     angle = 360;
                 }
@@ -95,7 +95,7 @@ public class SensitivityTurnButton : MonoBehaviour
             }
             else
             {
-                recordValue = angle;
+                lastAngle = angle;
             }
 
             GameData.sensitivityValue = angle / 360f;
@@ -103,7 +103,7 @@ public class SensitivityTurnButton : MonoBehaviour
         // Saves only on release, not every frame of the drag.
         if (Input.GetMouseButtonUp(0))
         {
-            moveWhatever = false;
+            isDragging = false;
             RecordValue();
         }
     }
@@ -114,8 +114,8 @@ public class SensitivityTurnButton : MonoBehaviour
         lightGO.transform.rotation = Quaternion.Euler(0, 0, (sensitivityValue >= 1 ? 1 : 1 - sensitivityValue) * 360);
         spt.fillAmount = sensitivityValue;
 
-        tempValue = spt.fillAmount * 100;
-        label.text = (int)tempValue + "%";
+        percent = spt.fillAmount * 100;
+        label.text = (int)percent + "%";
 
     }
 

@@ -117,41 +117,41 @@ public class UserAllDatas
         missionCount.UDic(json["a43"] as JObject);
     }
 
-    public static void Replace(JToken token, ref long l)
+    public static void Replace(JToken token, ref long value)
     {
         if (NotNull(token))
         {
             // Json.NET's explicit casts convert numbers and numeric strings. A value that cannot
             // convert throws instead of being skipped.
-            l = (long)token;
+            value = (long)token;
         }
     }
-    public static void Replace(JToken token, ref int i)
+    public static void Replace(JToken token, ref int value)
     {
         if (NotNull(token))
         {
-            i = (int)token;
+            value = (int)token;
         }
     }
-    public static void Replace(JToken token, ref string s)
+    public static void Replace(JToken token, ref string value)
     {
         if (NotNull(token))
         {
-            s = (string)token;
+            value = (string)token;
         }
     }
-    public static void Replace(JToken token, ref bool b)
+    public static void Replace(JToken token, ref bool value)
     {
         if (NotNull(token))
         {
-            b = (bool)token;
+            value = (bool)token;
         }
     }
-    public static void Replace(JToken token, ref float f)
+    public static void Replace(JToken token, ref float value)
     {
         if (NotNull(token))
         {
-            f = (float)token;
+            value = (float)token;
         }
     }
     public static void Replace(JToken token, ref MissionState state)

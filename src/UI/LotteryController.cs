@@ -297,40 +297,40 @@ namespace UI
 					CommonUtil.SetDataBool ("Motor" + pair.Value + "Hired", false);
 					break;
 				case LotteryAwardType.Weapon_Cactus:
-					UserAllInfo.allInfo.weaponDatas[3].weaponCount = GameData.weaponDatas[3].weaponCount += pair.Value;
-					CommonUtil.SetDataInt("Weapon" + 3 + "Count", GameData.weaponDatas[3].weaponCount, true);
+					UserAllInfo.allInfo.weaponDatas[(int)WeaponType.Cactus].weaponCount = GameData.weaponDatas[(int)WeaponType.Cactus].weaponCount += pair.Value;
+					CommonUtil.SetDataInt("Weapon" + (int)WeaponType.Cactus + "Count", GameData.weaponDatas[(int)WeaponType.Cactus].weaponCount, true);
 					break;
 				case LotteryAwardType.Weapon_Chain:
-					UserAllInfo.allInfo.weaponDatas[2].weaponCount = GameData.weaponDatas[2].weaponCount += pair.Value;
-					CommonUtil.SetDataInt("Weapon" + 2 + "Count", GameData.weaponDatas[2].weaponCount, true);
+					UserAllInfo.allInfo.weaponDatas[(int)WeaponType.Chain].weaponCount = GameData.weaponDatas[(int)WeaponType.Chain].weaponCount += pair.Value;
+					CommonUtil.SetDataInt("Weapon" + (int)WeaponType.Chain + "Count", GameData.weaponDatas[(int)WeaponType.Chain].weaponCount, true);
 					break;
 				case LotteryAwardType.Weapon_Bat:
-					UserAllInfo.allInfo.weaponDatas[1].weaponCount = GameData.weaponDatas[1].weaponCount += pair.Value;
-					CommonUtil.SetDataInt("Weapon" + 1 + "Count", GameData.weaponDatas[1].weaponCount, true);
+					UserAllInfo.allInfo.weaponDatas[(int)WeaponType.Bat].weaponCount = GameData.weaponDatas[(int)WeaponType.Bat].weaponCount += pair.Value;
+					CommonUtil.SetDataInt("Weapon" + (int)WeaponType.Bat + "Count", GameData.weaponDatas[(int)WeaponType.Bat].weaponCount, true);
 					break;
 				case LotteryAwardType.Missile:
-					UserAllInfo.allInfo.propDatas[6].propCount = GameData.propDatas[6].propCount += pair.Value;
-					CommonUtil.SetDataInt("Prop" + 6 + "Count", GameData.propDatas[6].propCount, true);
+					UserAllInfo.allInfo.propDatas[(int)PropType.Missile].propCount = GameData.propDatas[(int)PropType.Missile].propCount += pair.Value;
+					CommonUtil.SetDataInt("Prop" + (int)PropType.Missile + "Count", GameData.propDatas[(int)PropType.Missile].propCount, true);
 					break;
 				case LotteryAwardType.StartSprint:
-					UserAllInfo.allInfo.propDatas[1].propCount = GameData.propDatas[1].propCount += pair.Value;
-					CommonUtil.SetDataInt("Prop" + 1 + "Count", GameData.propDatas[1].propCount, true);
+					UserAllInfo.allInfo.propDatas[(int)PropType.StartSprint].propCount = GameData.propDatas[(int)PropType.StartSprint].propCount += pair.Value;
+					CommonUtil.SetDataInt("Prop" + (int)PropType.StartSprint + "Count", GameData.propDatas[(int)PropType.StartSprint].propCount, true);
 					break;
 				case LotteryAwardType.Reserve_Doubled:
-					UserAllInfo.allInfo.propDatas[2].propCount = GameData.propDatas[2].propCount += pair.Value;
-					CommonUtil.SetDataInt("Prop" + 2 + "Count", GameData.propDatas[2].propCount, true);
+					UserAllInfo.allInfo.propDatas[(int)PropType.Reserve].propCount = GameData.propDatas[(int)PropType.Reserve].propCount += pair.Value;
+					CommonUtil.SetDataInt("Prop" + (int)PropType.Reserve + "Count", GameData.propDatas[(int)PropType.Reserve].propCount, true);
 					break;
 				case LotteryAwardType.Shield:
-					UserAllInfo.allInfo.propDatas[3].propCount = GameData.propDatas[3].propCount += pair.Value;
-					CommonUtil.SetDataInt("Prop" + 3 + "Count", GameData.propDatas[3].propCount, true);
+					UserAllInfo.allInfo.propDatas[(int)PropType.Shield].propCount = GameData.propDatas[(int)PropType.Shield].propCount += pair.Value;
+					CommonUtil.SetDataInt("Prop" + (int)PropType.Shield + "Count", GameData.propDatas[(int)PropType.Shield].propCount, true);
 					break;
 				case LotteryAwardType.RevivalSprint:
-					UserAllInfo.allInfo.propDatas[4].propCount = GameData.propDatas[4].propCount += pair.Value;
-					CommonUtil.SetDataInt("Prop" + 4 + "Count", GameData.propDatas[4].propCount, true);
+					UserAllInfo.allInfo.propDatas[(int)PropType.RevivalSprint].propCount = GameData.propDatas[(int)PropType.RevivalSprint].propCount += pair.Value;
+					CommonUtil.SetDataInt("Prop" + (int)PropType.RevivalSprint + "Count", GameData.propDatas[(int)PropType.RevivalSprint].propCount, true);
 					break;
 				case LotteryAwardType.Performance:
-					UserAllInfo.allInfo.propDatas[5].propCount = GameData.propDatas[5].propCount += pair.Value;
-					CommonUtil.SetDataInt("Prop" + 5 + "Count", GameData.propDatas[5].propCount, true);
+					UserAllInfo.allInfo.propDatas[(int)PropType.Performance].propCount = GameData.propDatas[(int)PropType.Performance].propCount += pair.Value;
+					CommonUtil.SetDataInt("Prop" + (int)PropType.Performance + "Count", GameData.propDatas[(int)PropType.Performance].propCount, true);
 					break;
 				}
 			}
@@ -354,39 +354,39 @@ namespace UI
 				break;
 			case LotteryAwardType.Weapon_Cactus:
 				sign = "w1";
-				AwardDataForServer.Add(sign,GameData.weaponDatas[3].weaponCount+count);
+				AwardDataForServer.Add(sign,GameData.weaponDatas[(int)WeaponType.Cactus].weaponCount+count);
 				break;
 			case LotteryAwardType.Weapon_Chain:
 				sign = "w2";
-				AwardDataForServer.Add(sign,GameData.weaponDatas[2].weaponCount+count);
+				AwardDataForServer.Add(sign,GameData.weaponDatas[(int)WeaponType.Chain].weaponCount+count);
 				break;
 			case LotteryAwardType.Weapon_Bat:
 				sign = "w3";
-				AwardDataForServer.Add(sign,GameData.weaponDatas[1].weaponCount+count);
+				AwardDataForServer.Add(sign,GameData.weaponDatas[(int)WeaponType.Bat].weaponCount+count);
 				break;
 			case LotteryAwardType.Missile:
 				sign = "p6";
-				AwardDataForServer.Add(sign,GameData.propDatas[6].propCount+count);
+				AwardDataForServer.Add(sign,GameData.propDatas[(int)PropType.Missile].propCount+count);
 				break;
 			case LotteryAwardType.StartSprint:
 				sign = "p1";
-				AwardDataForServer.Add(sign,GameData.propDatas[1].propCount+count);
+				AwardDataForServer.Add(sign,GameData.propDatas[(int)PropType.StartSprint].propCount+count);
 				break;
 			case LotteryAwardType.Reserve_Doubled:
 				sign = "p2";
-				AwardDataForServer.Add(sign,GameData.propDatas[2].propCount+count);
+				AwardDataForServer.Add(sign,GameData.propDatas[(int)PropType.Reserve].propCount+count);
 				break;
 			case LotteryAwardType.Shield:
 				sign = "p3";
-				AwardDataForServer.Add(sign,GameData.propDatas[3].propCount+count);
+				AwardDataForServer.Add(sign,GameData.propDatas[(int)PropType.Shield].propCount+count);
 				break;
 			case LotteryAwardType.RevivalSprint:
 				sign = "p4";
-				AwardDataForServer.Add(sign,GameData.propDatas[4].propCount+count);
+				AwardDataForServer.Add(sign,GameData.propDatas[(int)PropType.RevivalSprint].propCount+count);
 				break;
 			case LotteryAwardType.Performance:
 				sign = "p5";
-				AwardDataForServer.Add(sign,GameData.propDatas[5].propCount+count);
+				AwardDataForServer.Add(sign,GameData.propDatas[(int)PropType.Performance].propCount+count);
 				break;
 			default:
 				sign = "g";

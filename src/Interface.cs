@@ -222,10 +222,10 @@ public class Interface : MonoBehaviour
                     if (callback.Success)
                     {
                         // {"result":{"year":2015,"week":13,"day":5},"Code":10000,"Success":true}
-                        JObject jsongettime = JObject.Parse(callback.content);
-                        int yearData = JsonConvert.DeserializeObject<int>(jsongettime["result"]["year"].ToString());
-                        int weekData = JsonConvert.DeserializeObject<int>(jsongettime["result"]["week"].ToString());
-                        int dayData = JsonConvert.DeserializeObject<int>(jsongettime["result"]["day"].ToString());
+                        JObject json = JObject.Parse(callback.content);
+                        int yearData = JsonConvert.DeserializeObject<int>(json["result"]["year"].ToString());
+                        int weekData = JsonConvert.DeserializeObject<int>(json["result"]["week"].ToString());
+                        int dayData = JsonConvert.DeserializeObject<int>(json["result"]["day"].ToString());
                         UserAllInfo.allInfo.loginYear = yearData;
                         UserAllInfo.allInfo.loginWeekOfYear = weekData;
                         UserAllInfo.allInfo.loginDayOfWeek = dayData;
@@ -1503,13 +1503,13 @@ public class Interface : MonoBehaviour
                                    {
                                        if (callback.Success)
                                        {
-                                           JObject jsongettime = JObject.Parse(callback.content);
+                                           JObject json = JObject.Parse(callback.content);
                            
-                                           int v = int.Parse(jsongettime["Code"].ToString());
+                                           int v = int.Parse(json["Code"].ToString());
                            
                                            if (v == 10000)
                                            {
-                                               CompetitionController.instance.competitions = JsonConvert.DeserializeObject<CompetitionDatas[]>(jsongettime["result"].ToString());
+                                               CompetitionController.instance.competitions = JsonConvert.DeserializeObject<CompetitionDatas[]>(json["result"].ToString());
                                                CompetitionController.instance.UpdateData();
                                            }
                                        }
@@ -1544,13 +1544,13 @@ public class Interface : MonoBehaviour
                        {
                            if (callback.Success)
                            {
-                               JObject jsongettime = JObject.Parse(callback.content);
+                               JObject json = JObject.Parse(callback.content);
                
-                               int v = int.Parse(jsongettime["Code"].ToString());
+                               int v = int.Parse(json["Code"].ToString());
                
                                if (v == 10000)
                                {
-                                   CompetitionController.instance.competitions = JsonConvert.DeserializeObject<CompetitionDatas[]>(jsongettime["result"].ToString());
+                                   CompetitionController.instance.competitions = JsonConvert.DeserializeObject<CompetitionDatas[]>(json["result"].ToString());
                                    CompetitionController.instance.UpdateData();
                                }
                            }
@@ -1639,14 +1639,14 @@ public class Interface : MonoBehaviour
                                {
                                    if (callback.Success)
                                    {
-                                       JObject jsongettime = JObject.Parse(callback.content);
+                                       JObject json = JObject.Parse(callback.content);
                        
-                                       int v = int.Parse(jsongettime["Code"].ToString());
+                                       int v = int.Parse(json["Code"].ToString());
                        
                                        if (v == 10000)
                                        {
                                            CompetitionController.instance.hasPlayersRanking = true;
-                                           CompetitionController.instance.compResults = JsonConvert.DeserializeObject<CompetitionResult[]>(jsongettime["result"].ToString());
+                                           CompetitionController.instance.compResults = JsonConvert.DeserializeObject<CompetitionResult[]>(json["result"].ToString());
                                        }
                                        else
                                        {
@@ -1684,14 +1684,14 @@ public class Interface : MonoBehaviour
                        {
                            if (callback.Success)
                            {
-                               JObject jsongettime = JObject.Parse(callback.content);
+                               JObject json = JObject.Parse(callback.content);
                
-                               int v = int.Parse(jsongettime["Code"].ToString());
+                               int v = int.Parse(json["Code"].ToString());
                
                                if (v == 10000)
                                {
                                    CompetitionController.instance.hasPlayersRanking = true;
-                                   CompetitionController.instance.compResults = JsonConvert.DeserializeObject<CompetitionResult[]>(jsongettime["result"].ToString());
+                                   CompetitionController.instance.compResults = JsonConvert.DeserializeObject<CompetitionResult[]>(json["result"].ToString());
                                }
                                else
                                {
@@ -1728,16 +1728,16 @@ public class Interface : MonoBehaviour
                                {
                                    if (callback.Success)
                                    {
-                                       JObject jsongettime = JObject.Parse(callback.content);
+                                       JObject json = JObject.Parse(callback.content);
                        
-                                       int v = int.Parse(jsongettime["Code"].ToString());
+                                       int v = int.Parse(json["Code"].ToString());
                        
                                        if (v == 10000)
                                        {
                                            CompetitionController.instance.hasMyRanking = true;
-                                           data.playerRanking = JsonConvert.DeserializeObject<int>(jsongettime["result"][0].ToString());
-                                           data.recordTime = JsonConvert.DeserializeObject<float>(jsongettime["result"][1].ToString());
-                                           data.isFirst = JsonConvert.DeserializeObject<int>(jsongettime["result"][2].ToString());
+                                           data.playerRanking = JsonConvert.DeserializeObject<int>(json["result"][0].ToString());
+                                           data.recordTime = JsonConvert.DeserializeObject<float>(json["result"][1].ToString());
+                                           data.isFirst = JsonConvert.DeserializeObject<int>(json["result"][2].ToString());
                                        }
                                        else
                                        {
@@ -1775,16 +1775,16 @@ public class Interface : MonoBehaviour
                        {
                            if (callback.Success)
                            {
-                               JObject jsongettime = JObject.Parse(callback.content);
+                               JObject json = JObject.Parse(callback.content);
                
-                               int v = int.Parse(jsongettime["Code"].ToString());
+                               int v = int.Parse(json["Code"].ToString());
                
                                if (v == 10000)
                                {
                                    CompetitionController.instance.hasMyRanking = true;
-                                   data.playerRanking = JsonConvert.DeserializeObject<int>(jsongettime["result"][0].ToString());
-                                   data.recordTime = JsonConvert.DeserializeObject<float>(jsongettime["result"][1].ToString());
-                                   data.isFirst = JsonConvert.DeserializeObject<int>(jsongettime["result"][2].ToString());
+                                   data.playerRanking = JsonConvert.DeserializeObject<int>(json["result"][0].ToString());
+                                   data.recordTime = JsonConvert.DeserializeObject<float>(json["result"][1].ToString());
+                                   data.isFirst = JsonConvert.DeserializeObject<int>(json["result"][2].ToString());
                                }
                                else
                                {
@@ -1821,14 +1821,14 @@ public class Interface : MonoBehaviour
                                {
                                    if (callback.Success)
                                    {
-                                       JObject jsongettime = JObject.Parse(callback.content);
+                                       JObject json = JObject.Parse(callback.content);
                        
-                                       int v = int.Parse(jsongettime["Code"].ToString());
+                                       int v = int.Parse(json["Code"].ToString());
                        
                                        if (v == 10000)
                                        {
                                            CompetitionController.instance.hasReward = true;
-                                           CompetitionController.instance.playerRewards = JsonConvert.DeserializeObject<CompetitionFinishReward[]>(jsongettime["result"].ToString());
+                                           CompetitionController.instance.playerRewards = JsonConvert.DeserializeObject<CompetitionFinishReward[]>(json["result"].ToString());
                                        }
                                        else
                                        {
@@ -1866,14 +1866,14 @@ public class Interface : MonoBehaviour
                        {
                            if (callback.Success)
                            {
-                               JObject jsongettime = JObject.Parse(callback.content);
+                               JObject json = JObject.Parse(callback.content);
                
-                               int v = int.Parse(jsongettime["Code"].ToString());
+                               int v = int.Parse(json["Code"].ToString());
                
                                if (v == 10000)
                                {
                                    CompetitionController.instance.hasReward = true;
-                                   CompetitionController.instance.playerRewards = JsonConvert.DeserializeObject<CompetitionFinishReward[]>(jsongettime["result"].ToString());
+                                   CompetitionController.instance.playerRewards = JsonConvert.DeserializeObject<CompetitionFinishReward[]>(json["result"].ToString());
                                }
                                else
                                {
@@ -2051,13 +2051,13 @@ public class Interface : MonoBehaviour
                                {
                                    if (callback.Success)
                                    {
-                                       JObject jsongettime = JObject.Parse(callback.content);
+                                       JObject json = JObject.Parse(callback.content);
                        
-                                       int v = int.Parse(jsongettime["Code"].ToString());
+                                       int v = int.Parse(json["Code"].ToString());
                        
                                        if (v == 10000)
                                        {
-                                           UI.NoticeController.instance.noticeDatas = JsonConvert.DeserializeObject<UI.NoticeData[]>(jsongettime["result"].ToString());
+                                           UI.NoticeController.instance.noticeDatas = JsonConvert.DeserializeObject<UI.NoticeData[]>(json["result"].ToString());
                                            UI.NoticeController.instance.UpdateData();
                                        }
                                    }
@@ -2092,13 +2092,13 @@ public class Interface : MonoBehaviour
                        {
                            if (callback.Success)
                            {
-                               JObject jsongettime = JObject.Parse(callback.content);
+                               JObject json = JObject.Parse(callback.content);
                
-                               int v = int.Parse(jsongettime["Code"].ToString());
+                               int v = int.Parse(json["Code"].ToString());
                
                                if (v == 10000)
                                {
-                                   UI.NoticeController.instance.noticeDatas = JsonConvert.DeserializeObject<UI.NoticeData[]>(jsongettime["result"].ToString());
+                                   UI.NoticeController.instance.noticeDatas = JsonConvert.DeserializeObject<UI.NoticeData[]>(json["result"].ToString());
                                    UI.NoticeController.instance.UpdateData();
                                }
                            }
@@ -2134,13 +2134,13 @@ public class Interface : MonoBehaviour
                                {
                                    if (callback.Success)
                                    {
-                                       JObject jsongettime = JObject.Parse(callback.content);
+                                       JObject json = JObject.Parse(callback.content);
                        
-                                       int v = int.Parse(jsongettime["Code"].ToString());
+                                       int v = int.Parse(json["Code"].ToString());
                        
                                        if (v == 10000)
                                        {
-                                           UserAllInfo.allInfo.nickname = jsongettime["result"].ToString();
+                                           UserAllInfo.allInfo.nickname = json["result"].ToString();
                                            CommonUtil.SetDataString("NickName", UserAllInfo.allInfo.nickname, true);
                                        }
                                    }
@@ -2175,13 +2175,13 @@ public class Interface : MonoBehaviour
                        {
                            if (callback.Success)
                            {
-                               JObject jsongettime = JObject.Parse(callback.content);
+                               JObject json = JObject.Parse(callback.content);
                
-                               int v = int.Parse(jsongettime["Code"].ToString());
+                               int v = int.Parse(json["Code"].ToString());
                
                                if (v == 10000)
                                {
-                                   UserAllInfo.allInfo.nickname = jsongettime["result"].ToString();
+                                   UserAllInfo.allInfo.nickname = json["result"].ToString();
                                    CommonUtil.SetDataString("NickName", UserAllInfo.allInfo.nickname, true);
                                }
                            }
@@ -2216,9 +2216,9 @@ public class Interface : MonoBehaviour
                                {
                                    if (callback.Success)
                                    {
-                                       JObject jsongettime = JObject.Parse(callback.content);
+                                       JObject json = JObject.Parse(callback.content);
                        
-                                       code = int.Parse(jsongettime["Code"].ToString());
+                                       code = int.Parse(json["Code"].ToString());
                                    }
                        
                                    if (isNeedWait)
@@ -2251,9 +2251,9 @@ public class Interface : MonoBehaviour
                        {
                            if (callback.Success)
                            {
-                               JObject jsongettime = JObject.Parse(callback.content);
+                               JObject json = JObject.Parse(callback.content);
                
-                               code = int.Parse(jsongettime["Code"].ToString());
+                               code = int.Parse(json["Code"].ToString());
                            }
                
                            if (isNeedWait)
@@ -2286,13 +2286,13 @@ public class Interface : MonoBehaviour
                                {
                                    if (callback.Success)
                                    {
-                                       JObject jsongettime = JObject.Parse(callback.content);
+                                       JObject json = JObject.Parse(callback.content);
                        
-                                       code = int.Parse(jsongettime["Code"].ToString());
+                                       code = int.Parse(json["Code"].ToString());
                        
                                        if (code == 10000)
                                        {
-                                           CompetitionController.instance.exchangeRewardsArray = JsonConvert.DeserializeObject<int[]>(jsongettime["result"].ToString());
+                                           CompetitionController.instance.exchangeRewardsArray = JsonConvert.DeserializeObject<int[]>(json["result"].ToString());
                                        }
                                    }
                        
@@ -2326,13 +2326,13 @@ public class Interface : MonoBehaviour
                        {
                            if (callback.Success)
                            {
-                               JObject jsongettime = JObject.Parse(callback.content);
+                               JObject json = JObject.Parse(callback.content);
                
-                               code = int.Parse(jsongettime["Code"].ToString());
+                               code = int.Parse(json["Code"].ToString());
                
                                if (code == 10000)
                                {
-                                   CompetitionController.instance.exchangeRewardsArray = JsonConvert.DeserializeObject<int[]>(jsongettime["result"].ToString());
+                                   CompetitionController.instance.exchangeRewardsArray = JsonConvert.DeserializeObject<int[]>(json["result"].ToString());
                                }
                            }
                
@@ -2420,9 +2420,9 @@ public class Interface : MonoBehaviour
                                {
                                    if (callback.Success)
                                    {
-                                       JObject jsongettime = JObject.Parse(callback.content);
+                                       JObject json = JObject.Parse(callback.content);
                        
-                                       CompetitionController.instance.telAndAddress = JsonConvert.DeserializeObject<TelAndAddress>(jsongettime["result"].ToString());
+                                       CompetitionController.instance.telAndAddress = JsonConvert.DeserializeObject<TelAndAddress>(json["result"].ToString());
                                    }
                        
                                    if (isNeedWait)
@@ -2455,9 +2455,9 @@ public class Interface : MonoBehaviour
                        {
                            if (callback.Success)
                            {
-                               JObject jsongettime = JObject.Parse(callback.content);
+                               JObject json = JObject.Parse(callback.content);
                
-                               CompetitionController.instance.telAndAddress = JsonConvert.DeserializeObject<TelAndAddress>(jsongettime["result"].ToString());
+                               CompetitionController.instance.telAndAddress = JsonConvert.DeserializeObject<TelAndAddress>(json["result"].ToString());
                            }
                
                            if (isNeedWait)
@@ -2491,12 +2491,12 @@ public class Interface : MonoBehaviour
                                {
                                    if (callback.Success)
                                    {
-                                       JObject jsongettime = JObject.Parse(callback.content);
+                                       JObject json = JObject.Parse(callback.content);
                        
-                                       int v = int.Parse(jsongettime["Code"].ToString());
+                                       int v = int.Parse(json["Code"].ToString());
                        
                                        CompetitionController.instance.hasComp = v == 10000;
-                                       CompetitionController.instance.newComp = jsongettime["result"].ToString();
+                                       CompetitionController.instance.newComp = json["result"].ToString();
                                    }
                        
                                    if (isNeedWait)
@@ -2529,12 +2529,12 @@ public class Interface : MonoBehaviour
                        {
                            if (callback.Success)
                            {
-                               JObject jsongettime = JObject.Parse(callback.content);
+                               JObject json = JObject.Parse(callback.content);
                
-                               int v = int.Parse(jsongettime["Code"].ToString());
+                               int v = int.Parse(json["Code"].ToString());
                
                                CompetitionController.instance.hasComp = v == 10000;
-                               CompetitionController.instance.newComp = jsongettime["result"].ToString();
+                               CompetitionController.instance.newComp = json["result"].ToString();
                            }
                
                            if (isNeedWait)
@@ -2566,12 +2566,12 @@ public class Interface : MonoBehaviour
                                {
                                    if (callback.Success)
                                    {
-                                       JObject jsongettime = JObject.Parse(callback.content);
+                                       JObject json = JObject.Parse(callback.content);
                        
-                                       int v = int.Parse(jsongettime["Code"].ToString());
+                                       int v = int.Parse(json["Code"].ToString());
                        
                                        UI.NoticeController.instance.hasNotice = v == 10000;
-                                       UI.NoticeController.instance.newNotice = jsongettime["result"].ToString();
+                                       UI.NoticeController.instance.newNotice = json["result"].ToString();
                        
                                        UI.NoticeController.instance.hasNewNotice = !UI.NoticeController.instance.newNotice.Equals(UI.NoticeController.instance.tempNotice);
                                        UI.NoticeController.instance.tempNotice = UI.NoticeController.instance.newNotice;
@@ -2607,12 +2607,12 @@ public class Interface : MonoBehaviour
                        {
                            if (callback.Success)
                            {
-                               JObject jsongettime = JObject.Parse(callback.content);
+                               JObject json = JObject.Parse(callback.content);
                
-                               int v = int.Parse(jsongettime["Code"].ToString());
+                               int v = int.Parse(json["Code"].ToString());
                
                                UI.NoticeController.instance.hasNotice = v == 10000;
-                               UI.NoticeController.instance.newNotice = jsongettime["result"].ToString();
+                               UI.NoticeController.instance.newNotice = json["result"].ToString();
                
                                UI.NoticeController.instance.hasNewNotice = !UI.NoticeController.instance.newNotice.Equals(UI.NoticeController.instance.tempNotice);
                                UI.NoticeController.instance.tempNotice = UI.NoticeController.instance.newNotice;
@@ -2647,11 +2647,11 @@ public class Interface : MonoBehaviour
                                {
                                    if (callback.Success)
                                    {
-                                       JObject jsongettime = JObject.Parse(callback.content);
+                                       JObject json = JObject.Parse(callback.content);
                        
-                                       UI.MuiltyplayerController.instance.CurrentPlayerCount = int.Parse(jsongettime["result"][0].ToString());
-                                       UI.MuiltyplayerController.instance.RewardInfo[0].SetRewardInfo(JObject.Parse(jsongettime["result"][1].ToString()));
-                                       UI.MuiltyplayerController.instance.RewardInfo[1].SetRewardInfo(JObject.Parse(jsongettime["result"][2].ToString()));
+                                       UI.MuiltyplayerController.instance.CurrentPlayerCount = int.Parse(json["result"][0].ToString());
+                                       UI.MuiltyplayerController.instance.RewardInfo[0].SetRewardInfo(JObject.Parse(json["result"][1].ToString()));
+                                       UI.MuiltyplayerController.instance.RewardInfo[1].SetRewardInfo(JObject.Parse(json["result"][2].ToString()));
                                    }
                        
                                    if (isNeedWait)
@@ -2684,11 +2684,11 @@ public class Interface : MonoBehaviour
                        {
                            if (callback.Success)
                            {
-                               JObject jsongettime = JObject.Parse(callback.content);
+                               JObject json = JObject.Parse(callback.content);
                
-                               UI.MuiltyplayerController.instance.CurrentPlayerCount = int.Parse(jsongettime["result"][0].ToString());
-                               UI.MuiltyplayerController.instance.RewardInfo[0].SetRewardInfo(JObject.Parse(jsongettime["result"][1].ToString()));
-                               UI.MuiltyplayerController.instance.RewardInfo[1].SetRewardInfo(JObject.Parse(jsongettime["result"][2].ToString()));
+                               UI.MuiltyplayerController.instance.CurrentPlayerCount = int.Parse(json["result"][0].ToString());
+                               UI.MuiltyplayerController.instance.RewardInfo[0].SetRewardInfo(JObject.Parse(json["result"][1].ToString()));
+                               UI.MuiltyplayerController.instance.RewardInfo[1].SetRewardInfo(JObject.Parse(json["result"][2].ToString()));
                            }
                        
                            if (isNeedWait)
@@ -2720,9 +2720,9 @@ public class Interface : MonoBehaviour
                                {
                                    if (callback.Success)
                                    {
-                                       JObject jsongettime = JObject.Parse(callback.content);
+                                       JObject json = JObject.Parse(callback.content);
                        
-                                       int v = int.Parse(jsongettime["Code"].ToString());
+                                       int v = int.Parse(json["Code"].ToString());
                        
                                        if (v == 10000)
                                        {
@@ -2760,9 +2760,9 @@ public class Interface : MonoBehaviour
                        {
                            if (callback.Success)
                            {
-                               JObject jsongettime = JObject.Parse(callback.content);
+                               JObject json = JObject.Parse(callback.content);
                
-                               int v = int.Parse(jsongettime["Code"].ToString());
+                               int v = int.Parse(json["Code"].ToString());
                
                                if (v == 10000)
                                {
@@ -2799,13 +2799,13 @@ public class Interface : MonoBehaviour
                                {
                                    if (callback.Success)
                                    {
-                                       JObject jsongettime = JObject.Parse(callback.content);
+                                       JObject json = JObject.Parse(callback.content);
                        
-                                       int v = int.Parse(jsongettime["Code"].ToString());
+                                       int v = int.Parse(json["Code"].ToString());
                        
                                        if (v == 10000)
                                        {
-                                           UI.MatchMuityplayerController.instance.MultiAis = JsonConvert.DeserializeObject<UI.MultiAi[]>(jsongettime["result"].ToString());
+                                           UI.MatchMuityplayerController.instance.MultiAis = JsonConvert.DeserializeObject<UI.MultiAi[]>(json["result"].ToString());
                                        }
                                        else
                                        {
@@ -2843,13 +2843,13 @@ public class Interface : MonoBehaviour
                        {
                            if (callback.Success)
                            {
-                               JObject jsongettime = JObject.Parse(callback.content);
+                               JObject json = JObject.Parse(callback.content);
                
-                               int v = int.Parse(jsongettime["Code"].ToString());
+                               int v = int.Parse(json["Code"].ToString());
                
                                if (v == 10000)
                                {
-                                   UI.MatchMuityplayerController.instance.MultiAis = JsonConvert.DeserializeObject<UI.MultiAi[]>(jsongettime["result"].ToString());
+                                   UI.MatchMuityplayerController.instance.MultiAis = JsonConvert.DeserializeObject<UI.MultiAi[]>(json["result"].ToString());
                                }
                                else
                                {
@@ -2888,9 +2888,9 @@ public class Interface : MonoBehaviour
                                {
                                    if (callback.Success)
                                    {
-                                       JObject jsongettime = JObject.Parse(callback.content);
+                                       JObject json = JObject.Parse(callback.content);
                        
-                                           UI.ActivityCenterController.instance.ActivityDatas = JsonConvert.DeserializeObject<UI.ActivityData[]>(jsongettime["result"].ToString());
+                                           UI.ActivityCenterController.instance.ActivityDatas = JsonConvert.DeserializeObject<UI.ActivityData[]>(json["result"].ToString());
 
                                            UI.ActivityCenterController.instance.UpdateData();
                                    }
@@ -2925,9 +2925,9 @@ public class Interface : MonoBehaviour
                        {
                            if (callback.Success)
                            {
-                               JObject jsongettime = JObject.Parse(callback.content);
+                               JObject json = JObject.Parse(callback.content);
                
-                                   UI.ActivityCenterController.instance.ActivityDatas = JsonConvert.DeserializeObject<UI.ActivityData[]>(jsongettime["result"].ToString());
+                                   UI.ActivityCenterController.instance.ActivityDatas = JsonConvert.DeserializeObject<UI.ActivityData[]>(json["result"].ToString());
 
                                    UI.ActivityCenterController.instance.UpdateData();
                            }
@@ -2958,14 +2958,14 @@ public class Interface : MonoBehaviour
                     int code = -1;
                     if (callback.Success)
                     {
-                        JObject jsongettime = JObject.Parse(callback.content);
+                        JObject json = JObject.Parse(callback.content);
 
-                        code = int.Parse(jsongettime["Code"].ToString());
+                        code = int.Parse(json["Code"].ToString());
                         //返回成功
                         if(code == 10000)
                         {
-                            UserAllInfo.allInfo.username = jsongettime["result"][0].ToString();
-                            UserAllInfo.allInfo.loginTime = jsongettime["result"][1].ToString();
+                            UserAllInfo.allInfo.username = json["result"][0].ToString();
+                            UserAllInfo.allInfo.loginTime = json["result"][1].ToString();
                         }
                     }
 
@@ -2988,18 +2988,18 @@ public class Interface : MonoBehaviour
                     int code = -1;
                     if (callback.Success)
                     {
-                        JObject jsongettime = JObject.Parse(callback.content);
-                        code = int.Parse(jsongettime["Code"].ToString());
+                        JObject json = JObject.Parse(callback.content);
+                        code = int.Parse(json["Code"].ToString());
                         //返回成功
                         if (code == 10003)
                         {
-                            UserAllInfo.allInfo.username = jsongettime["result"][0].ToString();
-                            string previousLoginTime = jsongettime["result"][2].ToString();
+                            UserAllInfo.allInfo.username = json["result"][0].ToString();
+                            string previousLoginTime = json["result"][2].ToString();
                             if (!previousLoginTime.Equals(UserAllInfo.allInfo.loginTime))
                             {
                                 PlayerPrefs.DeleteAll();
                             }
-                            UserAllInfo.allInfo.loginTime = jsongettime["result"][1].ToString();
+                            UserAllInfo.allInfo.loginTime = json["result"][1].ToString();
                         }
                     }
 
@@ -3022,13 +3022,13 @@ public class Interface : MonoBehaviour
                     int code = -1;
                     if (callback.Success)
                     {
-                        JObject jsongettime = JObject.Parse(callback.content);
+                        JObject json = JObject.Parse(callback.content);
 
-                        code = int.Parse(jsongettime["Code"].ToString());
+                        code = int.Parse(json["Code"].ToString());
                         //返回成功
                         if (code == 10000)
                         {
-                            UserAllInfo.allInfo.loginTime = jsongettime["result"].ToString();
+                            UserAllInfo.allInfo.loginTime = json["result"].ToString();
 
                             CommonUtil.SetDataString("UserAllDataLoginTime", UserAllInfo.allInfo.loginTime, true);
                         }
@@ -3053,9 +3053,9 @@ public class Interface : MonoBehaviour
                     int code = -1;
                     if (callback.Success)
                     {
-                        JObject jsongettime = JObject.Parse(callback.content);
+                        JObject json = JObject.Parse(callback.content);
 
-                        code = int.Parse(jsongettime["Code"].ToString());
+                        code = int.Parse(json["Code"].ToString());
                     }
 
                     ondone(code);
@@ -3077,19 +3077,19 @@ public class Interface : MonoBehaviour
                     int code = -1;
                     if (callback.Success)
                     {
-                        JObject jsongettime = JObject.Parse(callback.content);
+                        JObject json = JObject.Parse(callback.content);
 
-                        code = int.Parse(jsongettime["Code"].ToString());
+                        code = int.Parse(json["Code"].ToString());
                         //返回成功
                         if (code == 10000)
                         {
-                            UserAllInfo.allInfo.username = jsongettime["result"][0].ToString();
-                            string previousLoginTime = jsongettime["result"][2].ToString();
+                            UserAllInfo.allInfo.username = json["result"][0].ToString();
+                            string previousLoginTime = json["result"][2].ToString();
                             if (!previousLoginTime.Equals(UserAllInfo.allInfo.loginTime))
                             {
                                 PlayerPrefs.DeleteAll();
                             }
-                            UserAllInfo.allInfo.loginTime = jsongettime["result"][1].ToString();
+                            UserAllInfo.allInfo.loginTime = json["result"][1].ToString();
                         }
                     }
 
@@ -3112,13 +3112,13 @@ public class Interface : MonoBehaviour
                     int code = -1;
                     if (callback.Success)
                     {
-                        JObject jsongettime = JObject.Parse(callback.content);
-                        code = int.Parse(jsongettime["Code"].ToString());
+                        JObject json = JObject.Parse(callback.content);
+                        code = int.Parse(json["Code"].ToString());
                         //返回成功
                         if (code == 10000)
                         {
-                            UserAllInfo.allInfo.username = jsongettime["result"][0].ToString();
-                            UserAllInfo.allInfo.loginTime = jsongettime["result"][1].ToString();
+                            UserAllInfo.allInfo.username = json["result"][0].ToString();
+                            UserAllInfo.allInfo.loginTime = json["result"][1].ToString();
                             UserAllInfo.allInfo.account = account;
                             UserAllInfo.allInfo.password = password;
                             GameData.isAutoLogin = true;
@@ -3144,8 +3144,8 @@ public class Interface : MonoBehaviour
                     int code = -1;
                     if (callback.Success)
                     {
-                        JObject jsongettime = JObject.Parse(callback.content);
-                        code = int.Parse(jsongettime["Code"].ToString());
+                        JObject json = JObject.Parse(callback.content);
+                        code = int.Parse(json["Code"].ToString());
                     }
 
                     ondone(code);
@@ -3174,22 +3174,22 @@ public class Interface : MonoBehaviour
                                {
                                    if (callback.Success)
                                    {
-                                       JObject jsongettime = JObject.Parse(callback.content);
+                                       JObject json = JObject.Parse(callback.content);
                        
-                                       int v = int.Parse(jsongettime["Code"].ToString());
+                                       int v = int.Parse(json["Code"].ToString());
                        
                                        if (v == 10000)
                                        {
-                                           if (!string.IsNullOrEmpty(jsongettime["result"].ToString()))
+                                           if (!string.IsNullOrEmpty(json["result"].ToString()))
                                            {
                                                switch (costInfo.type)
                                                {
                                                    case CostType.Gold:
-                                                       UserAllInfo.allInfo.lastGoldLotteryTime = long.Parse(jsongettime["result"].ToString());
+                                                       UserAllInfo.allInfo.lastGoldLotteryTime = long.Parse(json["result"].ToString());
                                                        CommonUtil.SetDataLong("LastGoldLotteryTime", UserAllInfo.allInfo.lastGoldLotteryTime, true);
                                                        break;
                                                    case CostType.Diamond:
-                                                       UserAllInfo.allInfo.lastDiamondLotteryTime = long.Parse(jsongettime["result"].ToString());
+                                                       UserAllInfo.allInfo.lastDiamondLotteryTime = long.Parse(json["result"].ToString());
                                                        CommonUtil.SetDataLong("LastDiamondLotteryTime", UserAllInfo.allInfo.lastDiamondLotteryTime, true);
                                                        break;
                                                }
@@ -3231,22 +3231,22 @@ public class Interface : MonoBehaviour
                        
                            if (callback.Success)
                            {
-                               JObject jsongettime = JObject.Parse(callback.content);
+                               JObject json = JObject.Parse(callback.content);
                        
-                               int v = int.Parse(jsongettime["Code"].ToString());
+                               int v = int.Parse(json["Code"].ToString());
                        
                                if (v == 10000)
                                {
-                                   if (!string.IsNullOrEmpty(jsongettime["result"].ToString()))
+                                   if (!string.IsNullOrEmpty(json["result"].ToString()))
                                    {
                                        switch (costInfo.type)
                                        {
                                            case CostType.Gold:
-                                               UserAllInfo.allInfo.lastGoldLotteryTime = long.Parse(jsongettime["result"].ToString());
+                                               UserAllInfo.allInfo.lastGoldLotteryTime = long.Parse(json["result"].ToString());
                                                CommonUtil.SetDataLong("LastGoldLotteryTime", UserAllInfo.allInfo.lastGoldLotteryTime, true);
                                                break;
                                            case CostType.Diamond:
-                                               UserAllInfo.allInfo.lastDiamondLotteryTime = long.Parse(jsongettime["result"].ToString());
+                                               UserAllInfo.allInfo.lastDiamondLotteryTime = long.Parse(json["result"].ToString());
                                                CommonUtil.SetDataLong("LastDiamondLotteryTime", UserAllInfo.allInfo.lastDiamondLotteryTime, true);
                                                break;
                                        }
@@ -3281,33 +3281,33 @@ public class Interface : MonoBehaviour
                                {
                                    if (callback.Success)
                                    {
-                                       JObject jsongettime = JObject.Parse(callback.content);
+                                       JObject json = JObject.Parse(callback.content);
                        
-                                       int v = int.Parse(jsongettime["Code"].ToString());
+                                       int v = int.Parse(json["Code"].ToString());
                        
                                        if (v == 10000)
                                        {
-                                           if (string.IsNullOrEmpty(jsongettime["result"][0].ToString()))
+                                           if (string.IsNullOrEmpty(json["result"][0].ToString()))
                                            {
                                                UserAllInfo.allInfo.lastGoldLotteryTime = 0;
                                            }
                                            else
                                            {
-                                               UserAllInfo.allInfo.lastGoldLotteryTime = long.Parse(jsongettime["result"][0].ToString());
+                                               UserAllInfo.allInfo.lastGoldLotteryTime = long.Parse(json["result"][0].ToString());
                                                CommonUtil.SetDataLong("LastGoldLotteryTime", UserAllInfo.allInfo.lastGoldLotteryTime, true);
                                            }
                        
-                                           if (string.IsNullOrEmpty(jsongettime["result"][1].ToString()))
+                                           if (string.IsNullOrEmpty(json["result"][1].ToString()))
                                            {
                                                UserAllInfo.allInfo.lastDiamondLotteryTime = 0;
                                            }
                                            else
                                            {
-                                               UserAllInfo.allInfo.lastDiamondLotteryTime = long.Parse(jsongettime["result"][1].ToString());
+                                               UserAllInfo.allInfo.lastDiamondLotteryTime = long.Parse(json["result"][1].ToString());
                                                CommonUtil.SetDataLong("LastDiamondLotteryTime", UserAllInfo.allInfo.lastDiamondLotteryTime, true);
                                            }
                        
-                                           UserAllInfo.allInfo.currentSystemTime = jsongettime["result"][2].ToString();
+                                           UserAllInfo.allInfo.currentSystemTime = json["result"][2].ToString();
                                        }
                                    }
                        
@@ -3341,33 +3341,33 @@ public class Interface : MonoBehaviour
                        {
                            if (callback.Success)
                            {
-                               JObject jsongettime = JObject.Parse(callback.content);
+                               JObject json = JObject.Parse(callback.content);
                
-                               int v = int.Parse(jsongettime["Code"].ToString());
+                               int v = int.Parse(json["Code"].ToString());
                
                                if (v == 10000)
                                {
-                                   if (string.IsNullOrEmpty(jsongettime["result"][0].ToString()))
+                                   if (string.IsNullOrEmpty(json["result"][0].ToString()))
                                    {
                                        UserAllInfo.allInfo.lastGoldLotteryTime = 0;
                                    }
                                    else
                                    {
-                                       UserAllInfo.allInfo.lastGoldLotteryTime = long.Parse(jsongettime["result"][0].ToString());
+                                       UserAllInfo.allInfo.lastGoldLotteryTime = long.Parse(json["result"][0].ToString());
                                        CommonUtil.SetDataLong("LastGoldLotteryTime", UserAllInfo.allInfo.lastGoldLotteryTime, true);
                                    }
                
-                                   if (string.IsNullOrEmpty(jsongettime["result"][1].ToString()))
+                                   if (string.IsNullOrEmpty(json["result"][1].ToString()))
                                    {
                                        UserAllInfo.allInfo.lastDiamondLotteryTime = 0;
                                    }
                                    else
                                    {
-                                       UserAllInfo.allInfo.lastDiamondLotteryTime = long.Parse(jsongettime["result"][1].ToString());
+                                       UserAllInfo.allInfo.lastDiamondLotteryTime = long.Parse(json["result"][1].ToString());
                                        CommonUtil.SetDataLong("LastDiamondLotteryTime", UserAllInfo.allInfo.lastDiamondLotteryTime, true);
                                    }
 
-                                   UserAllInfo.allInfo.currentSystemTime = jsongettime["result"][2].ToString();
+                                   UserAllInfo.allInfo.currentSystemTime = json["result"][2].ToString();
                                }
                            }
                

@@ -45,7 +45,7 @@ namespace UI
         /// Shared by every row. It holds the id of the highlighted event, so Update in each row can
         /// compare against it and only one row shows the selected background.
         /// </summary>
-        public static string NOWPOS = string.Empty;
+        public static string selectedActivityId = string.Empty;
 
         /// <summary>
         /// LoadActivityDatas must run before UpdateChildActivity, because the progress text reads
@@ -68,7 +68,7 @@ namespace UI
             ButtonMessage.SelectedBG.SetActive(false);
             // Every row writes the same value here, so the order in which rows start does not
             // matter.
-            NOWPOS = ActivityCenterController.instance.SelectedActivityId;
+            selectedActivityId = ActivityCenterController.instance.SelectedActivityId;
         }
 
         /// <summary>
@@ -85,13 +85,13 @@ namespace UI
         }
 
         /// <summary>
-        /// This runs every frame and sets both backgrounds from NOWPOS, so the highlight follows a
+        /// This runs every frame and sets both backgrounds from selectedActivityId, so the highlight follows a
         /// selection made by another row without that row telling this one. The "New" marker is
         /// hidden again every frame.
         /// </summary>
         void Update()
         {
-            if (ActivityData.id.Equals(NOWPOS))
+            if (ActivityData.id.Equals(selectedActivityId))
             {
                 ButtonMessage.BG.SetActive(false);
                 ButtonMessage.SelectedBG.SetActive(true);
@@ -115,7 +115,7 @@ namespace UI
                 SoundManager.instance.PlayButtonClickEffect();
                 ActivityCenterController.instance.SelectedActivityId = ActivityData.id;
                 ButtonMessage.New.SetActive(false);
-                NOWPOS = ActivityData.id;
+                selectedActivityId = ActivityData.id;
                 UpdateChildActivity();
             }
         }

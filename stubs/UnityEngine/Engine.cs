@@ -305,12 +305,3 @@ namespace UnityEngine
 
     public class ParticleSystem : Component { }
 }
-
-namespace UnityEngine.UI
-{
-    /// <summary>Unity's UI text; the scripts import this namespace but draw with NGUI.</summary>
-    public class Text : MonoBehaviour
-    {
-        public string text;
-    }
-}

@@ -22,20 +22,20 @@ public class BuyDiamondButton : MonoBehaviour
 		{
 			return;
 		}
-		buyCountLabel.text = string.Concat("x", payCost.value * CostInfo.YuanToDiamond + handselCost.value);
+		buyCountLabel.text = "x" + (payCost.value * CostInfo.YuanToDiamond + handselCost.value);
 		if (!handselCountLabel)
 		{
 			return;
 		}
 		if (handselCost.type != CostType.None)
 		{
-			handselCountLabel.text = string.Concat(new object[] { "已送[FFF000]", Mathf.CeilToInt((float)(100 * handselCost.value / (payCost.value * CostInfo.YuanToDiamond))), "%[-]" });
+			handselCountLabel.text = "已送[FFF000]" + Mathf.CeilToInt((float)(100 * handselCost.value / (payCost.value * CostInfo.YuanToDiamond))) + "%[-]";
 		}
 		else
 		{
 			handselCountLabel.text = "全价";
 		}
-		payCountLabel.text = string.Concat(payCost.value, ".00");
+		payCountLabel.text = payCost.value + ".00";
 		hotTag.SetActive(isHot);
 	}
 
@@ -47,7 +47,7 @@ public class BuyDiamondButton : MonoBehaviour
 	public void BuyDiamond()
 	{
 		GameAnalytics.EventAnaytics("Button_Click_BuyDiamond");
-		payCost.Cost(base.gameObject, null);
+		payCost.Cost(gameObject, null);
 	}
 
 	public void CostSuccess()

@@ -14,23 +14,23 @@ public class BuyGoldButton : MonoBehaviour
 
 	private void Start()
 	{
-		buyCountLabel.text = string.Concat("x", payCost.value * CostInfo.DiamondToGold + handselCost.value);
+		buyCountLabel.text = "x" + (payCost.value * CostInfo.DiamondToGold + handselCost.value);
 		if (handselCost.type != CostType.None)
 		{
-			handselCountLabel.text = string.Concat(new object[] { "已送[FFF000]", Mathf.CeilToInt((float)(100 * handselCost.value / (payCost.value * CostInfo.DiamondToGold))), "%[-]" });
+			handselCountLabel.text = "已送[FFF000]" + Mathf.CeilToInt((float)(100 * handselCost.value / (payCost.value * CostInfo.DiamondToGold))) + "%[-]";
 		}
 		else
 		{
 			handselCountLabel.text = "全价";
 		}
-		payCountLabel.text = string.Concat(payCost.value, string.Empty);
+		payCountLabel.text = payCost.value.ToString();
 	}
 
 	public void BuyGold()
 	{
 		GameAnalytics.EventAnaytics("Button_Click_BuyGold");
 		DiamondBuyQueue.instance.AddBuyGold(payCost.value, this);
-		payCost.Cost(base.gameObject, (bool buyGold) => {
+		payCost.Cost(gameObject, (bool buyGold) => {
 			GameAnalytics.BuyPropAnaytics("Buy_Gold", payCost.type, payCost.value);
 			Interface.DiamondBuyGold(GameData.diamondCount - payCost.value, GameData.goldCount + payCost.value * CostInfo.DiamondToGold + handselCost.value, (bool ondone) => SoundManager.instance.PlayBuySuccess());
 		});

@@ -48,24 +48,24 @@ public class BuyMotorButton : MonoBehaviour
 	public void BuyMotor()
 	{
 		motorData = MotorShowController.instance.SelectedMotor();
-		GameAnalytics.EventAnaytics(string.Concat("Button_Click_BuyMotor_", motorData.motorType.ToString()));
+		GameAnalytics.EventAnaytics("Button_Click_BuyMotor_" + motorData.motorType.ToString());
 		currentCost = motorData.unLockCost;
 		DiamondBuyQueue.instance.AddBuyMotor(currentCost.value, this);
-		motorData.unLockCost.Cost(base.gameObject, (bool result) => CostSuccess());
+		motorData.unLockCost.Cost(gameObject, (bool result) => CostSuccess());
 	}
 
 	public void BuyPromoMotor()
 	{
 		motorData = MotorShowController.instance.SelectedMotor();
-		GameAnalytics.EventAnaytics(string.Concat("Button_Click_BuyMotor_", motorData.motorType.ToString()));
+		GameAnalytics.EventAnaytics("Button_Click_BuyMotor_" + motorData.motorType.ToString());
 		currentCost = motorData.promoCost;
-		motorData.promoCost.Cost(base.gameObject, (bool result) => CostSuccess());
+		motorData.promoCost.Cost(gameObject, (bool result) => CostSuccess());
 	}
 
 	public void CostSuccess()
 	{
 		DialogRootController.instance.CloseDialog();
-		GameAnalytics.BuyPropAnaytics(string.Concat("Motor_", motorData.motorType.ToString()), motorData.unLockCost.type, motorData.unLockCost.value);
+		GameAnalytics.BuyPropAnaytics("Motor_" + motorData.motorType.ToString(), motorData.unLockCost.type, motorData.unLockCost.value);
 		switch (currentCost.type)
 		{
 			case CostType.Diamond:

@@ -13,7 +13,7 @@ public class BuyMotorPromoButton : MonoBehaviour
 
 	private void Start()
 	{
-		handselLabel.text = string.Concat("x", motorData.handselCost.value);
+		handselLabel.text = "x" + motorData.handselCost.value;
 		priceLabel.text = motorData.promoCost.value.ToString("0.00");
 		UIInfo.SetMotorGradeIcon(sprGradeIcon, motorData.motorGrade);
 	}

@@ -16,7 +16,7 @@ public class BuySpreeButton : MonoBehaviour
 		}
 		else
 		{
-			payCountLabel.text = string.Concat(spreeData.buyCost.value, ".00");
+			payCountLabel.text = spreeData.buyCost.value + ".00";
 		}
 	}
 
@@ -24,7 +24,7 @@ public class BuySpreeButton : MonoBehaviour
 	{
 		if (spreeType == DialogType.BlessSpree && GameData.hasBuyBlessSpree)
 		{
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 	}
 

@@ -1,5 +1,5 @@
 /// <summary>
-/// What a price is paid in. Gold must be 0: the lottery request sends (int)type == 0 ? 1 : 2, and the value indexes GameData.costIconNames and is the motor table's costType column.
+/// What a price is paid in. Gold must be 0: the value indexes GameData.costIconNames and is the motor table's costType column.
 /// </summary>
 public enum CostType
 {

@@ -65,7 +65,7 @@ public class ExchangeInputOKButton : MonoBehaviour
 		{
 			if (CompetitionController.instance.exchangeRewardsArray[i] > 0)
 			{
-				CompetitionController.instance.exchangeRewards.Add(string.Concat(i.ToString("X"), CommonUtil.getRewardByType(i, CompetitionController.instance.exchangeRewardsArray[i])));
+				CompetitionController.instance.exchangeRewards.Add(i.ToString("X") + CommonUtil.getRewardByType(i, CompetitionController.instance.exchangeRewardsArray[i]));
 			}
 		}
 	}

@@ -12,7 +12,7 @@ public class FirstSpreeButton : MonoBehaviour
 		{
 			if (MenuRootController.instance.currentType() == MenuType.STORE)
 			{
-				base.gameObject.SetActive(false);
+				gameObject.SetActive(false);
 			}
 			else if (FirstSpreeItem != null && scrollview != null)
 			{

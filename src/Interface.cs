@@ -3168,7 +3168,7 @@ public class Interface : MonoBehaviour
                            (new WebItem
                            {
                                A = "GetIndianaAward",
-                               P = new JArray(JObject.Parse(JsonConvert.SerializeObject(awardInfo)), (int)costInfo.type == 0 ? 1 : 2,costInfo.value == 0),
+                               P = new JArray(JObject.Parse(JsonConvert.SerializeObject(awardInfo)), costInfo.type == CostType.Gold ? 1 : 2,costInfo.value == 0),
                                M = "Indiana",
                                Callback = callback =>
                                {
@@ -3222,7 +3222,7 @@ public class Interface : MonoBehaviour
                    (new WebItem
                    {
                        A = "GetIndianaAward",
-                       P = new JArray(JObject.Parse(JsonConvert.SerializeObject(awardInfo)), (int)costInfo.type == 0 ? 1 : 2, costInfo.value == 0),
+                       P = new JArray(JObject.Parse(JsonConvert.SerializeObject(awardInfo)), costInfo.type == CostType.Gold ? 1 : 2, costInfo.value == 0),
                        M = "Indiana",
                        Callback = callback =>
                        {

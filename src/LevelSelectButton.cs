@@ -10,7 +10,7 @@ public class LevelSelectButton : MonoBehaviour
 
 	private void Start()
 	{
-		base.GetComponent<UISprite>().spriteName = leveData.levelMap;
+		GetComponent<UISprite>().spriteName = leveData.levelMap;
 		uiButton.normalSprite = leveData.levelMap;
 	}
 

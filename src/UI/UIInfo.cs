@@ -275,7 +275,7 @@ namespace UI
         //根据赛事排名获取奖励经验
         public static float GetExpByRank(int rank)
         {
-            return (float)(9 - rank);
+            return 9 - rank;
         }
 
         /// <summary>

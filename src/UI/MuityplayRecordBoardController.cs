@@ -27,7 +27,7 @@ namespace UI
 
         GameObject gridItem;
 
-        int GetCoinCount;
+        int earnedCoins;
 
         /// <summary>
         /// Payload for MultiRaceEnd. The keys are reward signs plus "g" (gold total) and "e" (exp).
@@ -51,7 +51,7 @@ namespace UI
         void OnEnable()
         {
             SoundManager.instance.StopGameBackGroundMusic();
-            // Must run before InitShowInfo and ShowCountLabel so that GetCoinCount is filled in.
+            // Must run before InitShowInfo and ShowCountLabel so that earnedCoins is filled in.
             CalculateResult();
             InitAnimation();
             InitShowInfo();
@@ -140,24 +140,24 @@ namespace UI
             // Coin formula: rank bonus (100/80/60 for places 1 to 3), plus coins collected, 7 per
             // roller, 8 per spiral, 5 per knock, and 25 for taking no damage. The coin prop then
             // scales the total, e.g. 200 with coinValue 50 gives 300.
-            GetCoinCount = 0;
+            earnedCoins = 0;
             RecordRank();
-            GetCoinCount += GameData.selectedLevel.GetCoinCount;
+            earnedCoins += GameData.selectedLevel.GetCoinCount;
             MissionDataCollector.CollectCoinGet(GameData.selectedLevel.GetCoinCount);
-            GetCoinCount += GameData.selectedLevel.RollerCount * 7;
+            earnedCoins += GameData.selectedLevel.RollerCount * 7;
             MissionDataCollector.CollectRoller(GameData.selectedLevel.RollerCount);
-            GetCoinCount += GameData.selectedLevel.SpiralCount * 8;
+            earnedCoins += GameData.selectedLevel.SpiralCount * 8;
             MissionDataCollector.CollectSpiral(GameData.selectedLevel.SpiralCount);
-            GetCoinCount += GameData.selectedLevel.KnockedCount * 5;
+            earnedCoins += GameData.selectedLevel.KnockedCount * 5;
             MissionDataCollector.CollectKnocked(GameData.selectedLevel.KnockedCount);
-            GetCoinCount += GameData.selectedLevel.DamageCount <= 0 ? 25 : 0;
+            earnedCoins += GameData.selectedLevel.DamageCount <= 0 ? 25 : 0;
             if (GameData.selectedProp.isCoin)
             {
                 // The cast truncates, so fractional coins are dropped.
-                GetCoinCount = (int)(GetCoinCount * (1f + GameData.selectedProp.coinValue / 100f));
+                earnedCoins = (int)(earnedCoins * (1f + GameData.selectedProp.coinValue / 100f));
             }
 
-            GameAnalytics.CoinBonusAnaytics(GetCoinCount, CostType.Gold, Umeng.GA.BonusSource.Level);
+            GameAnalytics.CoinBonusAnaytics(earnedCoins, CostType.Gold, Umeng.GA.BonusSource.Level);
             // Runs after every MissionDataCollector call above, so the missions see this race's
             // counts.
             AllMissionsController.instance.UpdateAllMissions();
@@ -171,13 +171,13 @@ namespace UI
             switch (GameData.selectedLevel.OverRank)
             {
                 case 1:
-                    GetCoinCount += 100;
+                    earnedCoins += 100;
                     break;
                 case 2:
-                    GetCoinCount += 80;
+                    earnedCoins += 80;
                     break;
                 case 3:
-                    GetCoinCount += 60;
+                    earnedCoins += 60;
                     break;
             }
 
@@ -196,7 +196,7 @@ namespace UI
         public void ShowCountLabel()
         {
             iTween.ValueTo(gameObject, iTween.Hash("from", 0f, "to", GameData.MuityplayerInfos[0].Time, "onupdate", "UpdateTime", "ignoretimescale", true));
-            iTween.ValueTo(gameObject, iTween.Hash("from", 0, "to", GetCoinCount, "onupdate", "UpdateCoinCount", "delay", 0.3f, "ignoretimescale", true));
+            iTween.ValueTo(gameObject, iTween.Hash("from", 0, "to", earnedCoins, "onupdate", "UpdateCoinCount", "delay", 0.3f, "ignoretimescale", true));
             // Starts from the current slider value so that any level-up detection happens inside
             // UpdateExp.
             iTween.ValueTo(gameObject, iTween.Hash("name", "ExpValueTo","from", LevelSlider.value, "to", sliderEndValue, "onupdate", "UpdateExp", "delay", 0.3f, "ignoretimescale", true));
@@ -411,7 +411,7 @@ namespace UI
             }
             // Race coins are added after the item rewards, so "g" holds the final gold total even
             // if a gold reward also used the key "g".
-            UserAllInfo.allInfo.gold = GameData.goldCount += GetCoinCount;
+            UserAllInfo.allInfo.gold = GameData.goldCount += earnedCoins;
             CommonUtil.SetDataInt("GoldCount", UserAllInfo.allInfo.gold, true);
             if (!RewardDataForServer.ContainsKey("g"))
             {

@@ -11,7 +11,7 @@ public class LoadRootProgressBarController : MonoBehaviour
     private float progressTime;  //进度条加载总时间,模拟的
     private float nextMoveTime;  //随机一个移动时间
     private bool hasInit;        //是否初始化下次移动时间
-    private float elapsedTime;       //时间累加
+    private float elapsedTime;   //时间累加
 
     // Use this for initialization
     void Start()

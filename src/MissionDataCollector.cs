@@ -1,4 +1,3 @@
-
 /// <summary>
 /// Static counters behind mission progress. Each kept in three places: this field,
 /// UserAllInfo.allInfo.missionCount and a stored int.

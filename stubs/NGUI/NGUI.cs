@@ -154,5 +154,4 @@ public static class NGUITools
         if (source != null && clip != null) source.PlayOneShot(clip);
         return source;
     }
-
 }

@@ -242,7 +242,6 @@ namespace UnityEngine
             return co;
         }
         public void StopAllCoroutines() { foreach (Coroutine c in coroutines) c.done = true; coroutines.Clear(); }
-
     }
 
     public class YieldInstruction { }

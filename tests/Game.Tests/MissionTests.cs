@@ -123,19 +123,14 @@ public class MissionTests : ServerTest
     public void SignInWithoutTheServersDateGrantsNothing()
     {
         Registered("rider@mail.com", "secret1");
-        Boot();
-        Assert.True(Until(() => Account.LoginDialog.activeSelf));
-        TypeLogin("rider@mail.com", "secret1");
+        EmailLogin("rider@mail.com", "secret1");
         Assert.True(Until(MenuReady));
         RewardReceiveButon Day1() { return In<RewardDialog>(Menu(MenuType.MAIN)).GetComponentsInChildren<RewardReceiveButon>()[0]; }
         Day1().ReceviedReward();
         Assert.Equal(500, GameData.goldCount);
 
-        AndroidJavaClass.NetworkConnected = false;
         Restart();
-        Boot();
-        Assert.True(Until(() => Account.NoConnectTip.activeSelf));
-        Client.ClientLogin.instance.ContinueEnter();
+        StartOffline();
         Assert.True(Until(MenuReady));
         Day1().ReceviedReward();
         Assert.Equal(500, GameData.goldCount);

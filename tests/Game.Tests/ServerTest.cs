@@ -118,6 +118,25 @@ public abstract class ServerTest : GameTest
         return dialog;
     }
 
+    /// <summary>Starts the game and logs in with an e-mail account through the login dialog.</summary>
+    protected static void EmailLogin(string email, string password)
+    {
+        Boot();
+        Assert.True(Until(() => Account.LoginDialog.activeSelf));
+        TypeLogin(email, password);
+        Assert.True(Until(InMenu));
+    }
+
+    /// <summary>Starts the game without network and goes on offline from the no-connection tip.</summary>
+    protected static void StartOffline()
+    {
+        AndroidJavaClass.NetworkConnected = false;
+        Boot();
+        Assert.True(Until(() => Account.NoConnectTip.activeSelf));
+        Client.ClientLogin.instance.ContinueEnter();
+        Assert.True(Until(InMenu));
+    }
+
     public override void Dispose()
     {
         Exception error = Host.Errors.FirstOrDefault();

@@ -166,10 +166,7 @@ public class StartTests : ServerTest
         // Level 1: rank 1 and a task (4 stars); level 2: rank 2 (2 stars).
         JObject stars = JObject.Parse("{a20:{'0':{a22:{'0':{a23:1,a26:{'0':{a27:true}}},'1':{a23:2}}}}}");
         Request("User", "PostAllInfo", new JArray(stars), (string)account[0], (string)account[1]);
-        Boot();
-        Assert.True(Until(() => Account.LoginDialog.activeSelf));
-        TypeLogin("rider@mail.com", "secret1");
-        Assert.True(Until(InMenu));
+        EmailLogin("rider@mail.com", "secret1");
 
         Assert.Equal(new[] { 24f, 48f }, GameData.LotteryServerConfigs);
         Assert.Equal(500, GameData.goldCount);
@@ -183,11 +180,7 @@ public class StartTests : ServerTest
     {
         CommonUtil.SetDataString("UserAllDataAccount", "rider@mail.com");
         CommonUtil.SetDataInt("GoldCount", 70);
-        AndroidJavaClass.NetworkConnected = false;
-        Boot();
-        Assert.True(Until(() => Account.NoConnectTip.activeSelf));
-        Client.ClientLogin.instance.ContinueEnter();
-        Assert.True(Until(InMenu));
+        StartOffline();
         Assert.Equal(70, GameData.goldCount);
         Assert.True(CommonUtil.GetDataBool("isNeedPost", false));
     }
@@ -196,19 +189,12 @@ public class StartTests : ServerTest
     public void ProgressMadeOfflineIsUploadedAsAPatchAndDownloadedOnAnotherInstall()
     {
         Registered("rider@mail.com", "secret1");
-        Boot();
-        Assert.True(Until(() => Account.LoginDialog.activeSelf));
-        TypeLogin("rider@mail.com", "secret1");
-        Assert.True(Until(InMenu));
+        EmailLogin("rider@mail.com", "secret1");
 
         void PlayOffline()
         {
-            AndroidJavaClass.NetworkConnected = false;
             Restart();
-            Boot();
-            Assert.True(Until(() => Account.NoConnectTip.activeSelf));
-            Client.ClientLogin.instance.ContinueEnter();
-            Assert.True(Until(InMenu));
+            StartOffline();
             Interface.GoldChange(GameData.goldCount + 250);
         }
 
@@ -228,10 +214,7 @@ public class StartTests : ServerTest
         Assert.True(Until(() => (int?)ServerCopy()["a0"] == gold));
 
         NewInstall("device-2");
-        Boot();
-        Assert.True(Until(() => Account.LoginDialog.activeSelf));
-        TypeLogin("rider@mail.com", "secret1");
-        Assert.True(Until(InMenu));
+        EmailLogin("rider@mail.com", "secret1");
         Assert.Equal(gold, GameData.goldCount);
     }
 
@@ -268,10 +251,7 @@ public class StartTests : ServerTest
     public void LogoutTurnsAutoLoginOffAndReturnsToTheLoginDialog()
     {
         Registered("rider@mail.com", "secret1");
-        Boot();
-        Assert.True(Until(() => Account.LoginDialog.activeSelf));
-        TypeLogin("rider@mail.com", "secret1");
-        Assert.True(Until(InMenu));
+        EmailLogin("rider@mail.com", "secret1");
 
         Click(new GameObject("LogoutButton").AddComponent<LogoutButton>());
         Assert.True(Until(() => Application.loadedLevel == 0 && Account.LoginDialog.activeSelf));
@@ -283,10 +263,7 @@ public class StartTests : ServerTest
     public void ALoginOnAnotherDeviceEndsTheNextRequestInTheRepeatLoginDialog()
     {
         Registered("rider@mail.com", "secret1");
-        Boot();
-        Assert.True(Until(() => Account.LoginDialog.activeSelf));
-        TypeLogin("rider@mail.com", "secret1");
-        Assert.True(Until(InMenu));
+        EmailLogin("rider@mail.com", "secret1");
 
         Request("Login", "Account_Login", new JArray("rider@mail.com", StringEncryption.GetMd5_16("secret1")));
         Interface.GoldChange(GameData.goldCount + 1);

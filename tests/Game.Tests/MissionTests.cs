@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using UI;
@@ -218,6 +219,14 @@ public class MissionTests : ServerTest
     [Fact]
     public void EventsListTheirGoalsAndCountProgress()
     {
+        // The operator gives the event a third goal: two competition plays.
+        JObject data = JObject.Parse(File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "data.json")));
+        ((JArray)data["events"][0]["child"]).Add(new JObject { { "type", "5" }, { "counts", "2" }, { "award", "0/100" } });
+        File.WriteAllText(statePath + ".data", data.ToString());
+        server.Stop();
+        server = new GameServer.Server(statePath, statePath + ".data");
+        Scenes.Register("http://127.0.0.1:" + server.Start(0) + "/");
+        File.Delete(statePath + ".data");
         EnterMenu();
         Host.Run(0.5f);
         ActivityController row = ActivityCenterController.instance.GetComponentsInChildren<ActivityController>().Single();

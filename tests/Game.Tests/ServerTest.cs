@@ -12,7 +12,7 @@ using Xunit;
 public abstract class ServerTest : GameTest
 {
     protected readonly string statePath = Path.Combine(Path.GetTempPath(), "server-" + Guid.NewGuid() + ".json");
-    protected readonly GameServer.Server server;
+    protected GameServer.Server server;
 
     protected ServerTest()
     {

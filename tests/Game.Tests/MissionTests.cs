@@ -220,12 +220,10 @@ public class MissionTests : ServerTest
     public void EventsListTheirGoalsAndCountProgress()
     {
         // The operator gives the event a third goal: two competition plays.
-        JObject data = JObject.Parse(File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "data.json")));
+        JObject data = JObject.Parse(File.ReadAllText(DataFile));
         ((JArray)data["events"][0]["child"]).Add(new JObject { { "type", "5" }, { "counts", "2" }, { "award", "0/100" } });
         File.WriteAllText(statePath + ".data", data.ToString());
-        server.Stop();
-        server = new GameServer.Server(statePath, statePath + ".data");
-        Scenes.Register("http://127.0.0.1:" + server.Start(0) + "/");
+        Serve(statePath + ".data");
         File.Delete(statePath + ".data");
         EnterMenu();
         Host.Run(0.5f);

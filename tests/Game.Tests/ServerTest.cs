@@ -14,11 +14,21 @@ public abstract class ServerTest : GameTest
     protected readonly string statePath = Path.Combine(Path.GetTempPath(), "server-" + Guid.NewGuid() + ".json");
     protected GameServer.Server server;
 
+    /// <summary>The operator data that the example and the tests share.</summary>
+    protected static readonly string DataFile = Path.Combine(AppContext.BaseDirectory, "data.json");
+
     protected ServerTest()
     {
         AndroidJavaClass.NetworkConnected = true;
         SystemInfo.deviceUniqueIdentifier = "device-1";
-        server = new GameServer.Server(statePath, Path.Combine(AppContext.BaseDirectory, "data.json"));
+        Serve(DataFile);
+    }
+
+    /// <summary>A server stand-in with this operator data, in place of the one running; the game is pointed at it.</summary>
+    protected void Serve(string dataFile)
+    {
+        server?.Stop();
+        server = new GameServer.Server(statePath, dataFile);
         Scenes.Register("http://127.0.0.1:" + server.Start(0) + "/");
     }
 
